@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class Variables : MonoBehaviour
+{
+    [SerializeField] SaveLoadData saveLoadData;
+    [SerializeField] WardSaveLoadData wardSaveLoadData;
+
+    public int maxNumberOfPatientInFloor;
+    [Range(0, 100)] public int chanceToSpawnVIP;
+
+    [Header("TimeCounter")]
+    public float patientEnterHospitalTimeMin;
+    public float patientEnterHospitalTimeMax;
+    public float consumerEnterHospitalTimeMin;
+    public float consumerEnterHospitalTimeMax;
+    public float assignPatientTimeMin;
+    public float assignPatientTimeMax;
+    public float toExitHospitalCounter;
+
+    [Header("Gems")]
+    public int gemOnEscalator;
+    
+    public void SetNewFloorPrice()
+    {
+        int num = ConstVariable._totalFloor;
+
+        if(num > 9)
+        {
+            saveLoadData.playerData.floorPrice = CheckFloorPrice(num);
+        }
+
+        saveLoadData.SaveData();
+    }
+
+    public int CheckFloorPrice(int newFloor)
+    {
+        if(newFloor > 9)
+        {
+            return Mathf.RoundToInt((Mathf.Pow(newFloor, 2) / 2 + (8 * newFloor - 117)) * 1000);
+        }
+        else
+        {
+            return 5000;
+        }
+    }
+
+    public void SetNewFloorPriceForPatientsWard()
+    {
+        int num = wardSaveLoadData.wardData.wards.Count;
+
+        wardSaveLoadData.wardData.floorPrice = Mathf.RoundToInt(5000 * Mathf.Pow(num, 2));
+        wardSaveLoadData.SaveWardData();
+    }
+}

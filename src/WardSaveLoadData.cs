@@ -1,0 +1,94 @@
+using UnityEngine;
+using System.IO;
+using System;
+
+/// <summary>
+/// Owns the ward list and floor price and keeps them in a JSON file, loaded or created when the
+/// component is enabled.
+/// </summary>
+public class WardSaveLoadData : MonoBehaviour
+{
+    private string path;
+    private string fileName = "Ward.json";
+    public WardData wardData = new WardData();
+
+    private void OnEnable()
+    {
+        // Mobile builds write under persistentDataPath; other builds write to a zBinaries folder
+        // under dataPath, which has to exist or File.WriteAllText throws.
+        if (SystemDistributionController.isMobile)
+        {
+            path = Application.persistentDataPath + "/" + fileName;
+        }
+        else if (!SystemDistributionController.isMobile)
+        {
+            path = Application.dataPath + "/zBinaries/" + fileName;
+        }
+
+        if (!File.Exists(path))
+        {
+            CreateNewSaveFile();
+        }
+        else
+        {
+            LoadWardData();
+        }
+    }
+
+    private void CreateNewSaveFile()
+    {
+        // A new file starts with two wards, index 0 empty and index 1 under construction; tap
+        // handling reads wards by floor index, so this order matters.
+        Ward ward1 = new Ward("EmptyFloor", RoomType.None, false);
+        Ward ward2 = new Ward("Construction", RoomType.None, false);
+
+        wardData.wards.Add(ward1);
+        wardData.wards.Add(ward2);
+
+        wardData.floorPrice = 10000;
+
+        SaveWardData();
+    }
+
+    public void SaveWardData()
+    {
+        WardJsonWrapper newWardData = new WardJsonWrapper();
+        newWardData.wardData = wardData;
+
+        string json = JsonUtility.ToJson(newWardData, true);
+
+        File.WriteAllText(path, json);
+    }
+
+    public void SaveWardData(int floorIndexSelected, string newRoomName , RoomType newRoomType , bool newIsOccupied)
+    {
+        wardData.wards[floorIndexSelected].roomName = newRoomName;
+        wardData.wards[floorIndexSelected].roomType = newRoomType;
+        wardData.wards[floorIndexSelected].isOccupied = newIsOccupied;
+
+        SaveWardData();
+    }
+
+    /// <summary>
+    /// A read or parse failure is only logged, and wardData keeps whatever it held before.
+    /// </summary>
+    public void LoadWardData()
+    {
+        try
+        {
+            if (File.Exists(path))
+            {
+                string wardSettings = File.ReadAllText(path);
+
+                //Deserialize Class
+                WardJsonWrapper wardSaveLoadData = JsonUtility.FromJson<WardJsonWrapper>(wardSettings);
+
+                wardData = wardSaveLoadData.wardData;
+            }
+        }
+        catch (Exception message)
+        {
+            Debug.Log(message.Message);
+        }
+    }
+}
