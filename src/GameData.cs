@@ -57,31 +57,15 @@ public class WardRoomData
 
 //STAFF
 [Serializable]
-public class HoomanJsonWrapper
+public class StaffJsonWrapper
 {
-    public HoomanData hoomanData;
-}
-
-//NATURAL TYPE
-[Serializable]
-public class PatientJsonWrapper
-{
-    public PatientData patientData;
-}
-
-
-
-
-[Serializable]
-public class HoomanData
-{
-    public List<Hooman> staffList = new List<Hooman>();
+    public StaffData staffData;
 }
 
 [Serializable]
-public class PatientData
+public class StaffData
 {
-    public List<Hooman> patientList = new List<Hooman>();
+    public List<Staff> staff = new List<Staff>();
 }
 
 public enum HoomanType {Staff, Patient}

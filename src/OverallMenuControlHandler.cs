@@ -209,7 +209,6 @@ public class OverallMenuControlHandler : MonoBehaviour
     /// Tracks which bottom page is open. None means no page is open; ResetBottomButtonConfiguration
     /// always returns it to None.
     /// </summary>
-    public enum BottomMenuState{None, Tower, Quest, Lift, Library, Staff, Shop}
     private BottomMenuState bottomMenuState;
     /// <summary>
     /// Button locks are applied before the library, blueprint and maintenance slots are built. The
