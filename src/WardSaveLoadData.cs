@@ -92,3 +92,13 @@ public class WardSaveLoadData : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// JsonUtility serializes objects rather than bare fields, so the ward data is wrapped in a root
+/// object.
+/// </summary>
+[System.Serializable]
+public class WardJsonWrapper
+{
+    public WardData wardData;
+}

@@ -24,11 +24,26 @@ public static class Scenes
                 Add<TouchScreenClickController>();
                 break;
             case 2:
+                Add<SOCacheLoader>();
                 Add<SaveLoadData>();
                 Add<StaffSaveLoadData>();
                 Add<PatientSaveLoadData>();
                 Add<EventSaveLoadData>();
                 Add<AdmittedPatientSaveLoadData>();
+                Add<WardSaveLoadData>();
+                Add<QuestSaveLoadData>();
+                Variables variables = Add<Variables>();
+                variables.maxNumberOfPatientInFloor = 3;
+                variables.chanceToSpawnVIP = 10;
+                variables.patientEnterHospitalTimeMin = 5;
+                variables.patientEnterHospitalTimeMax = 10;
+                variables.consumerEnterHospitalTimeMin = 10;
+                variables.consumerEnterHospitalTimeMax = 20;
+                variables.assignPatientTimeMin = 3;
+                variables.assignPatientTimeMax = 6;
+                variables.toExitHospitalCounter = 10;
+                variables.gemOnEscalator = 5;
+                Add<BlueprintInfoHandler>();
                 Set(Add<SoundManager>(), "BGMTracks", Placeholders<AudioClip>("BGM", 3));
                 Add<ConstructorHandler>();
                 Add<CameraHandler>();

@@ -15,6 +15,9 @@ public sealed class Play
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     readonly StringWriter output = new StringWriter();
 
+    /// <summary>What the way to the game scene printed.</summary>
+    public string Printed;
+
     public Play()
     {
         Environment.SetEnvironmentVariable("GAME_SEED", "7");
@@ -39,7 +42,7 @@ public sealed class Play
     /// <summary>The connection check (offline here), the title scene and a name: the game scene is loaded.</summary>
     public Play ToGame(string name = "Tester")
     {
-        Run("wait 1", "click VersionControlHandler.CloseErroBox", "set InitialSetupHandler.nameText " + name,
+        Printed = Run("wait 1", "click VersionControlHandler.CloseErroBox", "set InitialSetupHandler.nameText " + name,
             "click InitialSetupHandler.ConfimrNameButton", "wait 0.1");
         return this;
     }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Saved quest progress, written to Quest.json by QuestSaveLoadData.
+/// </summary>
+[System.Serializable]
+public class QuestData
+{
+}
