@@ -493,7 +493,7 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     /// </summary>
     private void EnableOrDisableStaffIcon(int floorIndex)
     {
-        List<JobTitle> roomJobTitle = floorDataHandler.rooms[floorIndex].GetComponent<RoomDataHandler>().staffRequired;
+        JobTitle[] roomJobTitle = floorDataHandler.rooms[floorIndex].GetComponent<RoomDataHandler>().staffRequired;
         List<Floor> floorList = saveLoadData.playerData.floors;
 
         Image leftStaffIcon = floorSelectionHolder.transform.GetChild(floorIndex).gameObject.transform.GetChild(2).GetComponent<Image>();
@@ -585,7 +585,7 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     /// </summary>
     private bool IsStaffAssignable(int floorIndex)
     {
-        List<JobTitle> roomJobTitle = floorDataHandler.rooms[floorIndex].GetComponent<RoomDataHandler>().staffRequired;
+        JobTitle[] roomJobTitle = floorDataHandler.rooms[floorIndex].GetComponent<RoomDataHandler>().staffRequired;
         JobTitle staffRanking = JobTitle.None;
         List<Staff> staffSaveList = staffSaveLoadData.staffData.staff;
 

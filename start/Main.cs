@@ -125,9 +125,9 @@ public static class GameStart
                 index = int.Parse(part.Substring(bracket + 1, part.Length - bracket - 2));
                 part = part.Substring(0, bracket);
             }
-            field = FindField(current.GetType(), part);
             owner = current;
-            current = field.GetValue(current);
+            field = FindField(current.GetType(), part);
+            current = field != null ? field.GetValue(current) : ReadProperty(current, part);
             if (index >= 0)
             {
                 current = ((IList)current)[index];
@@ -144,7 +144,15 @@ public static class GameStart
             FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
             if (f != null) return f;
         }
-        throw new MissingMemberException(type.Name + " has no field " + name);
+        return null;
+    }
+
+    /// <summary>Engine objects show their state through properties (a name, an Image's sprite).</summary>
+    static object ReadProperty(object target, string name)
+    {
+        PropertyInfo property = target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+        if (property == null) throw new MissingMemberException(target.GetType().Name + " has no field " + name);
+        return property.GetValue(target);
     }
 
     static string Show(object value)

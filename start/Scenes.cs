@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The three scenes, as the objects and components they hold (build index 0: connection check,
 /// 1: title and name, 2: the game). Serialized references are filled by the engine stand-in when
-/// the scene loads; the settings and prefabs the code counts on are declared here.
+/// the scene loads; the settings, shared objects and prefabs the code counts on are declared here.
 /// </summary>
 public static class Scenes
 {
@@ -24,42 +24,251 @@ public static class Scenes
                 Add<TouchScreenClickController>();
                 break;
             case 2:
-                Add<SOCacheLoader>();
-                Add<SaveLoadData>();
-                Add<StaffSaveLoadData>();
-                Add<PatientSaveLoadData>();
-                Add<EventSaveLoadData>();
-                Add<AdmittedPatientSaveLoadData>();
-                Add<WardSaveLoadData>();
-                Add<QuestSaveLoadData>();
-                Variables variables = Add<Variables>();
-                variables.maxNumberOfPatientInFloor = 3;
-                variables.chanceToSpawnVIP = 10;
-                variables.patientEnterHospitalTimeMin = 5;
-                variables.patientEnterHospitalTimeMax = 10;
-                variables.consumerEnterHospitalTimeMin = 10;
-                variables.consumerEnterHospitalTimeMax = 20;
-                variables.assignPatientTimeMin = 3;
-                variables.assignPatientTimeMax = 6;
-                variables.toExitHospitalCounter = 10;
-                variables.gemOnEscalator = 5;
-                Add<BlueprintInfoHandler>();
-                Set(Add<SoundManager>(), "BGMTracks", Placeholders<AudioClip>("BGM", 3));
-                Add<ConstructorHandler>();
-                Add<CameraHandler>();
-                Add<BackgroundSceneHandler>();
-                Add<BetaTestControlHandler>();
-                Add<MiniHospitalStatsControlHandler>();
-                Add<FeedbackControlHandler>();
-                Add<ScreenResolutionHandler>();
-                Add<TouchScreenClickController>();
+                BuildGameScene();
                 break;
         }
     }
 
-    static T Add<T>() where T : Component
+    /// <summary>
+    /// Save loaders first, so their data is loaded before the other components wake.
+    /// </summary>
+    static void BuildGameScene()
     {
-        return new GameObject(typeof(T).Name).AddComponent<T>();
+        Add<SOCacheLoader>();
+        Add<SaveLoadData>();
+        Add<StaffSaveLoadData>();
+        Add<PatientSaveLoadData>();
+        Add<EventSaveLoadData>();
+        Add<AdmittedPatientSaveLoadData>();
+        Add<WardSaveLoadData>();
+        Add<QuestSaveLoadData>();
+        Add<MilestoneSaveLoadData>();
+        Add<StaffCollectionSaveLoadData>();
+        Add<BlueprintCollectionSaveLoadData>();
+        Add<MailSaveLoadData>();
+        Variables variables = Add<Variables>();
+        variables.maxNumberOfPatientInFloor = 3;
+        variables.chanceToSpawnVIP = 10;
+        variables.patientEnterHospitalTimeMin = 5;
+        variables.patientEnterHospitalTimeMax = 10;
+        variables.consumerEnterHospitalTimeMin = 10;
+        variables.consumerEnterHospitalTimeMax = 20;
+        variables.assignPatientTimeMin = 3;
+        variables.assignPatientTimeMax = 6;
+        variables.toExitHospitalCounter = 10;
+        variables.gemOnEscalator = 5;
+
+        // The hospital tower: the floors are made at start from the construction-floor prefab.
+        GameObject floors = new GameObject("Floors");
+        GameObject floorPrefab = FloorPrefab(false);
+        Set(floors.AddComponent<FloorDataHandler>(), "constructionFloorPrefab", floorPrefab);
+        FloorBuilderHandler floorBuilderHandler = floors.AddComponent<FloorBuilderHandler>();
+        Set(floorBuilderHandler, "roomBuildingGO", RoomBuildingPrefab());
+        // The reception floor is in the scene, where the patient spawner can refer to it.
+        GameObject receptionFloor = Object.Instantiate(floorPrefab, new Vector3(ConstVariable._newFloorXCoord, -3, 0), Quaternion.identity);
+        receptionFloor.name = "0";
+        receptionFloor.transform.SetParent(floors.transform);
+        Set(floors.AddComponent<MasterPatientSpawnerHandler>(), "patientSpawnerOnReception", receptionFloor.transform.GetChild(2).GetComponent<PatientSpawnerHandler>());
+        floors.AddComponent<AssignPatientFloorHandler>();
+        floors.AddComponent<RoomUpgradeHandler>();
+
+        // The patients' wards beside it, and the one furniture builder both use.
+        GameObject wards = new GameObject("Wards");
+        Set(wards.AddComponent<WardDataHandler>(), "constructionFloorPrefab", FloorPrefab(true));
+        wards.AddComponent<WardBuilderHandler>();
+        wards.AddComponent<WardRoomUpgradeHandler>();
+        WardFurnitureBuilderHandler furnitureBuilder = wards.AddComponent<WardFurnitureBuilderHandler>();
+        Set(furnitureBuilder, "furniturePrefab", Prefab("Furniture", typeof(SpriteRenderer), typeof(Animator)));
+        Set(furnitureBuilder, "deliveryManPrefab", DeliveryManPrefab());
+
+        // Menus that sit on their own canvas, which opening the canvas wakes.
+        BuildRoomMenuControlHandler buildRoomMenu = Add<BuildRoomMenuControlHandler>("BuildRoomMenuCanvas", false);
+        Set(floorBuilderHandler, "buildRoomMenuCanvas", buildRoomMenu.gameObject);
+        StaffMaintenanceRoomHandler maintenance = Add<StaffMaintenanceRoomHandler>("StaffMaintenanceCanvas", false);
+        BuildWardRoomMenuControlHandler buildWardMenu = Add<BuildWardRoomMenuControlHandler>("BuildWardCanvas", false);
+        Set(buildWardMenu, "buildWardCanvas", buildWardMenu.gameObject);
+        TapToDisableGamobject hireStaffCanvas = Add<TapToDisableGamobject>("HireStaffCanvas", false);
+        Set(Add<HireStaffAnimationController>(), "hireStaffCanvas", hireStaffCanvas.gameObject);
+
+        OverallMenuControlHandler overallMenu = Add<OverallMenuControlHandler>();
+        Set(overallMenu, "staffMaintenanceCanvas", maintenance.gameObject);
+        Add<TopMenuControlHandler>();
+        Add<EventMenuControlHandler>();
+        Add<ShopMenuControlHandler>();
+        LibraryMenuControlHandler library = Add<LibraryMenuControlHandler>();
+        SlotHolder(library, "allStaffPage", 10);
+        SlotHolder(library, "blueprintHolder", 18);
+        SlotHolder(library, "milestoneHolder", 4);
+        SystemMenuControlHandler systemMenu = Add<SystemMenuControlHandler>();
+        MailControlHandler mail = Add<MailControlHandler>();
+        GameObject mailCanvas = new GameObject("MailCanvas");
+        mailCanvas.SetActive(false);
+        Set(systemMenu, "mailCanvas", mailCanvas);
+        Set(mail, "mailCanvas", mailCanvas);
+        Add<WardsMenuControlHandler>();
+        Add<MiniHospitalStatsControlHandler>();
+        Add<RoomStatusControlHandler>();
+        Add<RoomStatusStaffControlHandler>();
+        Add<StaffDisplayControlHandler>();
+        Add<PatientSelectionControlHandler>();
+        Add<FloorSelectionMenuHandler>();
+        Add<StaffSelectionControlHandler>();
+        StaffPanelHandler staffPanel = Add<StaffPanelHandler>();
+        staffPanel.gameObject.AddComponent<StaffPanelRectHandler>();
+        // StaffStatusHandler expects StaffDataHandler on the same object.
+        StaffStatusHandler staffStatus = Add<StaffStatusHandler>();
+        staffStatus.gameObject.AddComponent<StaffDataHandler>();
+        Add<StaffPassiveController>();
+        Add<StaffInformationHandler>();
+        Add<BlueprintDataHandler>();
+        Add<BlueprintInfoHandler>();
+        Add<DebuggerManager>();
+        Add<PopupCanvasManager>();
+        Add<TutorialControlHandler>();
+        Add<TutorialAnimationObserver>();
+        Add<MilestoneDataHandler>();
+        Add<QuestDataHandler>();
+        Add<SkinsControlHandler>();
+        Add<IAPManager>();
+        Add<CurrencyManager>();
+        Set(Add<SoundManager>(), "BGMTracks", Placeholders<AudioClip>("BGM", 3));
+        ConstructorHandler constructors = Add<ConstructorHandler>();
+        Set(constructors, "constructors", new[] { Child(constructors.gameObject, "Constructor 1").transform, Child(constructors.gameObject, "Constructor 2").transform });
+        CameraHandler cameraHandler = Add<CameraHandler>();
+        Set(Add<Parallaxing>(), "cameraTransform", cameraHandler.transform);
+        Add<BackgroundSceneHandler>();
+        Add<BetaTestControlHandler>();
+        Add<FeedbackControlHandler>();
+        Add<ScreenResolutionHandler>();
+        Add<TouchScreenClickController>();
+        Add<ReceptionFingerTapHandler>();
+        Add<AdmittedPatientDataHandler>();
+
+        // The lift, its animation events and the stretcher patients it carries.
+        FloorLiftHandler lift = Add<FloorLiftHandler>();
+        AnimationObserver liftAnimation = Add<AnimationObserver>("Lift");
+        liftAnimation.gameObject.AddComponent<LiftReSkinAnimation>();
+        Set(lift, "lift", liftAnimation.gameObject);
+        Set(liftAnimation, "lift", liftAnimation.gameObject);
+        Add<MasterLiftPatientSpawnerHandler>();
+
+        // The escalator, its riders and the gem a player can tap on it.
+        EscalatorHoomanMaster escalator = Add<EscalatorHoomanMaster>("Escalator");
+        Add<GemTapHandler>("EscalatorGem");
+    }
+
+    #region Prefabs
+    /// <summary>
+    /// A floor (or ward): staff holder, furniture holder, spawners (ward seats), patients, star
+    /// holder with five stars, light, and the spawn point walkers start from.
+    /// </summary>
+    static GameObject FloorPrefab(bool isWard)
+    {
+        GameObject floor = new GameObject(isWard ? "WardFloor" : "ConstructionFloor");
+        SpriteRenderer roomSprite = floor.AddComponent<SpriteRenderer>();
+        GameObject staffHolder = Child(floor, "StaffHolder");
+        Child(floor, "FurnitureHolder");
+        GameObject spawners = Child(floor, isWard ? "Seats" : "Spawners");
+        GameObject patients = Child(floor, "Patients");
+        GameObject starHolder = Child(floor, "StarHolder");
+        Child(starHolder, "Frame");
+        GameObject stars = Child(starHolder, "Stars");
+        for (int i = 0; i < 5; i++) Child(stars, "Star " + (i + 1));
+        GameObject light = Child(floor, "Light");
+        light.AddComponent<SpriteRenderer>();
+        GameObject spawnPoint = Child(floor, "HoomanSpawnPoint");
+        spawnPoint.tag = "HoomanSpawnPoint";
+        spawnPoint.transform.localPosition = new Vector3(-1.4f, -0.3f, 0);
+        GameObject leftStaffIcon = Child(floor, "LeftStaffIcon");
+        GameObject rightStaffIcon = Child(floor, "RightStaffIcon");
+
+        StaffSpawnerHandler staffSpawner = spawners.AddComponent<StaffSpawnerHandler>();
+        Set(staffSpawner, "employeePrefab", StaffPrefab());
+        Set(staffSpawner, "hoomanSpawnPoint", spawnPoint);
+        Set(staffSpawner, "staffHolder", staffHolder);
+        if (isWard)
+        {
+            Child(spawners, "First Seat");
+            floor.AddComponent<WardTapControlHandler>();
+            Set(floor.AddComponent<WardRoomDataHandler>(), "roomSprite", roomSprite);
+            Set(floor.GetComponent<WardRoomDataHandler>(), "floorLight", light);
+            Set(floor.GetComponent<WardRoomDataHandler>(), "leftStaffIcon", leftStaffIcon);
+            Set(floor.GetComponent<WardRoomDataHandler>(), "rightStaffIcon", rightStaffIcon);
+        }
+        else
+        {
+            PatientSpawnerHandler patientSpawner = spawners.AddComponent<PatientSpawnerHandler>();
+            Set(patientSpawner, "hoomanSpawnPoint", spawnPoint);
+            Set(patientSpawner, "patientHolder", patients);
+            RoomDataHandler room = floor.AddComponent<RoomDataHandler>();
+            Set(room, "roomSprite", roomSprite);
+            Set(room, "floorLight", light);
+            Set(room, "leftStaffIcon", leftStaffIcon);
+            Set(room, "rightStaffIcon", rightStaffIcon);
+        }
+        return EngineHost.MakeAsset(floor);
+    }
+
+    static GameObject StaffPrefab()
+    {
+        GameObject staff = Prefab("Staff", typeof(SpriteRenderer), typeof(Animator), typeof(StaffDataHolder), typeof(StaffMovementController));
+        staff.GetComponent<StaffMovementController>().movementSpeed = 0.3f;
+        return staff;
+    }
+
+    static GameObject RoomBuildingPrefab()
+    {
+        return Prefab("RoomBuilding", typeof(SpriteRenderer), typeof(Animator), typeof(RoomBuildingAnimObserver));
+    }
+
+    /// <summary>
+    /// The box is dropped already faded: its fade-out animation is not played here.
+    /// </summary>
+    static GameObject DeliveryManPrefab()
+    {
+        GameObject box = Prefab("DeliveryBox", typeof(SpriteRenderer), typeof(DeliveryBoxHandler));
+        box.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+        GameObject deliveryMan = Prefab("DeliveryMan", typeof(SpriteRenderer), typeof(Animator), typeof(DeliveryManMovementController));
+        Set(deliveryMan.GetComponent<DeliveryManMovementController>(), "movementSpeed", 1.5f);
+        Set(deliveryMan.GetComponent<DeliveryManMovementController>(), "deliveryBox", box);
+        return deliveryMan;
+    }
+
+    static GameObject Prefab(string name, params System.Type[] components)
+    {
+        GameObject prefab = new GameObject(name);
+        foreach (System.Type component in components) prefab.AddComponent(component);
+        return EngineHost.MakeAsset(prefab);
+    }
+    #endregion
+
+    static T Add<T>(string name = null, bool active = true) where T : Component
+    {
+        GameObject go = new GameObject(name ?? typeof(T).Name);
+        go.SetActive(active);
+        return go.AddComponent<T>();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        child.transform.localPosition = Vector3.zero;
+        return child;
+    }
+
+    /// <summary>
+    /// A holder whose first child holds the slots that the code turns into lists (one per staff,
+    /// blueprint or milestone asset).
+    /// </summary>
+    static GameObject SlotHolder(Component owner, string field, int count)
+    {
+        GameObject holder = Child(owner.gameObject, field);
+        GameObject slots = Child(holder, "Slots");
+        for (int i = 0; i < count; i++) Child(slots, "Slot " + i);
+        System.Type type = owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).FieldType;
+        Set(owner, field, type == typeof(GameObject) ? (object)holder : holder.AddComponent(type));
+        return holder;
     }
 
     /// <summary>Blank placeholders named after the field, for arrays the code counts on.</summary>
@@ -72,7 +281,7 @@ public static class Scenes
 
     static T Set<T>(T component, string field, object value)
     {
-        typeof(T).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
+        component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
         return component;
     }
 }

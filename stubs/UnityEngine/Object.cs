@@ -156,7 +156,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        internal Component AddComponent(Type type)
+        public Component AddComponent(Type type)
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
             Component c = (Component)Activator.CreateInstance(type);

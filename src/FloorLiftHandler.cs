@@ -1,0 +1,81 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// The lift page and the lift: a waiting stretcher patient is sent to the floor the player picks.
+/// The lift closes, moves to that floor and opens; the animation events come back through
+/// AnimationObserver.
+/// </summary>
+public class FloorLiftHandler : MonoBehaviour
+{
+    [SerializeField] private SaveLoadData saveLoadData;
+    [SerializeField] private MasterLiftPatientSpawnerHandler masterLiftPatientSpawnerHandler;
+    [SerializeField] private SoundManager soundManager;
+    [SerializeField] private PopupCanvasManager popupCanvasManager;
+    [SerializeField] private GameObject lift;
+    [SerializeField] private GameObject liftMenuCanvas;
+    [SerializeField] private TextMeshProUGUI liftStatusText;
+    [SerializeField] private TextMeshProUGUI floorText;
+
+    private Vector3 liftInitialPosition;
+    private int targetFloor;
+    private bool hasPatient;
+
+    private void Start()
+    {
+        liftInitialPosition = lift.transform.position;
+    }
+
+    public void TurnOnLiftMenu()
+    {
+        liftMenuCanvas.SetActive(true);
+        liftStatusText.text = masterLiftPatientSpawnerHandler.isPatientWaiting ? "A patient is waiting for the lift" : "No patient waiting";
+    }
+
+    public void TurnOffLiftMenuAfterTaskDone()
+    {
+        liftMenuCanvas.SetActive(false);
+    }
+
+    /// <summary>
+    /// Sends the waiting patient to a floor; the lift closes and its close event moves it.
+    /// </summary>
+    public void SendLiftToFloorButton(int floorNumber)
+    {
+        if (!masterLiftPatientSpawnerHandler.isPatientWaiting || floorNumber >= saveLoadData.playerData.floors.Count)
+        {
+            popupCanvasManager.ActivatePopupError("No patient waiting");
+            return;
+        }
+
+        soundManager.PlayLiftButtonSFX();
+        masterLiftPatientSpawnerHandler.isPatientWaiting = false;
+        hasPatient = true;
+        targetFloor = floorNumber;
+        floorText.text = floorNumber.ToString();
+        lift.GetComponent<Animator>().enabled = true;
+        lift.GetComponent<Animator>().SetTrigger("LiftClose");
+    }
+
+    /// <summary>
+    /// Idle once the patient has been delivered.
+    /// </summary>
+    public bool GetLiftTaskDone()
+    {
+        return !hasPatient;
+    }
+
+    public void CallMoveLift()
+    {
+        lift.transform.position = new Vector2(lift.transform.position.x, liftInitialPosition.y + targetFloor * ConstVariable._newFloorYOffset);
+        hasPatient = false;
+        soundManager.PlayLiftArriveSFX();
+        lift.GetComponent<Animator>().enabled = true;
+        lift.GetComponent<Animator>().SetTrigger("LiftOpen");
+    }
+
+    public void ResetLiftPositionToInitial()
+    {
+        lift.transform.position = liftInitialPosition;
+    }
+}
