@@ -241,11 +241,11 @@ public class FloorSelectionMenuHandler : MonoBehaviour
 
             // These room names must match the saved roomName strings exactly, including spacing
             // and case. A room that does not match gets no counter reset.
-            if (roomData.roomName == "Break room" || roomData.roomName == "Nurse station" || roomData.roomName == "Doctors Lounge")
+            if (roomData.roomName == "Break Room" || roomData.roomName == "Nurse Station" || roomData.roomName == "Doctors Lounge")
             {
                 floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomStaminaCounterHandler>().ResetRoomStaminaCounter();
             }
-            else if (roomData.roomName == "Teaching room" || roomData.roomName == "Teaching room 2" ||
+            else if (roomData.roomName == "Teaching Room" || roomData.roomName == "Teaching Room 2" ||
                 roomData.roomName == "Library")
             {
                 floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<TeachingRoomDataHandler>().ResetRoomCaseTimerCounter();

@@ -88,14 +88,23 @@ public static class GameStart
         throw new MissingMemberException(component.GetType().Name + " has no public " + name + (argument == null ? "()" : "(argument)"));
     }
 
+    /// <summary>
+    /// The object is named, or given as a path from a root object (Floors/2).
+    /// </summary>
     static void Tap(string objectName)
     {
-        GameObject target = EngineHost.LiveObjects().Find(go => go.name == objectName && go.activeInHierarchy);
-        if (target == null) throw new ArgumentException("no active object named " + objectName);
-        EngineHost.Tap();
-        foreach (IPointerClickHandler handler in EngineHost.ComponentsOf(target))
+        string[] path = objectName.Split(new[] { '/' }, 2);
+        GameObject target = EngineHost.LiveObjects().Find(go => go.name == path[0] && go.activeInHierarchy && (path.Length == 1 || go.transform.parent == null));
+        if (target != null && path.Length > 1)
         {
-            handler.OnPointerClick(new PointerEventData());
+            Transform child = target.transform.Find(path[1]);
+            target = child == null ? null : child.gameObject;
+        }
+        if (target == null || !target.activeInHierarchy) throw new ArgumentException("no active object named " + objectName);
+        EngineHost.Tap();
+        foreach (Component component in EngineHost.ComponentsOf(target))
+        {
+            if (component is IPointerClickHandler handler) handler.OnPointerClick(new PointerEventData());
         }
         EngineHost.Frame();
     }
@@ -112,7 +121,7 @@ public static class GameStart
     static object Resolve(string path, out object owner, out FieldInfo field)
     {
         string[] parts = path.Split('.');
-        object current = FindComponent(parts[0]);
+        object current = FindComponentOrObject(parts[0]);
         owner = null;
         field = null;
         for (int i = 1; i < parts.Length; i++)
@@ -125,9 +134,11 @@ public static class GameStart
                 index = int.Parse(part.Substring(bracket + 1, part.Length - bracket - 2));
                 part = part.Substring(0, bracket);
             }
+            if (current == null) throw new ArgumentException(parts[i - 1] + " is null");
             owner = current;
             field = FindField(current.GetType(), part);
-            current = field != null ? field.GetValue(current) : ReadProperty(current, part);
+            Component named = current is GameObject go ? Array.Find(EngineHost.ComponentsOf(go), c => c.GetType().Name == part) : null;
+            current = field != null ? field.GetValue(current) : named != null ? named : ReadProperty(current, part);
             if (index >= 0)
             {
                 current = ((IList)current)[index];
@@ -169,6 +180,20 @@ public static class GameStart
             case bool b: return b.ToString();
             case UnityEngine.Object o: return o.name;
             default: return JsonUtility.ToJson(value, false);
+        }
+    }
+
+    /// <summary>A component of the scene by type name, else a root object by name.</summary>
+    static object FindComponentOrObject(string name)
+    {
+        GameObject root = EngineHost.LiveObjects().Find(go => go.name == name && go.transform.parent == null);
+        try
+        {
+            return FindComponent(name);
+        }
+        catch (ArgumentException) when (root != null)
+        {
+            return root;
         }
     }
 

@@ -69,8 +69,14 @@ public static class Scenes
         receptionFloor.name = "0";
         receptionFloor.transform.SetParent(floors.transform);
         Set(floors.AddComponent<MasterPatientSpawnerHandler>(), "patientSpawnerOnReception", receptionFloor.transform.GetChild(2).GetComponent<PatientSpawnerHandler>());
-        floors.AddComponent<AssignPatientFloorHandler>();
         floors.AddComponent<RoomUpgradeHandler>();
+        Holder(floorBuilderHandler, "roomBuildingHolder");
+        // Walkers leaving reception, delivery men and visitors are kept apart, matched by name.
+        GameObject patientsInTransit = new GameObject("TBDPatients");
+        Set(floors.GetComponent<FloorDataHandler>(), "TBDPatientHolder", patientsInTransit);
+        Set(floors.AddComponent<AssignPatientFloorHandler>(), "TBD", patientsInTransit);
+        Set(floors.GetComponent<FloorDataHandler>(), "TBDDeliveryManHolder", new GameObject("TBDDeliveries"));
+        Set(floors.GetComponent<FloorDataHandler>(), "TBDConsumerHolder", new GameObject("TBDConsumers"));
 
         // The patients' wards beside it, and the one furniture builder both use.
         GameObject wards = new GameObject("Wards");
@@ -83,12 +89,16 @@ public static class Scenes
 
         // Menus that sit on their own canvas, which opening the canvas wakes.
         BuildRoomMenuControlHandler buildRoomMenu = Add<BuildRoomMenuControlHandler>("BuildRoomMenuCanvas", false);
+        Holder(buildRoomMenu, "blueprintSlotHolder");
         Set(floorBuilderHandler, "buildRoomMenuCanvas", buildRoomMenu.gameObject);
         StaffMaintenanceRoomHandler maintenance = Add<StaffMaintenanceRoomHandler>("StaffMaintenanceCanvas", false);
+        Holder(maintenance, "roomSlotHolder");
         BuildWardRoomMenuControlHandler buildWardMenu = Add<BuildWardRoomMenuControlHandler>("BuildWardCanvas", false);
         Set(buildWardMenu, "buildWardCanvas", buildWardMenu.gameObject);
         TapToDisableGamobject hireStaffCanvas = Add<TapToDisableGamobject>("HireStaffCanvas", false);
-        Set(Add<HireStaffAnimationController>(), "hireStaffCanvas", hireStaffCanvas.gameObject);
+        HireStaffAnimationController hireStaffAnimation = Add<HireStaffAnimationController>();
+        Set(hireStaffAnimation, "hireStaffCanvas", hireStaffCanvas.gameObject);
+        Holder(hireStaffAnimation, "staffCardHolder");
 
         OverallMenuControlHandler overallMenu = Add<OverallMenuControlHandler>();
         Set(overallMenu, "staffMaintenanceCanvas", maintenance.gameObject);
@@ -110,16 +120,20 @@ public static class Scenes
         Add<RoomStatusControlHandler>();
         Add<RoomStatusStaffControlHandler>();
         Add<StaffDisplayControlHandler>();
-        Add<PatientSelectionControlHandler>();
-        Add<FloorSelectionMenuHandler>();
-        Add<StaffSelectionControlHandler>();
+        Holder(Add<PatientSelectionControlHandler>(), "patientListHolder");
+        FloorSelectionMenuHandler floorSelection = Add<FloorSelectionMenuHandler>();
+        Holder(floorSelection, "floorSelectionHolder");
+        Set(floorSelection, "floors", floors);
+        Set(floorSelection, "patientWardFloors", wards);
+        SlotHolder(Add<StaffSelectionControlHandler>(), "staffSlotHolder", 60);
         StaffPanelHandler staffPanel = Add<StaffPanelHandler>();
+        SlotHolder(staffPanel, "staffSlotHolder", 60);
         staffPanel.gameObject.AddComponent<StaffPanelRectHandler>();
         // StaffStatusHandler expects StaffDataHandler on the same object.
         StaffStatusHandler staffStatus = Add<StaffStatusHandler>();
         staffStatus.gameObject.AddComponent<StaffDataHandler>();
         Add<StaffPassiveController>();
-        Add<StaffInformationHandler>();
+        Holder(Add<StaffInformationHandler>(), "staffPassiveListHolder");
         Add<BlueprintDataHandler>();
         Add<BlueprintInfoHandler>();
         Add<DebuggerManager>();
@@ -127,8 +141,8 @@ public static class Scenes
         Add<TutorialControlHandler>();
         Add<TutorialAnimationObserver>();
         Add<MilestoneDataHandler>();
-        Add<QuestDataHandler>();
-        Add<SkinsControlHandler>();
+        Holder(Add<QuestDataHandler>(), "acceptedQuestListHolder");
+        Holder(Add<SkinsControlHandler>(), "skinSlotHolder");
         Add<IAPManager>();
         Add<CurrencyManager>();
         Set(Add<SoundManager>(), "BGMTracks", Placeholders<AudioClip>("BGM", 3));
@@ -258,12 +272,22 @@ public static class Scenes
     }
 
     /// <summary>
+    /// A visible object of its own that the code fills with spawned objects or slots.
+    /// </summary>
+    static GameObject Holder(Component owner, string field)
+    {
+        GameObject holder = new GameObject(field);
+        Set(owner, field, holder);
+        return holder;
+    }
+
+    /// <summary>
     /// A holder whose first child holds the slots that the code turns into lists (one per staff,
     /// blueprint or milestone asset).
     /// </summary>
     static GameObject SlotHolder(Component owner, string field, int count)
     {
-        GameObject holder = Child(owner.gameObject, field);
+        GameObject holder = new GameObject(field);
         GameObject slots = Child(holder, "Slots");
         for (int i = 0; i < count; i++) Child(slots, "Slot " + i);
         System.Type type = owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).FieldType;

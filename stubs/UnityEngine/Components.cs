@@ -117,12 +117,17 @@ namespace UnityEngine.UI
         public SpriteState spriteState { get; set; }
     }
 
-    /// <summary>A click from the start invokes onClick.</summary>
-    public class Button : Selectable
+    /// <summary>A tap on the button invokes onClick while it is interactable.</summary>
+    public class Button : Selectable, EventSystems.IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+
+        public void OnPointerClick(EventSystems.PointerEventData eventData)
+        {
+            if (interactable && isActiveAndEnabled) onClick.Invoke();
+        }
     }
 
     public class Slider : Selectable

@@ -47,6 +47,21 @@ public sealed class Play
         return this;
     }
 
+    /// <summary>Picks the room on the floor's build menu and builds it; the building animation finishes.</summary>
+    public string BuildRoom(int floor, string room)
+    {
+        return Run("tap Floors/" + floor, "tap blueprintSlotHolder/" + room, "click BuildRoomMenuControlHandler.BuildRoomButton",
+            "click RoomBuildingAnimObserver.FinishBuilding Finish building room");
+    }
+
+    /// <summary>Hires one staff member of the job with staff tickets and puts them in the floor's left or right slot.</summary>
+    public string HireAndAssign(string jobButton, int floor, string slot)
+    {
+        return Run("click DebuggerManager.Add1000StaffTickets", "click ShopMenuControlHandler." + jobButton, "click ShopMenuControlHandler.Confirm1StaffTicketButton",
+            "wait 1.1", "tap HireStaffCanvas", "tap Floors/" + floor, "click RoomStatusStaffControlHandler." + slot + "StaffSlotButton",
+            "tap staffSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton", "click OverallMenuControlHandler.CloseRoomStatusButton");
+    }
+
     public string Save(string file)
     {
         return File.ReadAllText(Path.Combine(Folder, file));
