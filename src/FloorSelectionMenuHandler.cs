@@ -105,8 +105,9 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     private StaffSpawnerHandler staffSpawnerHandler;
 
     /// <summary>
-    /// Only the MiniHospital path assigns staff. The tutorial finger-tap updates below still run
-    /// for any hospital type, including when the assignment failed or returned early.
+    /// A hospital floor or a ward, by the selected hospital type. The tutorial finger-tap updates
+    /// below still run for any hospital type, including when the assignment failed or returned
+    /// early.
     /// </summary>
     public void YesButton()
     {
@@ -114,6 +115,11 @@ public class FloorSelectionMenuHandler : MonoBehaviour
         if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
         {
             AssignStaffToFloorMiniHospital();
+        }
+        else if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+        {
+            AssignStaffToWardFloor(wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected],
+                staffSaveLoadData.staffData.staff.Find(staff => staff.staffID == StaffIDSelected), FloorDataHandler.currentFloorSelected);
         }
 
         tutorialControlHandler.EnableFingerTapBasedOnMilestoneForRoomBuilt();
@@ -475,6 +481,12 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     {
         GameObject button = floorSelectionHolder.transform.GetChild(i).gameObject;
         button.SetActive(true);
+        // Each floor button gets its listener once, the first time it is shown.
+        if (!floorButtons.Contains(button.GetComponent<Button>()))
+        {
+            floorButtons.Add(button.GetComponent<Button>());
+            button.GetComponent<Button>().onClick.AddListener(() => FloorButtonTaskOnClick(i));
+        }
         List<Floor> floorList = saveLoadData.playerData.floors;
         button.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = floorList[i].room.roomName;
         button.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = i.ToString();
@@ -563,6 +575,16 @@ public class FloorSelectionMenuHandler : MonoBehaviour
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// A floor button selects its hospital floor and asks for confirmation.
+    /// </summary>
+    private void FloorButtonTaskOnClick(int i)
+    {
+        FloorDataHandler.currentFloorSelected = i;
+        FloorDataHandler.currentHospitalTypeSelected = HospitalType.MiniHospital;
+        ActivateConfirmationAndSetPopupText(HospitalType.MiniHospital);
     }
 
     public void ActivateConfirmationAndSetPopupText(HospitalType newHospitalType)

@@ -211,7 +211,7 @@ public class OverallMenuControlHandler : MonoBehaviour
     /// </summary>
     private BottomMenuState bottomMenuState;
     /// <summary>
-    /// Button locks are applied before the library, blueprint and maintenance slots are built. The
+    /// Button locks are applied before the library, blueprint, staff and maintenance slots are built. The
     /// game fader is switched on last, once the rest of the menu setup has run.
     /// </summary>
     private void Start()
@@ -220,6 +220,7 @@ public class OverallMenuControlHandler : MonoBehaviour
         libraryMenuControlHandler.InitiateStaffPageLibrary();
         libraryMenuControlHandler.InitializeMilestonePage();
         buildRoomMenuControlHandler.InitializeBlueprintPanelSlots();
+        staffPanelHandler.InitializeStaffPanelSlots();
 
         staffMaintenanceRoomHandler.InitializeRoomSlots();
 

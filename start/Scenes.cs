@@ -125,13 +125,15 @@ public static class Scenes
         Holder(floorSelection, "floorSelectionHolder");
         Set(floorSelection, "floors", floors);
         Set(floorSelection, "patientWardFloors", wards);
-        SlotHolder(Add<StaffSelectionControlHandler>(), "staffSlotHolder", 60);
+        SlotHolder(Add<StaffSelectionControlHandler>(), "staffSlotHolder", 60, "staffSelectionSlotHolder");
         StaffPanelHandler staffPanel = Add<StaffPanelHandler>();
         SlotHolder(staffPanel, "staffSlotHolder", 60);
         staffPanel.gameObject.AddComponent<StaffPanelRectHandler>();
         // StaffStatusHandler expects StaffDataHandler on the same object.
         StaffStatusHandler staffStatus = Add<StaffStatusHandler>();
         staffStatus.gameObject.AddComponent<StaffDataHandler>();
+        // One passive button per star a staff member can have.
+        Set(staffStatus, "staffPassiveButtons", new System.Collections.Generic.List<GameObject> { new GameObject("Passive 1"), new GameObject("Passive 2"), new GameObject("Passive 3") });
         Add<StaffPassiveController>();
         Holder(Add<StaffInformationHandler>(), "staffPassiveListHolder");
         Add<BlueprintDataHandler>();
@@ -285,9 +287,9 @@ public static class Scenes
     /// A holder whose first child holds the slots that the code turns into lists (one per staff,
     /// blueprint or milestone asset).
     /// </summary>
-    static GameObject SlotHolder(Component owner, string field, int count)
+    static GameObject SlotHolder(Component owner, string field, int count, string name = null)
     {
-        GameObject holder = new GameObject(field);
+        GameObject holder = new GameObject(name ?? field);
         GameObject slots = Child(holder, "Slots");
         for (int i = 0; i < count; i++) Child(slots, "Slot " + i);
         System.Type type = owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).FieldType;

@@ -59,7 +59,7 @@ public sealed class Play
     {
         return Run("click DebuggerManager.Add1000StaffTickets", "click ShopMenuControlHandler." + jobButton, "click ShopMenuControlHandler.Confirm1StaffTicketButton",
             "wait 1.1", "tap HireStaffCanvas", "tap Floors/" + floor, "click RoomStatusStaffControlHandler." + slot + "StaffSlotButton",
-            "tap staffSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton", "click OverallMenuControlHandler.CloseRoomStatusButton");
+            "tap staffSelectionSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton", "click OverallMenuControlHandler.CloseRoomStatusButton");
     }
 
     public string Save(string file)
