@@ -73,10 +73,8 @@ public class CurrencyManager : MonoBehaviour
             int totalIncomeStaffToAdd = Mathf.RoundToInt(totalIncomeMultiplier);
             totalIncomeStaffToAdd += GetStaffMaintainedIncome(floorNumber);
 
-            int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd);
-            // The money is added inside AddMoneyEarnedFromHooman before doubling, so the booster
-            // doubles only the returned value, not the saved balance.
-            totalIncomeEarned *= MultiplyPatients2XIncome(newRoom.roomType, floorNumber);
+            // The booster doubles the money added to the balance as well as the amount returned.
+            int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
             return totalIncomeEarned;
         }
         else //Execution for 1x Staff
@@ -100,8 +98,7 @@ public class CurrencyManager : MonoBehaviour
                         //Add staff maintained income
                         totalIncomeStaffToAdd += GetStaffMaintainedIncome(floorNumber);
 
-                        int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd);
-                        totalIncomeEarned *= MultiplyPatients2XIncome(newRoom.roomType, floorNumber);
+                        int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
                         return totalIncomeEarned;
                     }
                 }
@@ -122,8 +119,7 @@ public class CurrencyManager : MonoBehaviour
                         int totalIncomeStaffToAdd = Mathf.RoundToInt(totalIncomeMultiplier);
                         totalIncomeStaffToAdd += GetStaffMaintainedIncome(floorNumber);
 
-                        int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd);
-                        totalIncomeEarned *= MultiplyPatients2XIncome(newRoom.roomType, floorNumber);
+                        int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
 
                         return totalIncomeEarned;
                     }
@@ -135,11 +131,12 @@ public class CurrencyManager : MonoBehaviour
         return 0;
     }
 
-    private int AddMoneyEarnedFromHooman(int min, int max)
+    private int AddMoneyEarnedFromHooman(int min, int max, int multiplier)
     {
         //Execution for Normal Patients
         int moneyToAdd = UnityEngine.Random.Range(min, max);
         moneyToAdd += saveLoadData.playerData.miniHospitalIncome;
+        moneyToAdd *= multiplier;
         saveLoadData.playerData.money += moneyToAdd;
         UpdateMoneyUIAndSaveGame();
         return moneyToAdd;

@@ -39,6 +39,11 @@ public class FloorDataHandler : MonoBehaviour
     [SerializeField] private GameObject buildFloorPopupCanvas;
     [SerializeField] private TextMeshProUGUI buildFloorPriceText;
 
+    [Header("Visitors")]
+    [SerializeField] private GameObject consumerPrefab;
+    [SerializeField] private SOCacheLoader soCacheLoader;
+    private float consumerEnterHospitalTimer;
+
     /// <summary>
     /// The floors are made before the first Update, so the spawners and movers see every floor. The
     /// reception floor is part of the scene, because the patient spawner refers to it; the rest
@@ -55,6 +60,49 @@ public class FloorDataHandler : MonoBehaviour
             floor.transform.parent = transform;
             rooms.Add(floor);
         }
+        consumerEnterHospitalTimer = variables.consumerEnterHospitalTimeMax;
+    }
+
+    /// <summary>
+    /// Every consumerEnterHospitalTimeMin to Max seconds a visitor comes to a random staffed
+    /// consumer room; it is named after its floor and kept under TBDConsumerHolder.
+    /// </summary>
+    private void Update()
+    {
+        consumerEnterHospitalTimer -= Time.deltaTime;
+        if (consumerEnterHospitalTimer > 0)
+        {
+            return;
+        }
+        consumerEnterHospitalTimer = Random.Range(variables.consumerEnterHospitalTimeMin, variables.consumerEnterHospitalTimeMax);
+
+        List<int> openFloors = new List<int>();
+        List<Floor> floors = saveLoadData.playerData.floors;
+        for (int i = 0; i < floors.Count && i < rooms.Count; i++)
+        {
+            Room room = floors[i].room;
+            if (room.roomType == RoomType.ConsumerRoom && room.isOccupied && (room.staffID[0] != 0 || room.staffID[1] != 0))
+            {
+                openFloors.Add(i);
+            }
+        }
+        if (openFloors.Count == 0)
+        {
+            return;
+        }
+
+        int floorNumber = openFloors[Random.Range(0, openFloors.Count)];
+        Transform spawnPoint = rooms[floorNumber].transform.Find("HoomanSpawnPoint");
+        GameObject consumer = Instantiate(consumerPrefab, new Vector2(spawnPoint.position.x + Random.Range(0f, 2f), spawnPoint.position.y), Quaternion.identity);
+        consumer.name = floorNumber.ToString();
+        consumer.transform.parent = TBDConsumerHolder.transform;
+
+        ConsumerDataHolder consumerDataHolder = consumer.GetComponent<ConsumerDataHolder>();
+        consumerDataHolder.consumerSO = soCacheLoader.patientSOCache[Random.Range(0, soCacheLoader.patientSOCache.Length)];
+        consumerDataHolder.isVIP = Random.Range(0, 100) < variables.chanceToSpawnVIP;
+        ConsumerMovementController consumerMovementController = consumer.GetComponent<ConsumerMovementController>();
+        consumerMovementController.floorNumber = floorNumber;
+        consumerMovementController.roomName = floors[floorNumber].room.roomName;
     }
 
     public GameObject GetConstructionFloorPrefab()

@@ -33,7 +33,7 @@ public class WardFurnitureBuilderHandler : MonoBehaviour
 
     private void SendDeliveryMan(GameObject furniture, Vector2 furniturePlace, GameObject roomGameObject)
     {
-        Transform spawnPoint = FindSpawnPoint(roomGameObject.transform);
+        Transform spawnPoint = roomGameObject.transform.Find("HoomanSpawnPoint");
         GameObject deliveryMan = Instantiate(deliveryManPrefab, spawnPoint.position, Quaternion.identity);
         // Named by floor, so destroying the room finds its deliveries.
         deliveryMan.name = roomGameObject.name;
@@ -48,17 +48,5 @@ public class WardFurnitureBuilderHandler : MonoBehaviour
         delivery.wardSaveLoadData = wardSaveLoadData;
         delivery.deliveryManHolder = floorDataHandler.TBDDeliveryManHolder;
         delivery.SetHopsitalType(roomGameObject.transform.parent.GetComponent<WardDataHandler>() != null ? HospitalType.PatientsWard : HospitalType.MiniHospital);
-    }
-
-    private Transform FindSpawnPoint(Transform room)
-    {
-        for (int i = 0; i < room.childCount; i++)
-        {
-            if (room.GetChild(i).gameObject.tag == "HoomanSpawnPoint")
-            {
-                return room.GetChild(i);
-            }
-        }
-        return room;
     }
 }

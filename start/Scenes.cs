@@ -62,6 +62,7 @@ public static class Scenes
         GameObject floors = new GameObject("Floors");
         GameObject floorPrefab = FloorPrefab(false);
         Set(floors.AddComponent<FloorDataHandler>(), "constructionFloorPrefab", floorPrefab);
+        Set(floors.GetComponent<FloorDataHandler>(), "consumerPrefab", WalkerPrefab("Consumer", typeof(ConsumerDataHolder), typeof(ConsumerMovementController)));
         FloorBuilderHandler floorBuilderHandler = floors.AddComponent<FloorBuilderHandler>();
         Set(floorBuilderHandler, "roomBuildingGO", RoomBuildingPrefab());
         // The reception floor is in the scene, where the patient spawner can refer to it.
@@ -170,6 +171,19 @@ public static class Scenes
 
         // The escalator, its riders and the gem a player can tap on it.
         EscalatorHoomanMaster escalator = Add<EscalatorHoomanMaster>("Escalator");
+        for (int i = 0; i < 2; i++)
+        {
+            // Named by the floor whose escalator they ride; the reset puts them at its foot.
+            GameObject rider = Child(escalator.gameObject, "0");
+            rider.AddComponent<SpriteRenderer>();
+            rider.AddComponent<Collider2D>();
+            rider.AddComponent<EscalatorMovementController>().isUp = i == 0;
+            rider.transform.localPosition = new Vector3(-1.9f, i == 0 ? -3.55f : -1.15f, 0);
+        }
+        GameObject escalatorExit = Child(escalator.gameObject, "EscalatorExitPoint");
+        escalatorExit.tag = "EscalatorExitPoint";
+        escalatorExit.transform.localPosition = new Vector3(-3.1f, -2.35f, 0);
+        escalatorExit.AddComponent<Collider2D>().size = new Vector2(0.1f, 0.1f);
         Add<GemTapHandler>("EscalatorGem");
     }
 
@@ -192,9 +206,11 @@ public static class Scenes
         for (int i = 0; i < 5; i++) Child(stars, "Star " + (i + 1));
         GameObject light = Child(floor, "Light");
         light.AddComponent<SpriteRenderer>();
+        // The spawn point sits on the walkers' path to the exit, at x = -1.
         GameObject spawnPoint = Child(floor, "HoomanSpawnPoint");
         spawnPoint.tag = "HoomanSpawnPoint";
-        spawnPoint.transform.localPosition = new Vector3(-1.4f, -0.3f, 0);
+        spawnPoint.transform.localPosition = new Vector3(-1f - ConstVariable._newFloorXCoord, -0.3f, 0);
+        spawnPoint.AddComponent<Collider2D>().size = new Vector2(0.2f, 1f);
         GameObject leftStaffIcon = Child(floor, "LeftStaffIcon");
         GameObject rightStaffIcon = Child(floor, "RightStaffIcon");
 
@@ -215,6 +231,8 @@ public static class Scenes
         {
             PatientSpawnerHandler patientSpawner = spawners.AddComponent<PatientSpawnerHandler>();
             Set(patientSpawner, "hoomanSpawnPoint", spawnPoint);
+            Set(patientSpawner, "patientPrefab", WalkerPrefab("Patient", typeof(PatientDataHolder)));
+            Set(patientSpawner, "vipTag", Prefab("VIPTag", typeof(SpriteRenderer)));
             Set(patientSpawner, "patientHolder", patients);
             RoomDataHandler room = floor.AddComponent<RoomDataHandler>();
             Set(room, "roomSprite", roomSprite);
@@ -223,6 +241,36 @@ public static class Scenes
             Set(room, "rightStaffIcon", rightStaffIcon);
         }
         return EngineHost.MakeAsset(floor);
+    }
+
+    /// <summary>
+    /// A patient or visitor, with the bonus icons and text box it shows. The icons are dropped
+    /// already faded: their animations are not played here.
+    /// </summary>
+    static GameObject WalkerPrefab(string name, params System.Type[] components)
+    {
+        GameObject walker = Prefab(name, typeof(SpriteRenderer), typeof(Collider2D));
+        foreach (System.Type component in components) walker.AddComponent(component);
+        if (walker.GetComponent<ConsumerMovementController>() != null) walker.GetComponent<ConsumerMovementController>().movementSpeed = 0.3f;
+
+        GameObject moneyIcon = Prefab("MoneyIcon", typeof(SpriteRenderer));
+        Child(Child(moneyIcon, "Canvas"), "Text").AddComponent<TMPro.TextMeshProUGUI>();
+        GameObject textBox = Prefab("TextBox");
+        Child(textBox, "Bubble").AddComponent<SpriteRenderer>();
+        Child(Child(textBox, "Canvas"), "Text").AddComponent<TMPro.TextMeshProUGUI>();
+        PatientDataHolder holder = walker.GetComponent<PatientDataHolder>();
+        Set(holder, "moneyGO", moneyIcon);
+        Set(holder, "staff2Bonus", Prefab("Staff2Bonus", typeof(SpriteRenderer)));
+        Set(holder, "vipBonus", Prefab("VIPBonus", typeof(SpriteRenderer)));
+        Set(holder, "vipCard", Prefab("VIPCardIcon", typeof(SpriteRenderer)));
+        Set(holder, "eventGO", Prefab("EventIcon", typeof(SpriteRenderer)));
+        Set(holder, "textBox", textBox);
+        foreach (string icon in new[] { "moneyGO", "staff2Bonus", "vipBonus", "vipCard", "eventGO" })
+        {
+            GameObject iconPrefab = (GameObject)typeof(PatientDataHolder).GetField(icon, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(holder);
+            iconPrefab.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+        }
+        return walker;
     }
 
     static GameObject StaffPrefab()
@@ -307,7 +355,9 @@ public static class Scenes
 
     static T Set<T>(T component, string field, object value)
     {
-        component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
+        System.Type type = component.GetType();
+        while (type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) == null) type = type.BaseType;
+        type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
         return component;
     }
 }

@@ -48,7 +48,65 @@ namespace UnityEngine
         public Color color { get; set; } = new Color(1, 1, 1, 1);
     }
 
-    public class Collider2D : Behaviour { }
+    /// <summary>A box of this size around the object's position; see Physics2D.</summary>
+    public class Collider2D : Behaviour
+    {
+        public Vector2 size = new Vector2(0.3f, 0.6f);
+
+        internal bool Overlaps(Collider2D other)
+        {
+            Vector3 a = transform.position;
+            Vector3 b = other.transform.position;
+            return System.Math.Abs(a.x - b.x) * 2 < size.x + other.size.x && System.Math.Abs(a.y - b.y) * 2 < size.y + other.size.y;
+        }
+    }
+
+    /// <summary>
+    /// 2D triggers, only what the movers need: colliders whose boxes overlap get OnTriggerEnter2D on
+    /// the first frame and OnTriggerStay2D on the next ones.
+    /// </summary>
+    internal static class Physics2D
+    {
+        static readonly System.Collections.Generic.HashSet<(Collider2D, Collider2D)> touching = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+
+        internal static void Reset()
+        {
+            touching.Clear();
+        }
+
+        internal static void Step(System.Collections.Generic.List<GameObject> live)
+        {
+            System.Collections.Generic.List<Collider2D> colliders = new System.Collections.Generic.List<Collider2D>();
+            foreach (GameObject go in live)
+            {
+                Collider2D c = go.FindComponent(typeof(Collider2D)) as Collider2D;
+                if (c != null && c.isActiveAndEnabled) colliders.Add(c);
+            }
+            System.Collections.Generic.HashSet<(Collider2D, Collider2D)> now = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    if (!colliders[i].Overlaps(colliders[j])) continue;
+                    (Collider2D, Collider2D) pair = (colliders[i], colliders[j]);
+                    now.Add(pair);
+                    string message = touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+                    Send(colliders[i], colliders[j], message);
+                    Send(colliders[j], colliders[i], message);
+                }
+            }
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static void Send(Collider2D to, Collider2D other, string message)
+        {
+            foreach (Component c in EngineHost.ComponentsOf(to.gameObject))
+            {
+                if (c is MonoBehaviour mb && mb.isActiveAndEnabled) EngineHost.Message(mb, message, other);
+            }
+        }
+    }
 
     public static class RectTransformUtility
     {
