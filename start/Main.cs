@@ -59,7 +59,7 @@ public static class GameStart
                 default: Debug.Log("Unknown command: " + line); break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is MissingMemberException)
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is MissingMemberException || e is InvalidCastException)
         {
             Debug.Log("Cannot run '" + line + "': " + e.Message);
         }
@@ -89,12 +89,18 @@ public static class GameStart
     }
 
     /// <summary>
-    /// The object is named, or given as a path from a root object (Floors/2).
+    /// The object is named, given as a path from a root object (Floors/2), or reached through a
+    /// component's fields (EventMenuControlHandler.eventItemPanelSlots[0]).
     /// </summary>
     static void Tap(string objectName)
     {
         string[] path = objectName.Split(new[] { '/' }, 2);
         GameObject target = EngineHost.LiveObjects().Find(go => go.name == path[0] && go.activeInHierarchy && (path.Length == 1 || go.transform.parent == null));
+        if (target == null && objectName.Contains("."))
+        {
+            object resolved = Resolve(objectName, out _, out _);
+            target = resolved is Component c ? c.gameObject : resolved as GameObject;
+        }
         if (target != null && path.Length > 1)
         {
             Transform child = target.transform.Find(path[1]);
@@ -112,9 +118,15 @@ public static class GameStart
     static void Set(string path, string value)
     {
         object current = Resolve(path, out object owner, out FieldInfo field);
+        if (current is GameObject go) current = (object)Array.Find(EngineHost.ComponentsOf(go), c => c is TMP_Text) ?? go.GetComponent<TMP_InputField>();
         if (current is TMP_Text text) text.text = value;
         else if (current is TMP_InputField input) input.text = value;
-        else field.SetValue(owner, Convert(value, field.FieldType));
+        else if (field != null) field.SetValue(owner, Convert(value, field.FieldType));
+        else
+        {
+            PropertyInfo property = owner.GetType().GetProperty(path.Substring(path.LastIndexOf('.') + 1));
+            property.SetValue(owner, Convert(value, property.PropertyType));
+        }
     }
 
     /// <summary>Component.field[.field or [index]]...: the value, with the object and field that hold it.</summary>

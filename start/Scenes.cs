@@ -104,7 +104,7 @@ public static class Scenes
         OverallMenuControlHandler overallMenu = Add<OverallMenuControlHandler>();
         Set(overallMenu, "staffMaintenanceCanvas", maintenance.gameObject);
         Add<TopMenuControlHandler>();
-        Add<EventMenuControlHandler>();
+        Holder(Add<EventMenuControlHandler>(), "eventItemsSlotPanel", 8);
         Add<ShopMenuControlHandler>();
         LibraryMenuControlHandler library = Add<LibraryMenuControlHandler>();
         SlotHolder(library, "allStaffPage", 10);
@@ -324,9 +324,10 @@ public static class Scenes
     /// <summary>
     /// A visible object of its own that the code fills with spawned objects or slots.
     /// </summary>
-    static GameObject Holder(Component owner, string field)
+    static GameObject Holder(Component owner, string field, int slots = 0)
     {
         GameObject holder = new GameObject(field);
+        for (int i = 0; i < slots; i++) Child(holder, "Slot " + i);
         Set(owner, field, holder);
         return holder;
     }

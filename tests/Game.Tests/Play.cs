@@ -27,6 +27,8 @@ public sealed class Play
     /// <summary>Starts the game again on the same data folder.</summary>
     public void Boot()
     {
+        // A new process starts without a store connection; the game keeps it in statics.
+        typeof(IAPManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         EngineHost.Out = output;
         GameStart.Boot(Folder);
     }

@@ -1,0 +1,204 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class MenuTests
+{
+    static PlayerData Player()
+    {
+        return Object.FindObjectOfType<SaveLoadData>().playerData;
+    }
+
+    [Fact]
+    public void BottomPagesOpenOneAtATimeAndCloseAll()
+    {
+        Play play = new Play().ToGame();
+        Assert.Equal("True", play.Run("click OverallMenuControlHandler.OpenOrCloseTowerCanvasButton", "show OverallMenuControlHandler.towerPageCanvas"));
+        Assert.Equal(BottomMenuState.Tower, Object.FindObjectOfType<OverallMenuControlHandler>().GetBottomMenuState());
+        Assert.Equal("False\nTrue", play.Run("click OverallMenuControlHandler.OpenLibraryCanvasButton", "show OverallMenuControlHandler.towerPageCanvas",
+            "show OverallMenuControlHandler.libraryPageCanvas").Replace("\r", ""));
+        Assert.True(BitBenderGames.TouchInputController.isInMenu);
+        // Opening the shop is the "Shopping Spree" milestone, once.
+        play.Run("click OverallMenuControlHandler.OpenShopCanvasButton", "click OverallMenuControlHandler.OpenShopCanvasButton", "click OverallMenuControlHandler.OpenShopCanvasButton");
+        Assert.Equal(50, Player().gem);
+        Assert.Equal("False", play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "show OverallMenuControlHandler.shopPageCanvas"));
+        Assert.Equal(BottomMenuState.None, Object.FindObjectOfType<OverallMenuControlHandler>().GetBottomMenuState());
+        Assert.False(BitBenderGames.TouchInputController.isInMenu);
+        Assert.Equal("True", play.Run("click OverallMenuControlHandler.OpenOrCloseLiftCanvasButton", "show FloorLiftHandler.liftMenuCanvas"));
+    }
+
+    [Fact]
+    public void TowerStatisticsCountRoomsAndCash()
+    {
+        Play play = new Play().ToGame();
+        play.BuildRoom(0, "Reception");
+        string stats = play.Run("click OverallMenuControlHandler.OpenOrCloseTowerCanvasButton", "show MiniHospitalStatsControlHandler.medicalFacility", "show MiniHospitalStatsControlHandler.totalFloors");
+        Assert.Equal("Medical: 1\nTotal floors: 3", stats.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void TopBarShortcutsWaitForTheTutorial()
+    {
+        Play play = new Play().ToGame();
+        Assert.Equal("Please complete the tutorial.", play.Run("click TopMenuControlHandler.OpenMoneyShopShortcutButton", "show PopupCanvasManager.popupErrorBoxText"));
+        Object.FindObjectOfType<MilestoneSaveLoadData>().milestoneData.isAtFinalSpeechBasicTutorial = true;
+        Assert.Equal("True", play.Run("click TopMenuControlHandler.OpenGemShopShortcutButton", "show OverallMenuControlHandler.shopPageCanvas"));
+        Assert.Equal("True", play.Run("click TopMenuControlHandler.OpenFameCanvasButton", "show TopMenuControlHandler.fameTooltipCanvas"));
+        Player().patientBoosterCounter = 3;
+        Assert.Equal("3", play.Run("click TopMenuControlHandler.EnableOrDisablePatientBoosterCanvas", "show TopMenuControlHandler.patients2XCounterText"));
+    }
+
+    [Fact]
+    public void ShopTabsMarkTheFirstVisit()
+    {
+        Play play = new Play().ToGame();
+        play.Run("click OverallMenuControlHandler.OpenShopCanvasButton", "click ShopMenuControlHandler.StaffTabButton", "click ShopMenuControlHandler.BlueprintTabButton");
+        Assert.Contains("\"isStaffShopVisited\": true", play.Save("Milestone.json"));
+        Assert.Contains("\"isBlueprintShopVisited\": true", play.Save("Milestone.json"));
+        // The skins tab has a slot per skin asset.
+        Assert.Equal("Classic Escalator", play.Run("show skinSlotHolder.transform.children[0].name"));
+    }
+
+    [Fact]
+    public void GemsBuyMoneyAndVipCardsBuyDeals()
+    {
+        Play play = new Play().ToGame();
+        Assert.Equal("Not enough gem to purchase money.", play.Run("click ShopMenuControlHandler.ConfirmPurchase5kMoney", "show PopupCanvasManager.popupErrorBoxText"));
+        Assert.Equal("Not enough VIP card(s)", play.Run("click ShopMenuControlHandler.ConfirmPurchase500MoneyVIPCard", "show PopupCanvasManager.popupErrorBoxText"));
+        play.Run("click DebuggerManager.Add100KGems", "click DebuggerManager.AddVIPCard",
+            "click ShopMenuControlHandler.Purchase5KMoneyButton", "click ShopMenuControlHandler.ConfirmPurchase5kMoney",
+            "click ShopMenuControlHandler.Purchase500MoneyVIPCardButton", "click ShopMenuControlHandler.ConfirmPurchase500MoneyVIPCard");
+        Assert.Equal(5000 + 500, Player().money);
+        Assert.Equal(100000 - 50, Player().gem);
+        Assert.Equal(100000 - 1, Player().vipCard);
+    }
+
+    [Fact]
+    public void DailyDealGivesGuardsAndSecurityBlueprints()
+    {
+        Play play = new Play().ToGame();
+        play.Run("click ShopMenuControlHandler.DailyDealButton", "click ShopMenuControlHandler.ConfirmDailyDeal");
+        Assert.Equal(2, Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff.FindAll(s => s.jobTitle == JobTitle.Securities).Count);
+        Assert.Equal(15, Player().roomBlueprint.Find(b => b.blueprintName == "Security Room").blueprintAmount);
+    }
+
+    [Fact]
+    public void BlueprintsAreBoughtAndUnlockTheirCollectionEntries()
+    {
+        Play play = new Play().ToGame();
+        Assert.Equal("Not enough money to purchase a blueprint!", play.Run("click ShopMenuControlHandler.Buy1BlueprintMoneyButton", "show PopupCanvasManager.popupErrorBoxText"));
+        Assert.Equal("Not enough tickets to purchase a blueprint!", play.Run("click ShopMenuControlHandler.Buy1UtilityRoomTicketButton", "show PopupCanvasManager.popupErrorBoxText"));
+        play.Run("click DebuggerManager.Add10MButton", "click DebuggerManager.Add100KGems", "click DebuggerManager.Add1000BlueprintTickets",
+            "click ShopMenuControlHandler.Buy1BlueprintMoneyButton", "click BlueprintDataHandler.Confirm1BlueprintMoneyButton",
+            "click ShopMenuControlHandler.Buy1BlueprintGemButton", "click BlueprintDataHandler.Confirm100GemsBlueprintButton",
+            "click ShopMenuControlHandler.Buy9BlueprintButton", "click ShopMenuControlHandler.Confirm9BlueprintGemsButton",
+            "click ShopMenuControlHandler.Buy1UtilityRoomTicketButton", "click BlueprintDataHandler.Confirm1BlueprintTicketButton");
+        Assert.Equal(10000000 - 10000, Player().money);
+        Assert.Equal(100000 - 100 - 1000, Player().gem);
+        Assert.Equal(1000 - 5, Player().blueprintTicket);
+        int owned = 0;
+        for (int i = 1; i < Player().roomBlueprint.Count; i++) owned += Player().roomBlueprint[i].blueprintAmount;
+        Assert.Equal(1 + 1 + 9 + 1, owned);
+        BlueprintCollectionData collection = JsonUtility.FromJson<BlueprintCollectionJsonWrapper>(play.Save("BlueprintCollection.json")).blueprintCollectionData;
+        Assert.All(Player().roomBlueprint.FindAll(b => b.blueprintAmount > 0), b => Assert.True(collection.blueprintCollections.Find(c => c.blueprintName == b.blueprintName).isUnlocked));
+    }
+
+    [Fact]
+    public void InAppPurchasesAnswerUnpaidUntilTheStorePays()
+    {
+        Play play = new Play().ToGame();
+        // Offline the purchase stops before the store.
+        Assert.Equal("Please check your connection.", play.Run("click ShopMenuControlHandler.Purchase100GemsButton", "click ShopMenuControlHandler.ConfirmPurchase100Gems", "show PopupCanvasManager.popupErrorBoxText"));
+        Assert.Equal(0, Player().gem);
+        // The store stand-in pays only when a test says so; then the grant happens.
+        Assert.Equal(PurchaseProcessingResult.Complete, StandInStore.Current.PayForTest(IAPManager.PRODUCT_100Gems));
+        Assert.Equal(100, Player().gem);
+        StandInStore.Current.PayForTest(IAPManager.PRODUCT_COMBOPACK);
+        Assert.Equal(300, Player().patientBoosterCounter);
+        Assert.Equal(300, Player().marketingBoosterCounter);
+        Assert.Equal("Combo Pack Purchased", play.Run("show PopupCanvasManager.infoMessageText"));
+    }
+
+    [Fact]
+    public void EventShopSellsItemsForCandy()
+    {
+        Play play = new Play().ToGame();
+        Assert.Equal("Not enough candies", play.Run("tap EventMenuControlHandler.eventItemPanelSlots[0]", "show PopupCanvasManager.popupErrorBoxText"));
+        Object.FindObjectOfType<EventSaveLoadData>().eventData.eventCurrency = 12;
+        play.Run("tap EventMenuControlHandler.eventItemPanelSlots[0]", "click EventMenuControlHandler.ConfirmExchangeEventItem");
+        EventData events = Object.FindObjectOfType<EventSaveLoadData>().eventData;
+        Assert.Equal(2, events.eventCurrency);
+        Assert.Equal(7, events.eventItems[0].itemQuantity);
+        Assert.Equal(100, Player().gem);
+        Assert.Equal("100 Gems", play.Run("show PopupCanvasManager.currencyReceivedText"));
+        events.eventItems[7].itemQuantity = 0;
+        Assert.Equal("Item out of stock", play.Run("tap EventMenuControlHandler.eventItemPanelSlots[7]", "show PopupCanvasManager.popupErrorText"));
+
+        bool notifying = events.enableEventNotification;
+        play.Run("click EventMenuControlHandler.EnableOrDisableEventBannerNotifButton");
+        Assert.Equal(!notifying, JsonUtility.FromJson<EventJsonWrapper>(play.Save("Event.json")).eventData.enableEventNotification);
+    }
+
+    [Fact]
+    public void LibrarySellsBlueprintsForTickets()
+    {
+        Play play = new Play().ToGame();
+        play.Run("click DebuggerManager.Add100Blueprints", "click OverallMenuControlHandler.OpenLibraryCanvasButton", "click LibraryMenuControlHandler.BlueprintTabButton",
+            "tap blueprintHolder/Slots/XRay Room", "click LibraryMenuControlHandler.OpenSellBlueprintButton", "click LibraryMenuControlHandler.RightSellBlueprintButton",
+            "click LibraryMenuControlHandler.ConfirmSellBlueprintButton");
+        Assert.Equal(98, Player().roomBlueprint.Find(b => b.blueprintName == "XRay Room").blueprintAmount);
+        // Silver blueprints sell for two tickets each.
+        Assert.Equal(4, Player().blueprintTicket);
+        Assert.Equal("4 blueprint tickets", play.Run("show PopupCanvasManager.currencyReceivedText"));
+        Assert.Equal("XRay Room", play.Run("click LibraryMenuControlHandler.OpenBlueprintInfoButton", "show BlueprintInfoHandler.roomName"));
+    }
+
+    [Fact]
+    public void LibraryShowsStaffAndMilestones()
+    {
+        Play play = new Play().ToGame();
+        play.Run("click DebuggerManager.Add1000StaffTickets", "click ShopMenuControlHandler.Buy1SurgeonTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton");
+        string surgeon = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff[0].staffName;
+        play.Run("click OverallMenuControlHandler.OpenLibraryCanvasButton");
+        // Hired staff show in full colour on the staff page, the rest greyed.
+        Transform panels = EngineHost.LiveObjects().Find(go => go.name == "allStaffPage").transform.GetChild(0);
+        Assert.Equal(1f, panels.Find(surgeon).GetChild(0).GetComponent<UnityEngine.UI.Image>().color.r);
+        Assert.Equal(0.4f, panels.Find(surgeon == "Cole" ? "Dana" : "Cole").GetChild(0).GetComponent<UnityEngine.UI.Image>().color.r, 3);
+        // Milestone slots carry their milestone's name; an achieved one shows its reward line.
+        play.Run("click OverallMenuControlHandler.OpenShopCanvasButton", "click OverallMenuControlHandler.OpenLibraryCanvasButton", "click LibraryMenuControlHandler.MilestoneTabButton");
+        Assert.Equal("Shopping Spree", play.Run("show LibraryMenuControlHandler.milestonePanelSlots[1].name"));
+    }
+
+    [Fact]
+    public void SettingsMailAndServicesAnswer()
+    {
+        Play play = new Play().ToGame();
+        play.Run("click SystemMenuControlHandler.SettingsButton", "set SystemMenuControlHandler.bgmSlider.value 0.25", "click SystemMenuControlHandler.CloseSettingsCanvasButton");
+        Assert.Equal(0.25f, Player().bgmVolume);
+        Assert.Equal("0.25", play.Run("show SoundManager.BGMPlayer.volume"));
+        play.Run("click SystemMenuControlHandler.OpenMailCanvasButton", "click SystemMenuControlHandler.ToggleMailNotificationButton");
+        Assert.Contains("\"mailNotification\": false", play.Save("PlayerData.json"));
+        Assert.Equal(MailMenuState.Mail, Object.FindObjectOfType<MailControlHandler>().GetMailMenuState());
+        Assert.Equal("Service not available", play.Run("click SystemMenuControlHandler.OpenLeaderboardCanvasButton", "show PopupCanvasManager.popupErrorBoxText"));
+        Assert.Equal("True", play.Run("click SystemMenuControlHandler.QuestGuide", "show TutorialControlHandler.questTutorialCanvas"));
+    }
+
+    [Fact]
+    public void TheDebuggerNeedsItsPassword()
+    {
+        Play play = new Play().ToGame();
+        Assert.Equal("Access denied", play.Run("set SystemMenuControlHandler.passwordInputField wrong", "click SystemMenuControlHandler.ConfirmDebuggerPasswordButton", "show PopupCanvasManager.popupErrorBoxText"));
+        Assert.Equal("$10,000,000 added!", play.Run("click DebuggerManager.Add10MButton", "show PopupCanvasManager.debuggerMessageText"));
+        Assert.Equal(10000000, Player().money);
+    }
+
+    [Fact]
+    public void FinalTutorialSpeechHandsOverToTheMailTutorial()
+    {
+        Play play = new Play().ToGame();
+        play.Run("click TutorialAnimationObserver.TutorialAlertObserver Final basic tutorial speech done");
+        Assert.Equal("ShopButtonJump\nTrue\nFalse", play.Run("show TutorialAnimationObserver.shopButtonAnim.lastTrigger", "show TutorialControlHandler.mailTutorialCanvas",
+            "show TutorialAnimationObserver.gameObject.activeSelf").Replace("\r", ""));
+        Assert.Equal("False", play.Run("click BetaTestControlHandler.CloseBetaLetterCanvasButton", "show BetaTestControlHandler.betaLetterCanvas"));
+    }
+}
