@@ -10,9 +10,19 @@ public class RoomUpgradeHandler : MonoBehaviour
     [SerializeField] private SaveLoadData saveLoadData;
     [SerializeField] private FloorDataHandler floorDataHandler;
     [SerializeField] private WardFurnitureBuilderHandler furnitureBuilderHandler;
+    [SerializeField] private WardRoomUpgradeHandler wardRoomUpgradeHandler;
 
+    /// <summary>
+    /// A ward selected in the room status is upgraded by its own handler.
+    /// </summary>
     public void UpgradeRoomLevel()
     {
+        if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+        {
+            wardRoomUpgradeHandler.UpgradeRoomLevel();
+            return;
+        }
+
         Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
         int newRank = room.rank + 1;
 

@@ -83,11 +83,15 @@ public class SaveLoadData : MonoBehaviour
         LoopThroughBlueprintResourceAndAddToPlayerData(RoomType.UtilityRoom, RoomRarity.Bronze);
         LoopThroughBlueprintResourceAndAddToPlayerData(RoomType.UtilityRoom, RoomRarity.Silver);
         LoopThroughBlueprintResourceAndAddToPlayerData(RoomType.UtilityRoom, RoomRarity.Gold);
+
+        LoopThroughBlueprintResourceAndAddToPlayerData(RoomType.WardRoom, RoomRarity.Bronze);
+        LoopThroughBlueprintResourceAndAddToPlayerData(RoomType.WardRoom, RoomRarity.Silver);
+        LoopThroughBlueprintResourceAndAddToPlayerData(RoomType.WardRoom, RoomRarity.Gold);
     }
 
     private void LoopThroughBlueprintResourceAndAddToPlayerData(RoomType newRoomType, RoomRarity newRoomRarity)
     {
-        // Loads every room asset on each call, for nine calls on a new save.
+        // Loads every room asset on each call, for twelve calls on a new save.
         RoomSO[] myArray = Resources.LoadAll<RoomSO>(ConstVariable._scriptableObjectPathForRoom);
 
         for (int index = 0; index < myArray.Length; index++)

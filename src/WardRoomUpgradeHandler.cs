@@ -26,8 +26,9 @@ public class WardRoomUpgradeHandler : MonoBehaviour
     {
         int roomLevelFromSaveFile = IncreaseOneRoomLevel();
 
-        // Rank maps to furniture slot: 2 places First, 3 Second, 4 Third, 5 Fourth. Any other
-        // result, such as 1 or 6, changes nothing and is not saved, so rank stays capped at 5.
+        // Rank maps to furniture slot: 2 places First, 3 Second, 4 Third; a ward has three slots, so
+        // rank 5 places none. Any other result, such as 1 or 6, changes nothing and is not saved,
+        // so rank stays capped at 5.
         switch (roomLevelFromSaveFile)
         {
             case 2:
@@ -43,7 +44,7 @@ public class WardRoomUpgradeHandler : MonoBehaviour
                 break;
 
             case 5:
-                BuildFurnitureAndUpgradeRoomRank(FurniturePosition.Fourth, roomLevelFromSaveFile);
+                BuildFurnitureAndUpgradeRoomRank(FurniturePosition.None, roomLevelFromSaveFile);
                 break;
 
             default:
@@ -53,8 +54,7 @@ public class WardRoomUpgradeHandler : MonoBehaviour
 
     private void BuildFurnitureAndUpgradeRoomRank(FurniturePosition newFurniturePosition, int newRoomRank)
     {
-        // None is skipped so a rank change can be saved without placing furniture; the switch
-        // above never passes None.
+        // None is skipped so a rank change can be saved without placing furniture, as at rank 5.
         if(newFurniturePosition != FurniturePosition.None)
         {
             BuildFurniture(newFurniturePosition);

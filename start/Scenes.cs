@@ -159,7 +159,9 @@ public static class Scenes
         Add<ScreenResolutionHandler>();
         Add<TouchScreenClickController>();
         Add<ReceptionFingerTapHandler>();
-        Add<AdmittedPatientDataHandler>();
+        GameObject inPatient = Prefab("InPatient", typeof(SpriteRenderer), typeof(AdmittedPatientDataHolder));
+        Child(inPatient, "Shadow").AddComponent<SpriteRenderer>();
+        Set(Add<AdmittedPatientDataHandler>(), "patientPrefab", inPatient);
 
         // The lift, its animation events and the stretcher patients it carries.
         FloorLiftHandler lift = Add<FloorLiftHandler>();
@@ -293,7 +295,8 @@ public static class Scenes
         GameObject box = Prefab("DeliveryBox", typeof(SpriteRenderer), typeof(DeliveryBoxHandler));
         box.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         GameObject deliveryMan = Prefab("DeliveryMan", typeof(SpriteRenderer), typeof(Animator), typeof(DeliveryManMovementController));
-        Set(deliveryMan.GetComponent<DeliveryManMovementController>(), "movementSpeed", 1.5f);
+        // Slow enough that one frame's step (speed / 60) never jumps the 0.01 drop window.
+        Set(deliveryMan.GetComponent<DeliveryManMovementController>(), "movementSpeed", 0.5f);
         Set(deliveryMan.GetComponent<DeliveryManMovementController>(), "deliveryBox", box);
         return deliveryMan;
     }

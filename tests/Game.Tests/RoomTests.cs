@@ -101,7 +101,7 @@ public class RoomTests
 
         // The delivery man carries the box to the furniture, which then appears.
         Assert.Equal("1", play.Run("show TBDDeliveries.transform.childCount"));
-        play.Run("wait 3");
+        play.Run("wait 8");
         Assert.Equal("0\nSpawnFurniture", play.Run("show TBDDeliveries.transform.childCount", "show FloorDataHandler.rooms[1].transform.children[1].transform.children[0].gameObject.Animator.lastTrigger").Replace("\r", ""));
     }
 

@@ -50,10 +50,11 @@ public class StartTests
         Assert.Equal(10000, data.floorPrice);
         Assert.Equal("Reception", data.roomBlueprint[0].blueprintName);
         Assert.Equal(3, data.roomBlueprint[0].blueprintAmount);
-        // Every non-ward room asset once, grouped by type and then rarity.
-        Assert.Equal(16, data.roomBlueprint.Count);
+        // Every room asset once, grouped by type and then rarity, the wards included.
+        Assert.Equal(18, data.roomBlueprint.Count);
         Assert.Contains(data.roomBlueprint, b => b.blueprintName == "Mammogram Room" && b.costToBuild == 5);
-        Assert.DoesNotContain(data.roomBlueprint, b => b.roomType == RoomType.WardRoom);
+        Assert.Equal(RoomType.WardRoom, data.roomBlueprint[17].roomType);
+        Assert.Contains(data.roomBlueprint, b => b.blueprintName == "Male Ward");
 
         System.IO.File.WriteAllText(System.IO.Path.Combine(play.Folder, "PlayerData.json"), play.Save("PlayerData.json").Replace("\"money\": 0", "\"money\": 4321"));
         play.Boot();
