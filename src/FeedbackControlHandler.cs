@@ -17,6 +17,13 @@ public class FeedbackControlHandler : MonoBehaviour
     [SerializeField]
     private GameObject mailSentCanvas;
 
+    [Header("Mail server")]
+    [SerializeField]
+    private string smtpHost = "smtp.gmail.com";
+
+    [SerializeField]
+    private int smtpPort = 587;
+
     /// <summary>
     /// Shows the sent confirmation before sending. SendAsync returns at once, so the canvas never
     /// reflects whether delivery worked.
@@ -37,9 +44,9 @@ public class FeedbackControlHandler : MonoBehaviour
         // You can modify the email id in below code.
         mail.To.Add("feedback@studio.example");
 
-        SmtpClient smtpServer = new SmtpClient("smtp.gmail.com")
+        SmtpClient smtpServer = new SmtpClient(smtpHost)
         {
-            Port = 587,
+            Port = smtpPort,
             Credentials = new NetworkCredential("feedback@studio.example", "SMTP_PASSWORD_PLACEHOLDER"),
             EnableSsl = true,
         };
