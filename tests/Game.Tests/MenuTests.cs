@@ -28,6 +28,15 @@ public class MenuTests
     }
 
     [Fact]
+    public void QuestPageListsTheQuestsRoomsHold()
+    {
+        Play play = new Play().ToGame();
+        Player().floors[1].room.questID[0] = 1;
+        Assert.Equal("Hot Meal - floor 1", play.Run("click OverallMenuControlHandler.OpenQuestCanvasButton", "show acceptedQuestListHolder.transform.children[0].gameObject.TextMeshProUGUI.text"));
+        Assert.Equal("True", play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "show QuestDataHandler.questNotificationIcon"));
+    }
+
+    [Fact]
     public void TowerStatisticsCountRoomsAndCash()
     {
         Play play = new Play().ToGame();
