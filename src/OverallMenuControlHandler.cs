@@ -211,8 +211,8 @@ public class OverallMenuControlHandler : MonoBehaviour
     /// </summary>
     private BottomMenuState bottomMenuState;
     /// <summary>
-    /// Button locks are applied before the library, blueprint, staff and maintenance slots are built. The
-    /// game fader is switched on last, once the rest of the menu setup has run.
+    /// Button locks are applied before the library, blueprint, staff and maintenance slots are
+    /// built. The game fader is switched on last, once the rest of the menu setup has run.
     /// </summary>
     private void Start()
     {
