@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The lift page and the lift: a waiting stretcher patient is sent to the floor the player picks.
-/// The lift closes, moves to that floor and opens; the animation events come back through
-/// AnimationObserver.
+/// The lift opens for the stretcher, closes and moves to that floor, opens to let it out and
+/// closes again; the animation events come back through AnimationObserver.
 /// </summary>
 public class FloorLiftHandler : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class FloorLiftHandler : MonoBehaviour
     [SerializeField] private MasterLiftPatientSpawnerHandler masterLiftPatientSpawnerHandler;
     [SerializeField] private SoundManager soundManager;
     [SerializeField] private PopupCanvasManager popupCanvasManager;
+    [SerializeField] private OverallMenuControlHandler overallMenuControlHandler;
     [SerializeField] private GameObject lift;
     [SerializeField] private GameObject liftMenuCanvas;
     [SerializeField] private TextMeshProUGUI liftStatusText;
@@ -35,10 +36,11 @@ public class FloorLiftHandler : MonoBehaviour
     public void TurnOffLiftMenuAfterTaskDone()
     {
         liftMenuCanvas.SetActive(false);
+        overallMenuControlHandler.ResetLiftButtonAnimation();
     }
 
     /// <summary>
-    /// Sends the waiting patient to a floor; the lift closes and its close event moves it.
+    /// Sends the waiting patient to a floor; the lift opens for the stretcher.
     /// </summary>
     public void SendLiftToFloorButton(int floorNumber)
     {
@@ -53,6 +55,15 @@ public class FloorLiftHandler : MonoBehaviour
         hasPatient = true;
         targetFloor = floorNumber;
         floorText.text = floorNumber.ToString();
+        lift.GetComponent<Animator>().enabled = true;
+        lift.GetComponent<Animator>().SetTrigger("LiftOpen");
+    }
+
+    /// <summary>
+    /// Once the stretcher has faded in or out; the close event moves or resets the lift.
+    /// </summary>
+    public void CloseLift()
+    {
         lift.GetComponent<Animator>().enabled = true;
         lift.GetComponent<Animator>().SetTrigger("LiftClose");
     }

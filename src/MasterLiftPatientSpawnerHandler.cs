@@ -3,11 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// Brings a patient on a paramedic stretcher to the lift every liftPatientSeconds while none is
-/// waiting, and fades the stretcher in and out for the lift.
+/// waiting, and fades the stretcher in and out for the lift, which closes after each fade.
 /// </summary>
 public class MasterLiftPatientSpawnerHandler : MonoBehaviour
 {
     [SerializeField] private SOCacheLoader soCacheLoader;
+    [SerializeField] private FloorLiftHandler floorLiftHandler;
     [SerializeField] private SpriteRenderer paramedicStretcher;
     [SerializeField] private float liftPatientSeconds = 60f;
 
@@ -49,5 +50,6 @@ public class MasterLiftPatientSpawnerHandler : MonoBehaviour
             yield return null;
         }
         paramedicStretcher.color = new Color(1, 1, 1, aValue);
+        floorLiftHandler.CloseLift();
     }
 }

@@ -14,6 +14,7 @@ using UnityEngine.UI;
 ///   click Component.Method [argument]   a UI button or an animation event
 ///   tap GameObjectName                  a tap on a world object (OnPointerClick)
 ///   set Component.field value           typing into a text field, or a serialized setting
+///   scroll amount                       the mouse wheel, for one frame
 ///   show Component.field                prints a field: a text, an object's active state, a value
 ///   wait seconds                        runs frames, 60 a second
 /// Saves go under GAME_DATA (default ./save); GAME_SEED seeds Random.
@@ -55,6 +56,10 @@ public static class GameStart
                 case "tap": Tap(line.Substring(4).Trim()); break;
                 case "set": Set(parts[1], argument ?? ""); break;
                 case "show": Debug.Log(Show(Resolve(parts[1], out _, out _))); break;
+                case "scroll":
+                    EngineHost.Scroll(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                    EngineHost.Frame();
+                    break;
                 case "wait": Wait(float.Parse(parts[1], CultureInfo.InvariantCulture)); break;
                 default: Debug.Log("Unknown command: " + line); break;
             }

@@ -103,15 +103,17 @@ public static class Scenes
 
         OverallMenuControlHandler overallMenu = Add<OverallMenuControlHandler>();
         Set(overallMenu, "staffMaintenanceCanvas", maintenance.gameObject);
-        Add<TopMenuControlHandler>();
+        TopMenuControlHandler topMenu = Add<TopMenuControlHandler>();
         Holder(Add<EventMenuControlHandler>(), "eventItemsSlotPanel", 8);
-        Add<ShopMenuControlHandler>();
+        ShopMenuControlHandler shop = Add<ShopMenuControlHandler>();
+        Set(shop, "staffObtainedCanvas", hireStaffCanvas.gameObject);
         LibraryMenuControlHandler library = Add<LibraryMenuControlHandler>();
         SlotHolder(library, "allStaffPage", 10);
         SlotHolder(library, "blueprintHolder", 18);
         SlotHolder(library, "milestoneHolder", 4);
         SystemMenuControlHandler systemMenu = Add<SystemMenuControlHandler>();
         MailControlHandler mail = Add<MailControlHandler>();
+        Shared(Hidden("MailButton"), (overallMenu, "mailNotification"), (mail, "mailButton"));
         GameObject mailCanvas = new GameObject("MailCanvas");
         mailCanvas.SetActive(false);
         Set(systemMenu, "mailCanvas", mailCanvas);
@@ -137,21 +139,35 @@ public static class Scenes
         Set(staffStatus, "staffPassiveButtons", new System.Collections.Generic.List<GameObject> { new GameObject("Passive 1"), new GameObject("Passive 2"), new GameObject("Passive 3") });
         Add<StaffPassiveController>();
         Holder(Add<StaffInformationHandler>(), "staffPassiveListHolder");
-        Add<BlueprintDataHandler>();
-        Add<BlueprintInfoHandler>();
+        BlueprintDataHandler blueprintData = Add<BlueprintDataHandler>();
+        Shared(Hidden("BlueprintMoneyConfirmationCanvas"), (shop, "blueprintPopupConfirmationCanvas"), (blueprintData, "blueprintMoneyConfirmationCanvas"));
+        Shared(Hidden("BlueprintGemsConfirmationCanvas"), (shop, "blueprint500GemsPopupConfirmationCanvas"), (blueprintData, "blueprint250GemsConfirmationCanvas"));
+        Shared(Hidden("BlueprintTicketConfirmationCanvas"), (shop, "blueprintTicketPopupConfirmationCanvas"), (blueprintData, "blueprintTicketConfirmationCanvas"));
+        Shared(Hidden("Blueprint9ReceivedCanvas"), (shop, "blueprint9ObtainedCanvas"), (blueprintData, "blueprint9ReceivedCanvas"));
+        // The income and fame tables: one row a rank.
+        BlueprintInfoHandler blueprintInfo = Add<BlueprintInfoHandler>();
+        Holder(blueprintInfo, "knowledgeList", 5);
+        Holder(blueprintInfo, "fameList", 5);
         Add<DebuggerManager>();
         Add<PopupCanvasManager>();
         Add<TutorialControlHandler>();
         Add<TutorialAnimationObserver>();
         Add<MilestoneDataHandler>();
-        Holder(Add<QuestDataHandler>(), "acceptedQuestListHolder");
+        QuestDataHandler quest = Add<QuestDataHandler>();
+        Holder(quest, "acceptedQuestListHolder");
+        UnityEngine.UI.Image questBadge = new GameObject("QuestButtonNotificationIcon").AddComponent<UnityEngine.UI.Image>();
+        Set(overallMenu, "questButtonNotificationIcon", questBadge);
+        Set(quest, "questNotificationIcon", questBadge.gameObject);
         Holder(Add<SkinsControlHandler>(), "skinSlotHolder");
         Add<IAPManager>();
-        Add<CurrencyManager>();
+        CurrencyManager currencyManager = Add<CurrencyManager>();
+        Shared(new GameObject("StaffTicketText").AddComponent<TMPro.TextMeshProUGUI>(), (currencyManager, "ticketText"), (topMenu, "staffTicketText"));
         Set(Add<SoundManager>(), "BGMTracks", Placeholders<AudioClip>("BGM", 3));
         ConstructorHandler constructors = Add<ConstructorHandler>();
         Set(constructors, "constructors", new[] { Child(constructors.gameObject, "Constructor 1").transform, Child(constructors.gameObject, "Constructor 2").transform });
         CameraHandler cameraHandler = Add<CameraHandler>();
+        cameraHandler.cameraSpeed = 5;
+        Set(topMenu, "gameCamera", cameraHandler.gameObject.AddComponent<Camera>());
         Set(Add<Parallaxing>(), "cameraTransform", cameraHandler.transform);
         Add<BackgroundSceneHandler>();
         Add<BetaTestControlHandler>();
@@ -169,7 +185,11 @@ public static class Scenes
         liftAnimation.gameObject.AddComponent<LiftReSkinAnimation>();
         Set(lift, "lift", liftAnimation.gameObject);
         Set(liftAnimation, "lift", liftAnimation.gameObject);
-        Add<MasterLiftPatientSpawnerHandler>();
+        Shared(Hidden("LiftPageCanvas"), (overallMenu, "LiftPageCanvas"), (lift, "liftMenuCanvas"));
+        GameObject stretcher = new GameObject("ParamedicStretcher");
+        stretcher.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+        Set(Add<MasterLiftPatientSpawnerHandler>(), "paramedicStretcher", stretcher.GetComponent<SpriteRenderer>());
+        Set(liftAnimation, "paramedicStretcherAnimator", stretcher.AddComponent<Animator>());
 
         // The escalator, its riders and the gem a player can tap on it.
         EscalatorHoomanMaster escalator = Add<EscalatorHoomanMaster>("Escalator");
@@ -355,6 +375,19 @@ public static class Scenes
         T[] made = new T[count];
         for (int i = 0; i < count; i++) made[i] = new T { name = name + " " + (i + 1) };
         return made;
+    }
+
+    static GameObject Hidden(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    /// <summary>One object of the scene that several scripts name differently.</summary>
+    static void Shared(object part, params (Component owner, string field)[] fields)
+    {
+        foreach ((Component owner, string field) in fields) Set(owner, field, part);
     }
 
     static T Set<T>(T component, string field, object value)

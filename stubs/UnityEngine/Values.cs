@@ -134,9 +134,10 @@ namespace UnityEngine
     public static class Input
     {
         internal static bool tapped;
+        internal static float scrolled;
 
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static float GetAxis(string axisName) { return 0; }
+        public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scrolled : 0; }
         public static bool GetMouseButtonDown(int button) { return tapped && button == 0; }
         public static bool GetMouseButtonUp(int button) { return tapped && button == 0; }
     }

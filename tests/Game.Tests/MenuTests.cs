@@ -21,7 +21,8 @@ public class MenuTests
         // Opening the shop is the "Shopping Spree" milestone, once.
         play.Run("click OverallMenuControlHandler.OpenShopCanvasButton", "click OverallMenuControlHandler.OpenShopCanvasButton", "click OverallMenuControlHandler.OpenShopCanvasButton");
         Assert.Equal(50, Player().gem);
-        Assert.Equal("False", play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "show OverallMenuControlHandler.shopPageCanvas"));
+        Assert.Equal("False", play.Run("show MailControlHandler.mailButton"));
+        Assert.Equal("False\nTrue", play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "show OverallMenuControlHandler.shopPageCanvas", "show OverallMenuControlHandler.mailNotification").Replace("\r", ""));
         Assert.Equal(BottomMenuState.None, Object.FindObjectOfType<OverallMenuControlHandler>().GetBottomMenuState());
         Assert.False(BitBenderGames.TouchInputController.isInMenu);
         Assert.Equal("True", play.Run("click OverallMenuControlHandler.OpenOrCloseLiftCanvasButton", "show FloorLiftHandler.liftMenuCanvas"));
@@ -97,11 +98,18 @@ public class MenuTests
         Play play = new Play().ToGame();
         Assert.Equal("Not enough money to purchase a blueprint!", play.Run("click ShopMenuControlHandler.Buy1BlueprintMoneyButton", "show PopupCanvasManager.popupErrorBoxText"));
         Assert.Equal("Not enough tickets to purchase a blueprint!", play.Run("click ShopMenuControlHandler.Buy1UtilityRoomTicketButton", "show PopupCanvasManager.popupErrorBoxText"));
-        play.Run("click DebuggerManager.Add10MButton", "click DebuggerManager.Add100KGems", "click DebuggerManager.Add1000BlueprintTickets",
-            "click ShopMenuControlHandler.Buy1BlueprintMoneyButton", "click BlueprintDataHandler.Confirm1BlueprintMoneyButton",
-            "click ShopMenuControlHandler.Buy1BlueprintGemButton", "click BlueprintDataHandler.Confirm100GemsBlueprintButton",
-            "click ShopMenuControlHandler.Buy9BlueprintButton", "click ShopMenuControlHandler.Confirm9BlueprintGemsButton",
-            "click ShopMenuControlHandler.Buy1UtilityRoomTicketButton", "click BlueprintDataHandler.Confirm1BlueprintTicketButton");
+        play.Run("click DebuggerManager.Add10MButton", "click DebuggerManager.Add100KGems", "click DebuggerManager.Add1000BlueprintTickets");
+        // The dialog the shop opens is the one the blueprint handler closes, on cancel and on confirm.
+        foreach (string[] dialog in new[] {
+            new[] { "ShopMenuControlHandler.Buy1BlueprintMoneyButton", "BlueprintDataHandler.Cancel1BlueprintMoneyButton", "BlueprintDataHandler.Confirm1BlueprintMoneyButton", "ShopMenuControlHandler.blueprintPopupConfirmationCanvas" },
+            new[] { "ShopMenuControlHandler.Buy1BlueprintGemButton", "BlueprintDataHandler.Cancel100GemsBlueprintButton", "BlueprintDataHandler.Confirm100GemsBlueprintButton", "ShopMenuControlHandler.blueprint500GemsPopupConfirmationCanvas" },
+            new[] { "ShopMenuControlHandler.Buy1UtilityRoomTicketButton", "BlueprintDataHandler.Cancel1BlueprintTicketButton", "BlueprintDataHandler.Confirm1BlueprintTicketButton", "ShopMenuControlHandler.blueprintTicketPopupConfirmationCanvas" } })
+        {
+            Assert.Equal("True\nFalse\nFalse", play.Run("click " + dialog[0], "show " + dialog[3], "click " + dialog[1], "show " + dialog[3],
+                "click " + dialog[0], "click " + dialog[2], "show " + dialog[3]).Replace("\r", ""));
+        }
+        Assert.Equal("True\nFalse", play.Run("click ShopMenuControlHandler.Buy9BlueprintButton", "click ShopMenuControlHandler.Confirm9BlueprintGemsButton",
+            "show ShopMenuControlHandler.blueprint9ObtainedCanvas", "click ShopMenuControlHandler.Close9BlueprintReceivedCanvasButton", "show BlueprintDataHandler.blueprint9ReceivedCanvas").Replace("\r", ""));
         Assert.Equal(10000000 - 10000, Player().money);
         Assert.Equal(100000 - 100 - 1000, Player().gem);
         Assert.Equal(1000 - 5, Player().blueprintTicket);
@@ -160,6 +168,13 @@ public class MenuTests
         Assert.Equal(4, Player().blueprintTicket);
         Assert.Equal("4 blueprint tickets", play.Run("show PopupCanvasManager.currencyReceivedText"));
         Assert.Equal("XRay Room", play.Run("click LibraryMenuControlHandler.OpenBlueprintInfoButton", "show BlueprintInfoHandler.roomName"));
+        // Reception's five ranks: the middle of each income range, and the fame.
+        play.Run("click LibraryMenuControlHandler.CloseBlueprintInfoButton", "tap blueprintHolder/Slots/Reception", "click LibraryMenuControlHandler.OpenBlueprintInfoButton");
+        for (int rank = 0; rank < 5; rank++)
+        {
+            Assert.Equal((15 * (rank + 1)) + " " + (5 * (rank + 1)), play.Run("show knowledgeList.transform.children[" + rank + "].gameObject.TextMeshProUGUI.text") + " " +
+                play.Run("show fameList.transform.children[" + rank + "].gameObject.TextMeshProUGUI.text"));
+        }
     }
 
     [Fact]

@@ -126,19 +126,27 @@ public class PatientTests
     }
 
     [Fact]
-    public void LiftEventsMoveTheLiftAndFadeTheStretcher()
+    public void TheLiftCarriesEachStretcherPatientAndFreesItsPage()
     {
         Play play = new Play().ToGame();
-        Object.FindObjectOfType<MasterLiftPatientSpawnerHandler>().isPatientWaiting = true;
-        play.Run("click OverallMenuControlHandler.OpenOrCloseLiftCanvasButton", "click FloorLiftHandler.SendLiftToFloorButton 1");
-        Assert.Equal("LiftClose", play.Run("show Lift.Animator.lastTrigger"));
-        play.Run("click AnimationObserver.AlertObservers LiftCloseDone");
-        Assert.Equal(ConstVariable._newFloorYOffset, Object.FindObjectOfType<AnimationObserver>().transform.position.y, 3);
-        play.Run("click AnimationObserver.AlertObservers LiftOpenDone", "wait 1.1");
-        Assert.Equal("0", play.Run("show MasterLiftPatientSpawnerHandler.paramedicStretcher.color.a"));
-        play.Run("click AnimationObserver.AlertObservers LiftCloseDone");
-        Assert.Equal(0, Object.FindObjectOfType<AnimationObserver>().transform.position.y, 3);
-        Assert.False(Object.FindObjectOfType<AnimationObserver>().GetComponent<LiftReSkinAnimation>().enabled);
+        Transform lift = Object.FindObjectOfType<AnimationObserver>().transform;
+        for (int send = 1; send <= 2; send++)
+        {
+            // A stretcher patient arrives every minute while none waits.
+            play.Run("wait 60", "click OverallMenuControlHandler.OpenOrCloseLiftCanvasButton", "click FloorLiftHandler.SendLiftToFloorButton " + send);
+            // Open for the stretcher, close and move, open to let it out, close and reset.
+            Assert.Equal("LiftOpen\n1\nLiftClose", play.Run("show Lift.Animator.lastTrigger", "click AnimationObserver.AlertObservers LiftOpenDone", "wait 1.1",
+                "show MasterLiftPatientSpawnerHandler.paramedicStretcher.color.a", "show Lift.Animator.lastTrigger").Replace("\r", ""));
+            play.Run("click AnimationObserver.AlertObservers LiftCloseDone");
+            Assert.Equal(send * ConstVariable._newFloorYOffset, lift.position.y, 3);
+            Assert.Equal("0\nLiftClose", play.Run("click AnimationObserver.AlertObservers LiftOpenDone", "wait 1.1",
+                "show MasterLiftPatientSpawnerHandler.paramedicStretcher.color.a", "show Lift.Animator.lastTrigger").Replace("\r", ""));
+            play.Run("click AnimationObserver.AlertObservers LiftCloseDone");
+            Assert.Equal(0, lift.position.y, 3);
+            Assert.Equal("False", play.Run("show OverallMenuControlHandler.LiftPageCanvas"));
+            Assert.Equal(BottomMenuState.None, Object.FindObjectOfType<OverallMenuControlHandler>().GetBottomMenuState());
+        }
+        Assert.False(lift.GetComponent<LiftReSkinAnimation>().enabled);
     }
 
     [Fact]
@@ -152,5 +160,8 @@ public class PatientTests
         Assert.Equal("TapClick", play.Run("show TouchScreenClickController.gameObject.Animator.lastTrigger"));
         play.Run("tap Floors/0");
         Assert.Equal("0", play.Run("show ReceptionFingerTapHandler.gameObject.Image.color.a"));
+        // The wheel moves the camera a floor's worth, up to the clamp three floors allow.
+        Assert.Equal(3 * ConstVariable._newFloorYOffset - 3.25f, float.Parse(play.Run("click OverallMenuControlHandler.CloseRoomStatusButton", "scroll 1", "wait 2", "scroll 1", "wait 2", "show TopMenuControlHandler.gameCamera.transform.position.y"), System.Globalization.CultureInfo.InvariantCulture), 3);
+        Assert.Equal(0, float.Parse(play.Run("scroll -1", "wait 3", "show CameraHandler.transform.position.y"), System.Globalization.CultureInfo.InvariantCulture), 3);
     }
 }

@@ -42,6 +42,8 @@ public class StaffTests
         play.Run("click DebuggerManager.Add1000StaffTickets", "click ShopMenuControlHandler.Buy1SurgeonTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton");
         Assert.Equal(JobTitle.Surgeons, Roster()[0].jobTitle);
         Assert.Equal(995, Object.FindObjectOfType<SaveLoadData>().playerData.staffTicket);
+        // The top bar has one staff ticket counter, whichever script writes it.
+        Assert.Equal("995\n995", play.Run("show CurrencyManager.ticketText", "show TopMenuControlHandler.staffTicketText").Replace("\r", ""));
         // A tap closes the reveal only once it has played.
         Assert.Equal("True", play.Run("tap HireStaffCanvas", "show HireStaffCanvas.activeSelf"));
         Assert.Equal("False", play.Run("wait 1.1", "tap HireStaffCanvas", "show HireStaffCanvas.activeSelf"));
