@@ -39,6 +39,14 @@ public class AdmittedPatientDataHandler : MonoBehaviour
             GeneratePatientToAdmit();
             patientToAdmitSpawnCounter = 10;
         }
+
+        // A patient left waiting loses 1 health every 10 seconds.
+        inPatientNotAdmittedCounter -= Time.deltaTime;
+        if (inPatientNotAdmittedCounter <= 0)
+        {
+            MinusPatientHealthWhoAreNotAdmitted();
+            inPatientNotAdmittedCounter = 10;
+        }
     }
 
     void MinusPatientHealthWhoAreNotAdmitted()

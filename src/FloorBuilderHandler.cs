@@ -356,13 +356,12 @@ public class FloorBuilderHandler : MonoBehaviour
             roomInfoRoomText.text = roomName;
         }
 
-        // Staff, room and quest item panels are refreshed only for the mini hospital; other
-        // hospital types open the canvas without this refresh.
+        // Staff and room panels are refreshed for a ward too; the quest item panel only for the
+        // mini hospital.
+        staffDisplayControlHandler.UpdateRoomStatusStaffUI(false);
+        roomStatusControlHandler.UpdateRoomStatusRoomUI();
         if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
         {
-            staffDisplayControlHandler.UpdateRoomStatusStaffUI(false);
-            roomStatusControlHandler.UpdateRoomStatusRoomUI();
-
             // Quest Item
             questDataHandler.UpdateQuestItemIconRoomStatus();
         }

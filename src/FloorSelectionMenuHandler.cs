@@ -118,8 +118,13 @@ public class FloorSelectionMenuHandler : MonoBehaviour
         }
         else if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
         {
-            AssignStaffToWardFloor(wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected],
-                staffSaveLoadData.staffData.staff.Find(staff => staff.staffID == StaffIDSelected), FloorDataHandler.currentFloorSelected);
+            // The old slot is cleared first, as for a hospital floor.
+            int oldFloorNumber = 0;
+            if (ClearStaffOldSlot(CheckStaffWardLocation(), ref oldFloorNumber))
+            {
+                AssignStaffToWardFloor(wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected],
+                    staffSaveLoadData.staffData.staff.Find(staff => staff.staffID == StaffIDSelected), FloorDataHandler.currentFloorSelected);
+            }
         }
 
         tutorialControlHandler.EnableFingerTapBasedOnMilestoneForRoomBuilt();
@@ -147,51 +152,9 @@ public class FloorSelectionMenuHandler : MonoBehaviour
             // Stays at 0 when the staff had no old slot. Floor 0 is then refreshed even though
             // nothing changed there.
             int floorNumberToSet = 0;
-            if (staffLocation == HospitalType.MiniHospital)
+            if (!ClearStaffOldSlot(staffLocation, ref floorNumberToSet))
             {
-                // Every slot holding StaffIDSelected is cleared, not just the first one. If a
-                // duplicate exists, floorNumberToSet ends up as the last floor where it matched.
-                for (int i = 0; i < saveLoadData.playerData.floors.Count; i++)
-                {
-                    for (int j = 0; j < saveLoadData.playerData.floors[i].room.staffID.Length; j++)
-                    {
-                        if (StaffIDSelected == saveLoadData.playerData.floors[i].room.staffID[j])
-                        {
-                            saveLoadData.playerData.floors[i].room.staffID[j] = 0;
-                            floorNumberToSet = i;
-                        }
-                    }
-                }
-                saveLoadData.SaveData();
-            }
-            else if (staffLocation == HospitalType.PatientsWard)
-            {
-                List<Ward> wardList = wardSaveLoadData.wardData.wards;
-
-                for (int i = 0; i < wardList.Count; i++)
-                {
-                    for (int j = 0; j < wardList[i].staffID.Length; j++)
-                    {
-                        if (StaffIDSelected == wardList[i].staffID[j])
-                        {
-                            // Ward staff can leave only when both patient slots are empty (0).
-                            // Otherwise the method returns after showing a popup, and nothing has
-                            // been saved or moved yet.
-                            if (wardList[i].patientID[0] == 0 && wardList[i].patientID[1] == 0)
-                            {
-                                wardList[i].staffID[j] = 0;
-                                floorNumberToSet = i;
-                            }
-                            else
-                            {
-                                popupCanvasManager.ActivatePopupError("Staff is currently taking care of patient in floor " +
-                                    i + " Patients' ward");
-                                return;
-                            }
-                        }
-                    }
-                }
-                wardSaveLoadData.SaveWardData();
+                return;
             }
             // Fetched after the clearing loop. If the staff was already in this room, the freed
             // slot is now 0 and can be filled again.
@@ -272,6 +235,62 @@ public class FloorSelectionMenuHandler : MonoBehaviour
             errorStatusCanvas.SetActive(true);
             errorText.text = "Room is full. Please unassign staff working on the floor and reassign.";
         }
+    }
+
+    /// <summary>
+    /// Clears and saves every slot that holds StaffIDSelected, on the floors or on the wards by
+    /// where the staff works; floorNumberToSet gets the floor it was cleared from. False, with a
+    /// popup, while the staff takes care of a ward's patients.
+    /// </summary>
+    private bool ClearStaffOldSlot(HospitalType staffLocation, ref int floorNumberToSet)
+    {
+        if (staffLocation == HospitalType.MiniHospital)
+        {
+            // Every slot holding StaffIDSelected is cleared, not just the first one. If a
+            // duplicate exists, floorNumberToSet ends up as the last floor where it matched.
+            for (int i = 0; i < saveLoadData.playerData.floors.Count; i++)
+            {
+                for (int j = 0; j < saveLoadData.playerData.floors[i].room.staffID.Length; j++)
+                {
+                    if (StaffIDSelected == saveLoadData.playerData.floors[i].room.staffID[j])
+                    {
+                        saveLoadData.playerData.floors[i].room.staffID[j] = 0;
+                        floorNumberToSet = i;
+                    }
+                }
+            }
+            saveLoadData.SaveData();
+        }
+        else if (staffLocation == HospitalType.PatientsWard)
+        {
+            List<Ward> wardList = wardSaveLoadData.wardData.wards;
+
+            for (int i = 0; i < wardList.Count; i++)
+            {
+                for (int j = 0; j < wardList[i].staffID.Length; j++)
+                {
+                    if (StaffIDSelected == wardList[i].staffID[j])
+                    {
+                        // Ward staff can leave only when both patient slots are empty (0).
+                        // Otherwise the method returns after showing a popup, and nothing has
+                        // been saved or moved yet.
+                        if (wardList[i].patientID[0] == 0 && wardList[i].patientID[1] == 0)
+                        {
+                            wardList[i].staffID[j] = 0;
+                            floorNumberToSet = i;
+                        }
+                        else
+                        {
+                            popupCanvasManager.ActivatePopupError("Staff is currently taking care of patient in floor " +
+                                i + " Patients' ward");
+                            return false;
+                        }
+                    }
+                }
+            }
+            wardSaveLoadData.SaveWardData();
+        }
+        return true;
     }
 
     /// <summary>

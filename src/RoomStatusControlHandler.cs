@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public class RoomStatusControlHandler : MonoBehaviour
 {
     [SerializeField] private SaveLoadData saveLoadData;
+    [SerializeField] private WardSaveLoadData wardSaveLoadData;
     [SerializeField] private StaffSaveLoadData staffSaveLoadData;
     [SerializeField] private MilestoneSaveLoadData milestoneSaveLoadData;
     [SerializeField] private Variables variables;
@@ -102,13 +103,17 @@ public class RoomStatusControlHandler : MonoBehaviour
     {
         EnableRoomStatusUI();
 
-        Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
-        RoomStats roomStats = room.roomStats;
-        int roomRank = room.rank;
-        string roomName = room.roomName;
+        RoomStats roomStats = null;
+        int roomRank = GetSelectedRoomRank();
+        string roomName = GetSelectedRoomName();
 
-        EnableOrDisableRoomMaintenanceChecbox();
-        UpdateQuestSlotImageRoomStatus();
+        // A ward shows its rank and upgrade; the quest slots and stats lines are a hospital room's.
+        if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
+        {
+            roomStats = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomStats;
+            EnableOrDisableRoomMaintenanceChecbox();
+            UpdateQuestSlotImageRoomStatus();
+        }
         ProcessCurrentRoomStatsValue(roomStats, roomRank);
         // Rank 5 is the highest rank this panel can upgrade from. At 5 or more the upgrade panel
         // is hidden and the current panel moves right (x 68) to fill the space.
@@ -325,13 +330,13 @@ public class RoomStatusControlHandler : MonoBehaviour
     {
         soundManager.PlaySelectMenuSFX();
 
-        int currentRoomRank = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.rank;
+        int currentRoomRank = GetSelectedRoomRank();
 
         int floorPrice = variables.CheckFloorPrice(FloorDataHandler.currentFloorSelected) * currentRoomRank;
         // Blueprints needed equal the current rank. For example, going from rank 2 to 3 costs 2
         // blueprints of this room's type.
         int blueprintRequired = currentRoomRank;
-        string roomName = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName;
+        string roomName = GetSelectedRoomName();
         bool roomBlueprintConfirmation = CheckBlueprintAmount(blueprintRequired);
 
         if (saveLoadData.playerData.money >= floorPrice && roomBlueprintConfirmation)
@@ -378,7 +383,7 @@ public class RoomStatusControlHandler : MonoBehaviour
         soundManager.PlayUpgradeRoomSFX();
 
         string roomName = string.Empty;
-        roomName = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName;
+        roomName = GetSelectedRoomName();
         if(roomName == "EmptyFloor" || roomName == "Construction")
         {
             //ignore
@@ -388,7 +393,7 @@ public class RoomStatusControlHandler : MonoBehaviour
             UpgradeRoom(roomName);
         }
 
-        int roomRank = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.rank;
+        int roomRank = GetSelectedRoomRank();
         if(roomRank >= 5)
         {
             roomUpgradeCanvas.SetActive(false);
@@ -413,7 +418,7 @@ public class RoomStatusControlHandler : MonoBehaviour
     private void UpgradeRoom(string roomName)
     {
         int currentRoomRank = 0;
-        currentRoomRank = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.rank;
+        currentRoomRank = GetSelectedRoomRank();
         int floorPrice = variables.CheckFloorPrice(FloorDataHandler.currentFloorSelected) * currentRoomRank;
         int blueprintRequired = currentRoomRank;
 
@@ -428,7 +433,10 @@ public class RoomStatusControlHandler : MonoBehaviour
             // The level must go up before UpdateRoomStatsData and the UI refresh, because both
             // read the room's rank.
             roomUpgradeHandler.UpgradeRoomLevel();
-            floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomDataHandler>().UpdateRoomStatsData(FloorDataHandler.currentFloorSelected, roomName);
+            if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
+            {
+                floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomDataHandler>().UpdateRoomStatsData(FloorDataHandler.currentFloorSelected, roomName);
+            }
             UpdateRoomStatusRoomUI();
             saveLoadData.SaveData();
             overallMenuControlHandler.CloseRoomStatusButton();
@@ -475,7 +483,7 @@ public class RoomStatusControlHandler : MonoBehaviour
     /// </summary>
     private bool CheckBlueprintAmount(int blueprintRequired)
     {
-        string roomName = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName;
+        string roomName = GetSelectedRoomName();
 
         var blueprintList = saveLoadData.playerData.roomBlueprint;
 
@@ -492,6 +500,28 @@ public class RoomStatusControlHandler : MonoBehaviour
         }
 
         return false;
+    }
+
+    /// <summary>
+    /// The selected room's rank and name: a ward's while a ward is selected, else the hospital
+    /// floor's.
+    /// </summary>
+    private int GetSelectedRoomRank()
+    {
+        if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+        {
+            return wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected].rank;
+        }
+        return saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.rank;
+    }
+
+    private string GetSelectedRoomName()
+    {
+        if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+        {
+            return wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected].roomName;
+        }
+        return saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName;
     }
 
     public void CloseRoomInfoCanvasButton()

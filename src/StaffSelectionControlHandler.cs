@@ -21,6 +21,12 @@ public class StaffSelectionControlHandler : MonoBehaviour
   private FloorDataHandler floorDataHandler;
 
   [SerializeField]
+  private WardSaveLoadData wardSaveLoadData;
+
+  [SerializeField]
+  private WardDataHandler wardDataHandler;
+
+  [SerializeField]
   private FloorSelectionMenuHandler floorSelectionMenuHandler;
 
   [SerializeField]
@@ -162,11 +168,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
       }
     }
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
-
-    string roomName = room.roomName;
     // Room names pick the check for the room type. The special checks only apply in MiniHospital,
-    // and every other case falls to the general path through goto default.
+    // and every other case, a ward among them, falls to the general path through goto default.
+    string roomName = FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital ? saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName : string.Empty;
     switch (roomName)
     {
       case "Break Room":
@@ -207,12 +211,10 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     else //if it is not empty
     {
-      Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
-
       //if no staff staying on that room yet
-      if (room.staffID[staffLeftOrRightIndex] == 0)
+      if (GetSelectedStaffID()[staffLeftOrRightIndex] == 0)
       {
-        floorSelectionMenuHandler.ActivateConfirmationAndSetPopupText(HospitalType.MiniHospital);
+        floorSelectionMenuHandler.ActivateConfirmationAndSetPopupText(FloorDataHandler.currentHospitalTypeSelected);
         soundManager.PlaySelectMenuSFX();
       }
 
@@ -318,23 +320,18 @@ public class StaffSelectionControlHandler : MonoBehaviour
     else
       sortButton.SetActive(true);
 
-    // Outside MiniHospital, the title, job filter and list are not refreshed, so whatever the
-    // previous opening left on screen is still shown.
-    if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
-    {
-      // staffRequired holds one required job per slot, and element 0 belongs to the left slot.
-      JobTitle[] jobTitle = floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomDataHandler>().staffRequired;
-      
-      if (jobTitle[0] == JobTitle.Any)
-        staffTypeTitle.text = "All";
-      else
-        staffTypeTitle.text = jobTitle[0].ToString();
+    // staffRequired holds one required job per slot, and element 0 belongs to the left slot.
+    JobTitle[] jobTitle = GetSelectedStaffRequired();
+    
+    if (jobTitle[0] == JobTitle.Any)
+      staffTypeTitle.text = "All";
+    else
+      staffTypeTitle.text = jobTitle[0].ToString();
 
-      staffJobTitle = jobTitle[0];
-      // Reapplies the last chosen sort type under the new job filter, so the selection persists
-      // between openings.
-      ConfirmStaffSortButton();
-    }
+    staffJobTitle = jobTitle[0];
+    // Reapplies the last chosen sort type under the new job filter, so the selection persists
+    // between openings.
+    ConfirmStaffSortButton();
 
     tutorialControlHandler.EnableFingerTapBasedOnStaffSlectionFloorNumberTapped();
   }
@@ -351,21 +348,35 @@ public class StaffSelectionControlHandler : MonoBehaviour
     else
       sortButton.SetActive(true);
 
-    if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
-    {
-      // Element 1 is the job required for the right slot.
-      JobTitle[] jobTitle = floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomDataHandler>().staffRequired;
+    // Element 1 is the job required for the right slot.
+    JobTitle[] jobTitle = GetSelectedStaffRequired();
 
-      if (jobTitle[1] == JobTitle.Any)
-        staffTypeTitle.text = "All";
-      else
-        staffTypeTitle.text = jobTitle[1].ToString();
-      
-      staffJobTitle = jobTitle[1];
-      ConfirmStaffSortButton();
-    }
+    if (jobTitle[1] == JobTitle.Any)
+      staffTypeTitle.text = "All";
+    else
+      staffTypeTitle.text = jobTitle[1].ToString();
+    
+    staffJobTitle = jobTitle[1];
+    ConfirmStaffSortButton();
 
     tutorialControlHandler.EnableFingerTapBasedOnStaffSlectionFloorNumberTapped();
+  }
+
+  /// <summary>
+  /// The jobs and staff slots of the selected room: a ward's while a ward is selected.
+  /// </summary>
+  private JobTitle[] GetSelectedStaffRequired()
+  {
+    if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+      return wardDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<WardRoomDataHandler>().room.staffRequired;
+    return floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomDataHandler>().staffRequired;
+  }
+
+  private int[] GetSelectedStaffID()
+  {
+    if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+      return wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected].staffID;
+    return saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.staffID;
   }
 
   private void ResetStaffSlots()
@@ -1181,7 +1192,7 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
       // Marks the staff member already sitting in the slot being edited (left or right) with the
       // eighth child indicator.
-      if (staffDataList[i].staffID == saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.staffID[staffLeftOrRightIndex])
+      if (staffDataList[i].staffID == GetSelectedStaffID()[staffLeftOrRightIndex])
       {
         staffPanelSlots[i].transform.GetChild(8).gameObject.SetActive(true);
       }

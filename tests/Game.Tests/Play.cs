@@ -64,6 +64,19 @@ public sealed class Play
             "tap staffSelectionSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton", "click OverallMenuControlHandler.CloseRoomStatusButton");
     }
 
+    /// <summary>
+    /// Quits, leaves the save file as an earlier game would have left it, and starts again up to the
+    /// game scene.
+    /// </summary>
+    public Play Restart<T>(string file, Action<T> change)
+    {
+        T saved = JsonUtility.FromJson<T>(Save(file));
+        change(saved);
+        File.WriteAllText(Path.Combine(Folder, file), JsonUtility.ToJson(saved, true));
+        Boot();
+        return ToGame();
+    }
+
     public string Save(string file)
     {
         return File.ReadAllText(Path.Combine(Folder, file));

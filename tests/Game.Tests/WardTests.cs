@@ -87,19 +87,32 @@ public class WardTests
     }
 
     [Fact]
-    public void UpgradingAWardPlacesItsThreeFurnitures()
+    public void UpgradingAWardSpendsItsOwnBlueprintsAndPlacesItsThreeFurnitures()
     {
         Play play = WithMaleWard();
-        // The room status prices an upgrade from the hospital floor of the same index.
-        play.BuildRoom(0, "Reception");
-        Player().roomBlueprint[0].blueprintAmount = 10;
-        for (int i = 0; i < 4; i++) play.Run("tap Wards/0", "click RoomStatusControlHandler.UpgradeRoomButton", "click RoomStatusControlHandler.ConfirmUpgradeRoomButton");
+        Assert.Equal("Upgrade room for $5,000 and 1 Male Ward blueprint?", play.Run("tap Wards/0", "click RoomStatusControlHandler.UpgradeRoomButton", "show RoomStatusControlHandler.upgradeRoomInstructionText"));
+        play.Run("click RoomStatusControlHandler.ConfirmUpgradeRoomButton");
+        for (int i = 0; i < 3; i++) play.Run("tap Wards/0", "click RoomStatusControlHandler.UpgradeRoomButton", "click RoomStatusControlHandler.ConfirmUpgradeRoomButton");
         Ward ward = Wards().wards[0];
         Assert.Equal(5, ward.rank);
+        // Ranks 1 to 4 each cost 5,000 and as many Male Ward blueprints as the rank.
+        Assert.Equal(100 - 3 - 10, Player().roomBlueprint.Find(b => b.blueprintName == "Male Ward").blueprintAmount);
+        Assert.Equal(10000000 - 100000 - 5000 * 10, Player().money);
         Assert.All(ward.furnitures, f => Assert.True(f.isBuild));
         Assert.Equal(5, Object.FindObjectOfType<WardDataHandler>().rooms[0].transform.GetChild(4).GetChild(1).childCount);
         play.Run("wait 8");
         Assert.Equal("SpawnFurniture", play.Run("show WardDataHandler.rooms[0].transform.children[1].transform.children[2].gameObject.Animator.lastTrigger"));
+        // At the top rank the upgrade is hidden, as it is for a hospital room.
+        play.BuildRoom(0, "Reception");
+        Assert.Equal("True\nFalse", play.Run("tap Floors/0", "show RoomStatusControlHandler.roomUpgradeCanvas", "click OverallMenuControlHandler.CloseRoomStatusButton",
+            "tap Wards/0", "show RoomStatusControlHandler.roomUpgradeCanvas").Replace("\r", ""));
+
+        // An earlier game left too little money and no Male Ward blueprint: refused, nothing spent.
+        play.Restart<PlayerJsonWrapper>("PlayerData.json", saved => { saved.playerData.money = 4000; saved.playerData.roomBlueprint.Find(b => b.blueprintName == "Male Ward").blueprintAmount = 0; });
+        play.Restart<WardJsonWrapper>("Ward.json", saved => saved.wardData.wards[0].rank = 1);
+        Assert.Equal("$5,000 and 1 Male Ward blueprint needed", play.Run("tap Wards/0", "click RoomStatusControlHandler.UpgradeRoomButton", "show PopupCanvasManager.popupErrorText"));
+        Assert.Equal(1, Wards().wards[0].rank);
+        Assert.Equal(4000, Player().money);
     }
 
     [Fact]
@@ -116,19 +129,46 @@ public class WardTests
         Assert.True(waiting.patients[0].isAdmitted);
         Assert.Equal(waiting.patients[0].patientID.ToString(), play.Run("show WardDataHandler.rooms[0].transform.children[3].transform.children[0].name"));
         Assert.Contains("\"isAdmitted\": true", play.Save("AdmittedPatient.json"));
+
+        // Every 10 s each patient still waiting loses 1 health; the admitted one keeps it.
+        AdmittedPatient admitted = waiting.patients[0];
+        int admittedHealth = admitted.health;
+        int waitingHealth = waiting.patients[1].health;
+        play.Run("wait 30");
+        Assert.Equal(waitingHealth - 3, waiting.patients[1].health);
+        Assert.Equal(admittedHealth, admitted.health);
+        // One left with 1 health by an earlier game is gone 10 s later.
+        int leaving = waiting.patients[1].patientID;
+        play.Restart<AdmittedPatientJsonWrapper>("AdmittedPatient.json", saved => saved.admittedPatientData.patients[1].health = 1);
+        play.Run("wait 10");
+        Assert.DoesNotContain("\"patientID\": " + leaving + ",", play.Save("AdmittedPatient.json"));
     }
 
     [Fact]
-    public void StaffArePutOnAWardFromTheStaffPage()
+    public void StaffArePutOnAWardFromItsSlotAndTakenOffAgain()
     {
         Play play = WithMaleWard();
-        play.Run("click DebuggerManager.Add1000StaffTickets", "click ShopMenuControlHandler.Buy1NurseTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton", "wait 1.1", "tap HireStaffCanvas",
-            "click OverallMenuControlHandler.OpenStaffSelectionCanvasButton", "tap staffSlotHolder/Slots/0", "click OverallMenuControlHandler.CloseAllCanvasButton",
-            "tap Wards/0", "click RoomStatusStaffControlHandler.RightStaffSlotButton", "click FloorSelectionMenuHandler.YesButton", "wait 0.1");
+        play.BuildRoom(0, "Reception");
+        play.HireAndAssign("Buy1NurseTicketButton", 0, "Right");
         Staff nurse = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff[0];
+        // The ward's right slot takes nurses; the one at Reception moves over.
+        Assert.Equal("Nurses\nAssign to floor 0?", play.Run("tap Wards/0", "click RoomStatusStaffControlHandler.RightStaffSlotButton", "show StaffSelectionControlHandler.staffTypeTitle",
+            "tap staffSelectionSlotHolder/Slots/Slot 0", "show FloorSelectionMenuHandler.confirmationPopupText").Replace("\r", ""));
+        play.Run("click FloorSelectionMenuHandler.YesButton", "wait 0.1");
         Assert.Equal(nurse.staffID, Wards().wards[0].staffID[1]);
+        Assert.Equal(new[] { 0, 0 }, Player().floors[0].room.staffID);
         Assert.Equal(HospitalType.PatientsWard, nurse.hospitalType);
         Assert.Equal("Male Ward", nurse.roomName);
-        Assert.Equal("1\nTrue", play.Run("show WardDataHandler.rooms[0].transform.children[0].transform.childCount", "show WardDataHandler.rooms[0].WardRoomDataHandler.floorLight").Replace("\r", ""));
+        Assert.Equal(nurse.staffID, JsonUtility.FromJson<WardJsonWrapper>(play.Save("Ward.json")).wardData.wards[0].staffID[1]);
+        Assert.Equal(nurse.staffName + "\n1\nTrue", play.Run("click OverallMenuControlHandler.CloseRoomStatusButton", "tap Wards/0", "show StaffDisplayControlHandler.rightStaffNameText",
+            "show WardDataHandler.rooms[0].transform.children[0].transform.childCount", "show WardDataHandler.rooms[0].WardRoomDataHandler.floorLight").Replace("\r", ""));
+
+        // A taken ward slot answers as a taken hospital slot does.
+        Assert.Equal("Remove staff on this slot", play.Run("click RoomStatusStaffControlHandler.RightStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 0",
+            "show PopupCanvasManager.popupErrorText"));
+        play.Run("click StaffSelectionControlHandler.CloseStaffSelectionCanvasButton", "click StaffDisplayControlHandler.RemoveRightStaffButton");
+        Assert.Equal(new[] { 0, 0 }, Wards().wards[0].staffID);
+        Assert.Equal(999, nurse.floorNumber);
+        Assert.Equal("Empty", play.Run("show StaffDisplayControlHandler.rightStaffNameText"));
     }
 }
