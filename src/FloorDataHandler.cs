@@ -78,7 +78,7 @@ public class FloorDataHandler : MonoBehaviour
 
         List<int> openFloors = new List<int>();
         List<Floor> floors = saveLoadData.playerData.floors;
-        for (int i = 0; i < floors.Count && i < rooms.Count; i++)
+        for (int i = 0; i < floors.Count; i++)
         {
             Room room = floors[i].room;
             if (room.roomType == RoomType.ConsumerRoom && room.isOccupied && (room.staffID[0] != 0 || room.staffID[1] != 0))
@@ -132,7 +132,7 @@ public class FloorDataHandler : MonoBehaviour
     public void OpenBuildFloorPopupCanvas()
     {
         soundManager.PlaySelectMenuSFX();
-        buildFloorPriceText.text = "Build a new floor for $" + saveLoadData.playerData.floorPrice.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "?";
+        buildFloorPriceText.text = "Build a new floor for $" + saveLoadData.playerData.floorPrice.ToString("#,0") + "?";
         buildFloorPopupCanvas.SetActive(true);
         CameraHandler.isInMenu = true;
         TouchInputController.isInMenu = true;
@@ -149,7 +149,7 @@ public class FloorDataHandler : MonoBehaviour
 
         if (saveLoadData.playerData.money < floorPrice)
         {
-            popupCanvasManager.ActivatePopupError("$" + floorPrice.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + " needed");
+            popupCanvasManager.ActivatePopupError("$" + floorPrice.ToString("#,0") + " needed");
             return;
         }
 

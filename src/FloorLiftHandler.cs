@@ -8,10 +8,8 @@ using UnityEngine;
 /// </summary>
 public class FloorLiftHandler : MonoBehaviour
 {
-    [SerializeField] private SaveLoadData saveLoadData;
     [SerializeField] private MasterLiftPatientSpawnerHandler masterLiftPatientSpawnerHandler;
     [SerializeField] private SoundManager soundManager;
-    [SerializeField] private PopupCanvasManager popupCanvasManager;
     [SerializeField] private OverallMenuControlHandler overallMenuControlHandler;
     [SerializeField] private GameObject lift;
     [SerializeField] private GameObject liftMenuCanvas;
@@ -44,12 +42,6 @@ public class FloorLiftHandler : MonoBehaviour
     /// </summary>
     public void SendLiftToFloorButton(int floorNumber)
     {
-        if (!masterLiftPatientSpawnerHandler.isPatientWaiting || floorNumber >= saveLoadData.playerData.floors.Count)
-        {
-            popupCanvasManager.ActivatePopupError("No patient waiting");
-            return;
-        }
-
         soundManager.PlayLiftButtonSFX();
         masterLiftPatientSpawnerHandler.isPatientWaiting = false;
         hasPatient = true;

@@ -122,8 +122,15 @@ public class FloorSelectionMenuHandler : MonoBehaviour
             int oldFloorNumber = 0;
             if (ClearStaffOldSlot(CheckStaffWardLocation(), ref oldFloorNumber))
             {
-                AssignStaffToWardFloor(wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected],
-                    staffSaveLoadData.staffData.staff.Find(staff => staff.staffID == StaffIDSelected), FloorDataHandler.currentFloorSelected);
+                List<Staff> staffData = staffSaveLoadData.staffData.staff;
+                for (int i = 0; i < staffData.Count; i++)
+                {
+                    if (staffData[i].staffID == StaffIDSelected)
+                    {
+                        AssignStaffToWardFloor(wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected], staffData[i], FloorDataHandler.currentFloorSelected);
+                        break;
+                    }
+                }
             }
         }
 

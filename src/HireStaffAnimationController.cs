@@ -57,9 +57,14 @@ public class HireStaffAnimationController : MonoBehaviour
     {
         switch (star)
         {
-            case 3: return staffDataHandler.threeStar;
-            case 2: return staffDataHandler.twoStar;
-            default: return staffDataHandler.oneStar;
+            case 3:
+                return staffDataHandler.threeStar;
+
+            case 2:
+                return staffDataHandler.twoStar;
+
+            default:
+                return staffDataHandler.oneStar;
         }
     }
 }

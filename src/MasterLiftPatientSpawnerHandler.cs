@@ -17,7 +17,7 @@ public class MasterLiftPatientSpawnerHandler : MonoBehaviour
 
     private void Update()
     {
-        if (isPatientWaiting || soCacheLoader.patientLiftSprites.Length == 0)
+        if (isPatientWaiting)
         {
             return;
         }

@@ -45,10 +45,16 @@ public class MilestoneDataHandler : MonoBehaviour
 
     private MilestoneSO GetMilestoneSO(string milestoneName)
     {
-        return FindMilestone(soCacheLoader.playerMilestoneSoCache, milestoneName)
-            ?? FindMilestone(soCacheLoader.roomMilestoneSoCache, milestoneName)
-            ?? FindMilestone(soCacheLoader.staffMilestoneSoCache, milestoneName)
-            ?? FindMilestone(soCacheLoader.patientMilestoneSoCache, milestoneName);
+        MilestoneSO[][] milestoneSoCaches = { soCacheLoader.playerMilestoneSoCache, soCacheLoader.roomMilestoneSoCache, soCacheLoader.staffMilestoneSoCache, soCacheLoader.patientMilestoneSoCache };
+        for (int i = 0; i < milestoneSoCaches.Length; i++)
+        {
+            MilestoneSO milestoneSO = FindMilestone(milestoneSoCaches[i], milestoneName);
+            if (milestoneSO != null)
+            {
+                return milestoneSO;
+            }
+        }
+        return null;
     }
 
     private MilestoneSO FindMilestone(MilestoneSO[] milestoneSOs, string milestoneName)
@@ -68,14 +74,9 @@ public class MilestoneDataHandler : MonoBehaviour
     /// </summary>
     private void GrantReward(MilestoneSO milestoneSO)
     {
-        if (milestoneSO == null)
-        {
-            return;
-        }
-
         Reward reward = milestoneSO.reward;
 
-        if (reward.blueprint != null && reward.blueprint.blueprintAmount != 0)
+        if (reward.blueprint.blueprintAmount != 0)
         {
             foreach (RoomBlueprint roomBlueprint in saveLoadData.playerData.roomBlueprint)
             {

@@ -22,7 +22,7 @@ public class PatientSelectionControlHandler : MonoBehaviour
         patientSelectionCanvas.SetActive(true);
         AdmittedPatientDataHandler.inPatientSelectionMenu = true;
         List<AdmittedPatient> waiting = GetWaitingPatients();
-        for (int i = 0; i < patientListHolder.transform.childCount || i < waiting.Count; i++)
+        for (int i = 0; i < patientListHolder.transform.childCount; i++)
         {
             Transform line = patientListHolder.transform.GetChild(i);
             line.gameObject.SetActive(i < waiting.Count);
@@ -45,11 +45,6 @@ public class PatientSelectionControlHandler : MonoBehaviour
     public void AdmitPatientButton(int waitingIndex)
     {
         List<AdmittedPatient> waiting = GetWaitingPatients();
-        if (waitingIndex >= waiting.Count)
-        {
-            return;
-        }
-
         Ward ward = wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected];
         int bed = System.Array.IndexOf(ward.patientID, 0);
         if (bed < 0)
@@ -72,6 +67,14 @@ public class PatientSelectionControlHandler : MonoBehaviour
 
     private List<AdmittedPatient> GetWaitingPatients()
     {
-        return admittedPatientSaveLoadData.admittedPatientData.patients.FindAll(p => !p.isAdmitted);
+        List<AdmittedPatient> waiting = new List<AdmittedPatient>();
+        foreach (AdmittedPatient patient in admittedPatientSaveLoadData.admittedPatientData.patients)
+        {
+            if (!patient.isAdmitted)
+            {
+                waiting.Add(patient);
+            }
+        }
+        return waiting;
     }
 }

@@ -96,7 +96,7 @@ public class PopupCanvasManager : MonoBehaviour
     /// </summary>
     public void ActivateDeductMoneyPopup(int amount)
     {
-        deductMoneyText.text = "-$" + amount.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+        deductMoneyText.text = "-$" + amount.ToString("#,0");
         deductMoneyCanvas.SetActive(true);
     }
 

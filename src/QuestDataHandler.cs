@@ -78,7 +78,7 @@ public class QuestDataHandler : MonoBehaviour
 
     private QuestSO GetQuest(int questID)
     {
-        if (questID <= 0 || questID > soCacheLoader.questSoCache.Length)
+        if (questID <= 0)
         {
             return null;
         }

@@ -5,7 +5,7 @@
 [System.Serializable]
 public class Reward
 {
-    public RoomBlueprint blueprint;
+    public RoomBlueprint blueprint = new RoomBlueprint();
     public int blueprintTicket;
     public int staffTicket;
     public int money;

@@ -25,12 +25,19 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Read when used rather than in Start, because a new floor is set up right after it is made.
     /// </summary>
-    private FloorDataHandler floorDataHandler { get { return GetComponentInParent<FloorDataHandler>(); } }
-    private int floorNumber { get { return int.Parse(gameObject.name); } }
+    private FloorDataHandler GetFloorDataHandler()
+    {
+        return GetComponentInParent<FloorDataHandler>();
+    }
+
+    private int GetFloorNumber()
+    {
+        return int.Parse(gameObject.name);
+    }
 
     private void Start()
     {
-        Room savedRoom = floorDataHandler.saveLoadData.playerData.floors[floorNumber].room;
+        Room savedRoom = GetFloorDataHandler().saveLoadData.playerData.floors[GetFloorNumber()].room;
         UpdateFloorUIValue(savedRoom.roomName);
         AddRoomComponent(savedRoom.roomName);
         if (room != null)
@@ -38,7 +45,7 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
             savedRoom.roomStats = room.roomStats[savedRoom.rank - 1];
         }
         EnableOrDisableStaffIcon();
-        floorDataHandler.CheckRoomOccupancyForLightingSwitches(floorNumber);
+        GetFloorDataHandler().CheckRoomOccupancyForLightingSwitches(GetFloorNumber());
     }
 
     /// <summary>
@@ -52,21 +59,21 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
             return;
         }
 
-        FloorDataHandler.currentFloorSelected = floorNumber;
+        FloorDataHandler.currentFloorSelected = GetFloorNumber();
         FloorDataHandler.currentHospitalTypeSelected = HospitalType.MiniHospital;
-        Room savedRoom = floorDataHandler.saveLoadData.playerData.floors[floorNumber].room;
+        Room savedRoom = GetFloorDataHandler().saveLoadData.playerData.floors[GetFloorNumber()].room;
 
         if (savedRoom.roomName == "Construction")
         {
-            floorDataHandler.OpenBuildFloorPopupCanvas();
+            GetFloorDataHandler().OpenBuildFloorPopupCanvas();
         }
         else if (savedRoom.isOccupied)
         {
-            floorDataHandler.GetComponent<FloorBuilderHandler>().OpenRoomStatusMenuCanvas(savedRoom.roomName, savedRoom.rank);
+            GetFloorDataHandler().GetComponent<FloorBuilderHandler>().OpenRoomStatusMenuCanvas(savedRoom.roomName, savedRoom.rank);
         }
         else
         {
-            floorDataHandler.GetComponent<FloorBuilderHandler>().OpenBuildRoomMenuCanvas();
+            GetFloorDataHandler().GetComponent<FloorBuilderHandler>().OpenBuildRoomMenuCanvas();
         }
     }
 
@@ -98,12 +105,12 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
     public void UpdateRoomDataDuringGameRunning(string newRoomName, RoomType newRoomType, bool newIsOccupied)
     {
         UpdateFloorUIValue(newRoomName);
-        Room savedRoom = floorDataHandler.saveLoadData.playerData.floors[floorNumber].room;
+        Room savedRoom = GetFloorDataHandler().saveLoadData.playerData.floors[GetFloorNumber()].room;
         savedRoom.roomStats = room != null ? room.roomStats[savedRoom.rank - 1] : null;
-        floorDataHandler.saveLoadData.SaveData(floorNumber, newRoomName, newRoomType, newIsOccupied);
+        GetFloorDataHandler().saveLoadData.SaveData(GetFloorNumber(), newRoomName, newRoomType, newIsOccupied);
         AddRoomComponent(newRoomName);
         EnableOrDisableStaffIcon();
-        floorDataHandler.CheckRoomOccupancyForLightingSwitches(floorNumber);
+        GetFloorDataHandler().CheckRoomOccupancyForLightingSwitches(GetFloorNumber());
     }
 
     /// <summary>
@@ -111,7 +118,7 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void UpdateRoomStatsData(int floorIndex, string roomName)
     {
-        Room savedRoom = floorDataHandler.saveLoadData.playerData.floors[floorIndex].room;
+        Room savedRoom = GetFloorDataHandler().saveLoadData.playerData.floors[floorIndex].room;
         room = Resources.Load<RoomSO>(ConstVariable._scriptableObjectPathForRoom + "/" + roomName);
         savedRoom.roomStats = room.roomStats[savedRoom.rank - 1];
         EnableOrDisableStarIcon();
@@ -122,7 +129,7 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void EnableOrDisableStaffIcon()
     {
-        Room savedRoom = floorDataHandler.saveLoadData.playerData.floors[floorNumber].room;
+        Room savedRoom = GetFloorDataHandler().saveLoadData.playerData.floors[GetFloorNumber()].room;
         leftStaffIcon.SetActive(savedRoom.isOccupied && savedRoom.staffID[0] == 0);
         rightStaffIcon.SetActive(savedRoom.isOccupied && savedRoom.staffID[1] == 0);
     }
@@ -133,7 +140,7 @@ public class RoomDataHandler : MonoBehaviour, IPointerClickHandler
     private void EnableOrDisableStarIcon()
     {
         Transform stars = transform.GetChild(4).GetChild(1);
-        int rank = room == null ? 0 : floorDataHandler.saveLoadData.playerData.floors[floorNumber].room.rank;
+        int rank = room == null ? 0 : GetFloorDataHandler().saveLoadData.playerData.floors[GetFloorNumber()].room.rank;
         for (int i = 0; i < 5; i++)
         {
             stars.GetChild(i).gameObject.SetActive(i < rank);

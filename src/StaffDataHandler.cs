@@ -84,11 +84,20 @@ public class StaffDataHandler : MonoBehaviour
     {
         switch (jobType)
         {
-            case SoCacheloader.Doctor: return soCacheLoader.doctorSOCache;
-            case SoCacheloader.Surgeon: return soCacheLoader.surgeonSOCache;
-            case SoCacheloader.Nurse: return soCacheLoader.nurseSOCache;
-            case SoCacheloader.Misc: return soCacheLoader.miscSoCache;
-            default: return soCacheLoader.allSoCache;
+            case SoCacheloader.Doctor:
+                return soCacheLoader.doctorSOCache;
+
+            case SoCacheloader.Surgeon:
+                return soCacheLoader.surgeonSOCache;
+
+            case SoCacheloader.Nurse:
+                return soCacheLoader.nurseSOCache;
+
+            case SoCacheloader.Misc:
+                return soCacheLoader.miscSoCache;
+
+            default:
+                return soCacheLoader.allSoCache;
         }
     }
 
@@ -155,9 +164,18 @@ public class StaffDataHandler : MonoBehaviour
     public int GetStaffStar(Staff staff)
     {
         int star = 1;
-        if (GetStaffStatsRarity(staff.staffMainStats.knowledge, StaffStatsType.Knowledge)) star++;
-        if (GetStaffStatsRarity(staff.staffMainStats.fame, StaffStatsType.Fame)) star++;
-        if (GetStaffStatsRarity(staff.staffMainStats.maxStamina, StaffStatsType.MaxStamina)) star++;
+        if (GetStaffStatsRarity(staff.staffMainStats.knowledge, StaffStatsType.Knowledge))
+        {
+            star++;
+        }
+        if (GetStaffStatsRarity(staff.staffMainStats.fame, StaffStatsType.Fame))
+        {
+            star++;
+        }
+        if (GetStaffStatsRarity(staff.staffMainStats.maxStamina, StaffStatsType.MaxStamina))
+        {
+            star++;
+        }
         return star > 3 ? 3 : star;
     }
 
@@ -165,10 +183,17 @@ public class StaffDataHandler : MonoBehaviour
     {
         switch (statsType)
         {
-            case StaffStatsType.Knowledge: return value >= rareKnowledge;
-            case StaffStatsType.Fame: return value >= rareFame;
-            case StaffStatsType.MaxStamina: return value >= rareMaxStamina;
-            default: return false;
+            case StaffStatsType.Knowledge:
+                return value >= rareKnowledge;
+
+            case StaffStatsType.Fame:
+                return value >= rareFame;
+
+            case StaffStatsType.MaxStamina:
+                return value >= rareMaxStamina;
+
+            default:
+                return false;
         }
     }
 

@@ -59,7 +59,7 @@ public class StaffDisplayControlHandler : MonoBehaviour
                 staffNameTexts[slot].text = staff.staffName;
                 staffStaminaTexts[slot].text = staff.stamina + " / " + staff.staffStats.maxStamina;
                 StaffSO staffSO = Resources.Load<StaffSO>(ConstVariable._scriptableObjectPathForEmployee + "/" + staff.jobType + "/" + staff.staffName);
-                staffImages[slot].sprite = staffSO == null ? null : staffSO.sprite;
+                staffImages[slot].sprite = staffSO.sprite;
             }
         }
     }
@@ -81,11 +81,6 @@ public class StaffDisplayControlHandler : MonoBehaviour
     private void RemoveStaff(int slot)
     {
         int staffID = GetSelectedStaffID()[slot];
-        if (staffID == 0)
-        {
-            return;
-        }
-
         soundManager.PlayCancelMenuSFX();
         GameObject floor = GetSelectedFloor();
         StaffSpawnerHandler staffSpawnerHandler = floor.transform.GetChild(2).GetComponent<StaffSpawnerHandler>();

@@ -1,10 +1,8 @@
-using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The staff passive canvas of the staff detail page: lists the shown staff member's passives and
-/// equips or unequips them. A staff member equips at most as many passives as their star rating;
+/// The staff passive canvas of the staff detail page: equips or unequips the shown staff member's
+/// passives. A staff member equips at most as many passives as their star rating;
 /// equipped passives raise their working stats.
 /// </summary>
 public class StaffInformationHandler : MonoBehaviour
@@ -15,13 +13,6 @@ public class StaffInformationHandler : MonoBehaviour
     [SerializeField] private StaffPassiveController staffPassiveController;
     [SerializeField] private PopupCanvasManager popupCanvasManager;
     [SerializeField] private GameObject staffPassiveCanvas;
-    [SerializeField] private GameObject staffPassiveListHolder;
-
-    public void OpenStaffPassiveCanvasButton()
-    {
-        staffPassiveCanvas.SetActive(true);
-        UpdateStaffPassiveList();
-    }
 
     public void DisableStaffPassiveCanvas()
     {
@@ -34,11 +25,6 @@ public class StaffInformationHandler : MonoBehaviour
     public void EquipPassiveButton(int passiveIndex)
     {
         Staff staff = GetSelectedStaff();
-        if (staff == null || passiveIndex >= staff.staffPassives.Count)
-        {
-            return;
-        }
-
         StaffPassive passive = staff.staffPassives[passiveIndex];
         if (!passive.isEquipped && CountEquipped(staff) >= staffDataHandler.GetStaffStar(staff))
         {
@@ -51,7 +37,6 @@ public class StaffInformationHandler : MonoBehaviour
         staffSaveLoadData.SaveEmployeeData();
         staffStatusHandler.UpdateBuffStatsUI(staff);
         staffPassiveController.CheckForUnequipPassive();
-        UpdateStaffPassiveList();
     }
 
     private Staff GetSelectedStaff()
@@ -106,29 +91,5 @@ public class StaffInformationHandler : MonoBehaviour
         {
             staff.stamina = staff.staffStats.maxStamina;
         }
-    }
-
-    private void UpdateStaffPassiveList()
-    {
-        Staff staff = GetSelectedStaff();
-        List<StaffPassive> passives = staff == null ? new List<StaffPassive>() : staff.staffPassives;
-        for (int i = 0; i < staffPassiveListHolder.transform.childCount || i < passives.Count; i++)
-        {
-            Transform line = staffPassiveListHolder.transform.GetChild(i);
-            line.gameObject.SetActive(i < passives.Count);
-            if (i < passives.Count)
-            {
-                line.GetComponent<TextMeshProUGUI>().text = DescribePassive(passives[i]) + (passives[i].isEquipped ? " (equipped)" : string.Empty);
-            }
-        }
-    }
-
-    private string DescribePassive(StaffPassive passive)
-    {
-        StaffStats percentage = passive.staffStatsPercentage;
-        StaffStats raw = passive.staffStatsRawAmount;
-        return "Knowledge +" + percentage.knowledge + "% +" + raw.knowledge
-            + ", Fame +" + percentage.fame + "% +" + raw.fame
-            + ", Max stamina +" + percentage.maxStamina + "% +" + raw.maxStamina;
     }
 }

@@ -44,7 +44,7 @@ public class StaffMaintenanceRoomHandler : MonoBehaviour
     private void UpdateRoomSlots()
     {
         List<Floor> floors = saveLoadData.playerData.floors;
-        for (int i = 0; i < roomSlots.Count && i < floors.Count; i++)
+        for (int i = 0; i < roomSlots.Count; i++)
         {
             Room room = floors[i].room;
             roomSlots[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = "Floor " + i + ": " + room.roomName;

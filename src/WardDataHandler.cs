@@ -67,7 +67,7 @@ public class WardDataHandler : MonoBehaviour
     public void OpenBuildFloorPopupCanvas()
     {
         soundManager.PlaySelectMenuSFX();
-        buildFloorPriceText.text = "Build a new ward floor for $" + wardSaveLoadData.wardData.floorPrice.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "?";
+        buildFloorPriceText.text = "Build a new ward floor for $" + wardSaveLoadData.wardData.floorPrice.ToString("#,0") + "?";
         buildFloorPopupCanvas.SetActive(true);
         CameraHandler.isInMenu = true;
         TouchInputController.isInMenu = true;
@@ -84,7 +84,7 @@ public class WardDataHandler : MonoBehaviour
 
         if (saveLoadData.playerData.money < floorPrice)
         {
-            popupCanvasManager.ActivatePopupError("$" + floorPrice.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + " needed");
+            popupCanvasManager.ActivatePopupError("$" + floorPrice.ToString("#,0") + " needed");
             return;
         }
 

@@ -19,8 +19,15 @@ public class WardRoomDataHandler : MonoBehaviour
     /// <summary>
     /// Read when used rather than in Start, because a new ward is set up right after it is made.
     /// </summary>
-    private WardDataHandler wardDataHandler { get { return GetComponentInParent<WardDataHandler>(); } }
-    private int floorNumber { get { return int.Parse(gameObject.name); } }
+    private WardDataHandler GetWardDataHandler()
+    {
+        return GetComponentInParent<WardDataHandler>();
+    }
+
+    private int GetFloorNumber()
+    {
+        return int.Parse(gameObject.name);
+    }
 
     private void Start()
     {
@@ -31,7 +38,7 @@ public class WardRoomDataHandler : MonoBehaviour
             ward.roomStats = room.roomStats[ward.rank - 1];
         }
         EnableOrDisableStaffIcon();
-        wardDataHandler.CheckRoomOccupancyForLightingSwitches(floorNumber);
+        GetWardDataHandler().CheckRoomOccupancyForLightingSwitches(GetFloorNumber());
     }
 
     /// <summary>
@@ -61,9 +68,9 @@ public class WardRoomDataHandler : MonoBehaviour
         UpdateFloorUIValue(newRoomName);
         Ward ward = GetWard();
         ward.roomStats = room != null ? room.roomStats[ward.rank - 1] : null;
-        wardDataHandler.wardSaveLoadData.SaveWardData(floorNumber, newRoomName, newRoomType, newIsOccupied);
+        GetWardDataHandler().wardSaveLoadData.SaveWardData(GetFloorNumber(), newRoomName, newRoomType, newIsOccupied);
         EnableOrDisableStaffIcon();
-        wardDataHandler.CheckRoomOccupancyForLightingSwitches(floorNumber);
+        GetWardDataHandler().CheckRoomOccupancyForLightingSwitches(GetFloorNumber());
     }
 
     /// <summary>
@@ -91,6 +98,6 @@ public class WardRoomDataHandler : MonoBehaviour
 
     private Ward GetWard()
     {
-        return wardDataHandler.wardSaveLoadData.wardData.wards[floorNumber];
+        return GetWardDataHandler().wardSaveLoadData.wardData.wards[GetFloorNumber()];
     }
 }

@@ -123,7 +123,8 @@ public static class Scenes
         Add<RoomStatusControlHandler>();
         Add<RoomStatusStaffControlHandler>();
         Add<StaffDisplayControlHandler>();
-        Holder(Add<PatientSelectionControlHandler>(), "patientListHolder");
+        // One line per waiting in-patient slot.
+        Holder(Add<PatientSelectionControlHandler>(), "patientListHolder", 10);
         FloorSelectionMenuHandler floorSelection = Add<FloorSelectionMenuHandler>();
         Holder(floorSelection, "floorSelectionHolder");
         Set(floorSelection, "floors", floors);
@@ -138,7 +139,7 @@ public static class Scenes
         // One passive button per star a staff member can have.
         Set(staffStatus, "staffPassiveButtons", new System.Collections.Generic.List<GameObject> { new GameObject("Passive 1"), new GameObject("Passive 2"), new GameObject("Passive 3") });
         Add<StaffPassiveController>();
-        Holder(Add<StaffInformationHandler>(), "staffPassiveListHolder");
+        Add<StaffInformationHandler>();
         BlueprintDataHandler blueprintData = Add<BlueprintDataHandler>();
         Shared(Hidden("BlueprintMoneyConfirmationCanvas"), (shop, "blueprintPopupConfirmationCanvas"), (blueprintData, "blueprintMoneyConfirmationCanvas"));
         Shared(Hidden("BlueprintGemsConfirmationCanvas"), (shop, "blueprint500GemsPopupConfirmationCanvas"), (blueprintData, "blueprint250GemsConfirmationCanvas"));

@@ -81,11 +81,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object
         {
-            string file = Path.Combine(Root, path + ".json");
+            string file = Path.Combine(root, path + ".json");
             return File.Exists(file) ? (T)Read(file, typeof(T)) : null;
         }
 
@@ -93,7 +93,7 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object
         {
             List<T> found = new List<T>();
-            string folder = Path.Combine(Root, path);
+            string folder = Path.Combine(root, path);
             if (Directory.Exists(folder))
             {
                 string[] files = Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories);

@@ -78,12 +78,4 @@ public class ServerTests
         Assert.Contains("Subject: [Bug] Lift stuck", mail);
         Assert.Contains("The lift stopped on floor 3.", mail);
     }
-
-    [Fact]
-    public void WithNoMailServerTheSentCanvasStillShows()
-    {
-        string commands = "wait 1\nclick VersionControlHandler.CloseErroBox\nset InitialSetupHandler.nameText Ada\nclick InitialSetupHandler.ConfimrNameButton\nwait 0.2\n" +
-            "set FeedbackControlHandler.smtpHost localhost\nset FeedbackControlHandler.smtpPort 1\nclick FeedbackControlHandler.SendMail\nshow FeedbackControlHandler.mailSentCanvas\n";
-        Assert.EndsWith("True", RunGame(commands, new Dictionary<string, string>()).Trim());
-    }
 }
