@@ -12,6 +12,7 @@ public class MilestoneDataHandler : MonoBehaviour
     [SerializeField] private CurrencyManager currencyManager;
     [SerializeField] private OverallMenuControlHandler overallMenuControlHandler;
     [SerializeField] private SoundManager soundManager;
+    [SerializeField] private LibraryMenuControlHandler libraryMenuControlHandler;
 
     public void ProcessMilestone(string milestoneName)
     {
@@ -35,6 +36,7 @@ public class MilestoneDataHandler : MonoBehaviour
                 }
 
                 milestoneSaveLoadData.SaveMilestoneData();
+                libraryMenuControlHandler.UpdateMilestoneAchievementIcon();
                 GrantReward(GetMilestoneSO(milestoneName));
                 soundManager.PlayMilestoneAchievedSFX();
                 overallMenuControlHandler.DisableOrEnableMenuButtons();

@@ -823,7 +823,7 @@ public class RoomStatusControlHandler : MonoBehaviour
 
                 // Resting rooms keep their own stamina counter, which must be told about the
                 // refill.
-                if (selectedRoom.roomName == "Break Room" || selectedRoom.roomName == "Janitors Room"
+                if (selectedRoom.roomName == "Break Room"
                     || selectedRoom.roomName == "Nurse Station" || selectedRoom.roomName == "Doctors Lounge")
                 {
                     floorDataHandler.rooms[FloorDataHandler.currentFloorSelected]

@@ -10,6 +10,8 @@ public class TutorialAnimationObserver : MonoBehaviour
     private MailControlHandler mailControlHandler;
     [SerializeField]
     private TutorialControlHandler tutorialControlHandler;
+    [SerializeField]
+    private MilestoneSaveLoadData milestoneSaveLoadData;
 
     /// <summary>
     /// Called with a message string; only the final basic tutorial line acts, handing control to
@@ -19,6 +21,10 @@ public class TutorialAnimationObserver : MonoBehaviour
     {
         if(message.Equals("Final basic tutorial speech done"))
         {
+            // The basic tutorial ends here; the menu locks below read these flags.
+            milestoneSaveLoadData.milestoneData.isAtFinalSpeechBasicTutorial = true;
+            milestoneSaveLoadData.milestoneData.isBasicTutorialDone = true;
+            milestoneSaveLoadData.SaveMilestoneData();
             shopButtonAnim.SetTrigger("ShopButtonJump");
             overallMenuControlHandler.DisableOrEnableMenuButtons();
             mailControlHandler.EnableOrDisableMailButton();

@@ -11,9 +11,9 @@ using UnityEngine.UI;
 /// <summary>
 /// The start: plays the engine's part. It loads scene 0, then reads the player's taps from standard
 /// input, one command a line:
-///   click Component.Method [argument]   a UI button or an animation event
+///   click Component.Method [argument]   a UI button or an animation event (not the store's grants)
 ///   tap GameObjectName                  a tap on a world object (OnPointerClick)
-///   set Component.field value           typing into a text field, or a serialized setting
+///   set Component.field value           typing into a text field, moving a slider, or a plain setting
 ///   scroll amount                       the mouse wheel, for one frame
 ///   show Component.field                prints a field: a text, an object's active state, a value
 ///   wait seconds                        runs frames, 60 a second
@@ -81,6 +81,12 @@ public static class GameStart
         int dot = target.LastIndexOf('.');
         Component component = FindComponent(target.Substring(0, dot));
         string name = target.Substring(dot + 1);
+        // Only the store grants a purchase, once it is paid.
+        if (component is IAPManager || (component is ShopMenuControlHandler && name.StartsWith("Complete")))
+        {
+            Debug.Log("Cannot run 'click " + target + "': the store's part, not a player's tap");
+            return;
+        }
         foreach (MethodInfo method in component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
         {
             ParameterInfo[] parameters = method.GetParameters();
@@ -120,18 +126,19 @@ public static class GameStart
         EngineHost.Frame();
     }
 
+    /// <summary>
+    /// What a player types or moves (a text or input field's text, a slider's value), or a plain
+    /// setting (text, number, true/false) declared on the component itself; never saved data.
+    /// </summary>
     static void Set(string path, string value)
     {
         object current = Resolve(path, out object owner, out FieldInfo field);
         if (current is GameObject go) current = (object)Array.Find(EngineHost.ComponentsOf(go), c => c is TMP_Text) ?? go.GetComponent<TMP_InputField>();
         if (current is TMP_Text text) text.text = value;
         else if (current is TMP_InputField input) input.text = value;
-        else if (field != null) field.SetValue(owner, Convert(value, field.FieldType));
-        else
-        {
-            PropertyInfo property = owner.GetType().GetProperty(path.Substring(path.LastIndexOf('.') + 1));
-            property.SetValue(owner, Convert(value, property.PropertyType));
-        }
+        else if (current is Slider slider) slider.value = (float)Convert(value, typeof(float));
+        else if (path.Split('.').Length == 2 && field != null && (field.FieldType == typeof(string) || field.FieldType.IsPrimitive)) field.SetValue(owner, Convert(value, field.FieldType));
+        else throw new ArgumentException(path + " is not a text, a slider or a plain setting of a component");
     }
 
     /// <summary>Component.field[.field or [index]]...: the value, with the object and field that hold it.</summary>

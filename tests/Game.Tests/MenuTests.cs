@@ -31,8 +31,8 @@ public class MenuTests
     [Fact]
     public void QuestPageListsTheQuestsRoomsHold()
     {
-        Play play = new Play().ToGame();
-        Player().floors[1].room.questID[0] = 1;
+        // An earlier game left a quest on floor 1.
+        Play play = new Play().ToGame().Restart<PlayerJsonWrapper>("PlayerData.json", saved => saved.playerData.floors[1].room.questID[0] = 1);
         Assert.Equal("Hot Meal - floor 1", play.Run("click OverallMenuControlHandler.OpenQuestCanvasButton", "show acceptedQuestListHolder.transform.children[0].gameObject.TextMeshProUGUI.text"));
         Assert.Equal("True", play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "show QuestDataHandler.questNotificationIcon"));
     }
@@ -51,10 +51,10 @@ public class MenuTests
     {
         Play play = new Play().ToGame();
         Assert.Equal("Please complete the tutorial.", play.Run("click TopMenuControlHandler.OpenMoneyShopShortcutButton", "show PopupCanvasManager.popupErrorBoxText"));
-        Object.FindObjectOfType<MilestoneSaveLoadData>().milestoneData.isAtFinalSpeechBasicTutorial = true;
+        play.Run("click TutorialAnimationObserver.TutorialAlertObserver Final basic tutorial speech done");
         Assert.Equal("True", play.Run("click TopMenuControlHandler.OpenGemShopShortcutButton", "show OverallMenuControlHandler.shopPageCanvas"));
         Assert.Equal("True", play.Run("click TopMenuControlHandler.OpenFameCanvasButton", "show TopMenuControlHandler.fameTooltipCanvas"));
-        Player().patientBoosterCounter = 3;
+        play.Restart<PlayerJsonWrapper>("PlayerData.json", saved => saved.playerData.patientBoosterCounter = 3);
         Assert.Equal("3", play.Run("click TopMenuControlHandler.EnableOrDisablePatientBoosterCanvas", "show TopMenuControlHandler.patients2XCounterText"));
     }
 
@@ -127,6 +127,11 @@ public class MenuTests
         // Offline the purchase stops before the store.
         Assert.Equal("Please check your connection.", play.Run("click ShopMenuControlHandler.Purchase100GemsButton", "click ShopMenuControlHandler.ConfirmPurchase100Gems", "show PopupCanvasManager.popupErrorBoxText"));
         Assert.Equal(0, Player().gem);
+        // A tap cannot reach the grants, nor set saved data.
+        Assert.Equal("Cannot run 'click ShopMenuControlHandler.CompletePurchase100Gems': the store's part, not a player's tap\nCannot run 'click IAPManager.Buy100Gems': the store's part, not a player's tap",
+            play.Run("click ShopMenuControlHandler.CompletePurchase100Gems", "click IAPManager.Buy100Gems").Replace("\r", ""));
+        Assert.StartsWith("Cannot run 'set SaveLoadData.playerData.gem 5000'", play.Run("set SaveLoadData.playerData.gem 5000"));
+        Assert.Equal(0, Player().gem);
         // The store stand-in pays only when a test says so; then the grant happens.
         Assert.Equal(PurchaseProcessingResult.Complete, StandInStore.Current.PayForTest(IAPManager.PRODUCT_100Gems));
         Assert.Equal(100, Player().gem);
@@ -141,14 +146,14 @@ public class MenuTests
     {
         Play play = new Play().ToGame();
         Assert.Equal("Not enough candies", play.Run("tap EventMenuControlHandler.eventItemPanelSlots[0]", "show PopupCanvasManager.popupErrorBoxText"));
-        Object.FindObjectOfType<EventSaveLoadData>().eventData.eventCurrency = 12;
+        // An earlier game left 12 candies and no VIP card in stock.
+        play.Restart<EventJsonWrapper>("Event.json", saved => { saved.eventData.eventCurrency = 12; saved.eventData.eventItems[7].itemQuantity = 0; });
         play.Run("tap EventMenuControlHandler.eventItemPanelSlots[0]", "click EventMenuControlHandler.ConfirmExchangeEventItem");
         EventData events = Object.FindObjectOfType<EventSaveLoadData>().eventData;
         Assert.Equal(2, events.eventCurrency);
         Assert.Equal(7, events.eventItems[0].itemQuantity);
         Assert.Equal(100, Player().gem);
         Assert.Equal("100 Gems", play.Run("show PopupCanvasManager.currencyReceivedText"));
-        events.eventItems[7].itemQuantity = 0;
         Assert.Equal("Item out of stock", play.Run("tap EventMenuControlHandler.eventItemPanelSlots[7]", "show PopupCanvasManager.popupErrorText"));
 
         bool notifying = events.enableEventNotification;
@@ -197,7 +202,7 @@ public class MenuTests
     public void SettingsMailAndServicesAnswer()
     {
         Play play = new Play().ToGame();
-        play.Run("click SystemMenuControlHandler.SettingsButton", "set SystemMenuControlHandler.bgmSlider.value 0.25", "click SystemMenuControlHandler.CloseSettingsCanvasButton");
+        play.Run("click SystemMenuControlHandler.SettingsButton", "set SystemMenuControlHandler.bgmSlider 0.25", "click SystemMenuControlHandler.CloseSettingsCanvasButton");
         Assert.Equal(0.25f, Player().bgmVolume);
         Assert.Equal("0.25", play.Run("show SoundManager.BGMPlayer.volume"));
         play.Run("click SystemMenuControlHandler.OpenMailCanvasButton", "click SystemMenuControlHandler.ToggleMailNotificationButton");
@@ -217,12 +222,19 @@ public class MenuTests
     }
 
     [Fact]
-    public void FinalTutorialSpeechHandsOverToTheMailTutorial()
+    public void FinalTutorialSpeechEndsTheBasicTutorialAndHandsOverToTheMailTutorial()
     {
         Play play = new Play().ToGame();
+        const string locks = "show OverallMenuControlHandler.TowerButtonBorder.interactable";
+        Assert.Equal("False\nFalse", play.Run("click TutorialAnimationObserver.TutorialAlertObserver Another speech", locks, "show EventMenuControlHandler.eventButton").Replace("\r", ""));
         play.Run("click TutorialAnimationObserver.TutorialAlertObserver Final basic tutorial speech done");
+        Assert.Equal("True\nTrue", play.Run(locks, "show EventMenuControlHandler.eventButton").Replace("\r", ""));
         Assert.Equal("ShopButtonJump\nTrue\nFalse", play.Run("show TutorialAnimationObserver.shopButtonAnim.lastTrigger", "show TutorialControlHandler.mailTutorialCanvas",
             "show TutorialAnimationObserver.gameObject.activeSelf").Replace("\r", ""));
         Assert.Equal("False", play.Run("click BetaTestControlHandler.CloseBetaLetterCanvasButton", "show BetaTestControlHandler.betaLetterCanvas"));
+        // Unlocked for good: the next start keeps it.
+        play.Boot();
+        play.ToGame();
+        Assert.Equal("True\nTrue", play.Run(locks, "show EventMenuControlHandler.eventButton").Replace("\r", ""));
     }
 }

@@ -68,8 +68,7 @@ public class PatientTests
     [Fact]
     public void TheMarketingBoosterSpendsAChargePerArrival()
     {
-        Play play = StaffedHospital();
-        Player().marketingBoosterCounter = 5;
+        Play play = StaffedHospital().Restart<PlayerJsonWrapper>("PlayerData.json", saved => saved.playerData.marketingBoosterCounter = 5);
         play.Run("wait 10.5");
         Assert.Equal(4, Player().marketingBoosterCounter);
         // With the booster the VIP chance passes 30 points on top of the base chance.
@@ -80,8 +79,7 @@ public class PatientTests
     public void ThePatientBoosterDoublesWhatReachesTheBalance()
     {
         Play play = StaffedHospital();
-        play.Run("wait 10.5");
-        Player().patientBoosterCounter = 1;
+        play.Restart<PlayerJsonWrapper>("PlayerData.json", saved => saved.playerData.patientBoosterCounter = 1);
         int before = Player().money;
         CurrencyManager currency = Object.FindObjectOfType<CurrencyManager>();
         int shown = currency.AddMoneyAfterVisitng(1, false);

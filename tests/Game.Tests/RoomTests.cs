@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -128,15 +129,26 @@ public class RoomTests
     public void StaminaRefillCostsTenGems()
     {
         Play play = new Play().ToGame();
-        play.BuildRoom(0, "Reception");
-        play.HireAndAssign("Buy1NurseTicketButton", 0, "Right");
-        Assert.Equal("Not enough gems", play.Run("tap Floors/0", "click RoomStatusControlHandler.RightStaffStaminaButton", "show PopupCanvasManager.popupErrorText"));
-        Assert.Equal("Staff Stamina is full", play.Run("click DebuggerManager.Add100KGems", "click RoomStatusControlHandler.RightStaffStaminaButton", "show PopupCanvasManager.popupErrorText"));
-        Staff staff = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff[0];
-        staff.stamina = 3;
-        play.Run("click RoomStatusControlHandler.RightStaffStaminaButton", "click RoomStatusControlHandler.ConfirmRefillStamina");
-        Assert.Equal(staff.staffStats.maxStamina, staff.stamina);
+        play.Run("click DebuggerManager.Add100Blueprints", "click DebuggerManager.Add1000StaffTickets");
+        play.BuildRoom(1, "Janitors Room");
+        // A misc ticket hires a guard, a chef, an assistant or a janitor: hire until a janitor comes.
+        List<Staff> roster = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff;
+        while (!roster.Exists(s => s.jobTitle == JobTitle.Janitors))
+        {
+            play.Run("click ShopMenuControlHandler.Buy1MiscTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton", "wait 1.1", "tap HireStaffCanvas");
+        }
+        play.Run("tap Floors/1", "click RoomStatusStaffControlHandler.LeftStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton");
+        Assert.Equal("Not enough gems", play.Run("click RoomStatusControlHandler.LeftStaffStaminaButton", "show PopupCanvasManager.popupErrorText"));
+        Assert.Equal("Staff Stamina is full", play.Run("click DebuggerManager.Add100KGems", "click RoomStatusControlHandler.LeftStaffStaminaButton", "show PopupCanvasManager.popupErrorText"));
+
+        // An earlier game left the janitor tired.
+        int janitorID = Object.FindObjectOfType<SaveLoadData>().playerData.floors[1].room.staffID[0];
+        play.Restart<StaffJsonWrapper>("Staff.json", saved => saved.staffData.staff.Find(s => s.staffID == janitorID).stamina = 3);
+        Assert.Equal("False", play.Run("tap Floors/1", "click RoomStatusControlHandler.LeftStaffStaminaButton", "click RoomStatusControlHandler.ConfirmRefillStamina",
+            "show RoomStatusControlHandler.refillStaffStaminaCanvas"));
+        Staff janitor = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff.Find(s => s.staffID == janitorID);
+        Assert.Equal(janitor.staffStats.maxStamina, janitor.stamina);
         Assert.Equal(100000 - 10, Object.FindObjectOfType<SaveLoadData>().playerData.gem);
-        Assert.Contains("\"stamina\": " + staff.stamina, play.Save("Staff.json"));
+        Assert.Contains("\"stamina\": " + janitor.stamina, play.Save("Staff.json"));
     }
 }

@@ -64,6 +64,9 @@ public class StaffTests
         // "New Hire" is the first staff milestone: achieved once, with its five staff tickets.
         Assert.Equal(1, Object.FindObjectOfType<MilestoneSaveLoadData>().milestoneData.staffLevel);
         Assert.Equal(1000 - 5 + 5, Object.FindObjectOfType<SaveLoadData>().playerData.staffTicket);
+        // The library shows it achieved in the same session.
+        Assert.Equal("New Hire\nmilestoneAchievedIconSprite", play.Run("show LibraryMenuControlHandler.milestonePanelSlots[2].name",
+            "show LibraryMenuControlHandler.milestonePanelSlots[2].transform.children[0].gameObject.Image.sprite").Replace("\r", ""));
     }
 
     [Fact]
@@ -73,11 +76,11 @@ public class StaffTests
         play.BuildRoom(0, "Reception");
         play.HireAndAssign("Buy1NurseTicketButton", 0, "Right");
         play.Run("click ShopMenuControlHandler.Buy1NurseTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton", "wait 1.1", "tap HireStaffCanvas");
-        Roster()[1].stamina = 0;
+        // An earlier game left the second nurse worn out.
+        play.Restart<StaffJsonWrapper>("Staff.json", saved => saved.staffData.staff[1].stamina = 0);
         Assert.Equal("Staff is tired. Assign staff to rest", play.Run("tap Floors/0", "click RoomStatusStaffControlHandler.RightStaffSlotButton",
             "tap staffSelectionSlotHolder/Slots/Slot 1", "show PopupCanvasManager.popupErrorText"));
-        Roster()[1].stamina = 50;
-        Assert.Equal("Remove staff on this slot", play.Run("tap staffSelectionSlotHolder/Slots/Slot 1", "show PopupCanvasManager.popupErrorText"));
+        Assert.Equal("Remove staff on this slot", play.Run("tap staffSelectionSlotHolder/Slots/Slot 0", "show PopupCanvasManager.popupErrorText"));
         Assert.Equal(Roster()[0].staffID, Object.FindObjectOfType<SaveLoadData>().playerData.floors[0].room.staffID[1]);
     }
 
@@ -157,8 +160,9 @@ public class StaffTests
         play.Run("click DebuggerManager.Add100Blueprints");
         play.BuildRoom(1, "Teaching Room");
         play.HireAndAssign("Buy1DoctorTicketButton", 1, "Left");
+        // An earlier game left the doctor one case short of a new passive.
+        play.Restart<StaffJsonWrapper>("Staff.json", saved => saved.staffData.staff[0].caseAmount = 1);
         Staff doctor = Roster()[0];
-        doctor.caseAmount = 1;
         play.Run("wait 10.1");
         Assert.Single(doctor.staffPassives);
         Assert.Equal("True", play.Run("show OverallMenuControlHandler.staffNotificationIcon"));
