@@ -131,7 +131,8 @@ public class PatientTests
         for (int send = 1; send <= 2; send++)
         {
             // A stretcher patient arrives every minute while none waits.
-            play.Run("wait 60", "click OverallMenuControlHandler.OpenOrCloseLiftCanvasButton", "click FloorLiftHandler.SendLiftToFloorButton " + send);
+            Assert.Equal("True", play.Run("wait 60", "click OverallMenuControlHandler.OpenOrCloseLiftCanvasButton", "show OverallMenuControlHandler.LiftPageCanvas"));
+            play.Run("click FloorLiftHandler.SendLiftToFloorButton " + send);
             // Open for the stretcher, close and move, open to let it out, close and reset.
             Assert.Equal("LiftOpen\n1\nLiftClose", play.Run("show Lift.Animator.lastTrigger", "click AnimationObserver.AlertObservers LiftOpenDone", "wait 1.1",
                 "show MasterLiftPatientSpawnerHandler.paramedicStretcher.color.a", "show Lift.Animator.lastTrigger").Replace("\r", ""));
