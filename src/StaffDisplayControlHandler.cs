@@ -98,7 +98,10 @@ public class StaffDisplayControlHandler : MonoBehaviour
         UpdateRoomStatusStaffUI(false);
     }
 
-    private int[] GetSelectedStaffID()
+    /// <summary>
+    /// The selected room's two staff slots: a ward's while a ward is selected.
+    /// </summary>
+    public int[] GetSelectedStaffID()
     {
         if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
         {

@@ -21,7 +21,7 @@ public class StaffSelectionControlHandler : MonoBehaviour
   private FloorDataHandler floorDataHandler;
 
   [SerializeField]
-  private WardSaveLoadData wardSaveLoadData;
+  private StaffDisplayControlHandler staffDisplayControlHandler;
 
   [SerializeField]
   private WardDataHandler wardDataHandler;
@@ -212,7 +212,7 @@ public class StaffSelectionControlHandler : MonoBehaviour
     else //if it is not empty
     {
       //if no staff staying on that room yet
-      if (GetSelectedStaffID()[staffLeftOrRightIndex] == 0)
+      if (staffDisplayControlHandler.GetSelectedStaffID()[staffLeftOrRightIndex] == 0)
       {
         floorSelectionMenuHandler.ActivateConfirmationAndSetPopupText(FloorDataHandler.currentHospitalTypeSelected);
         soundManager.PlaySelectMenuSFX();
@@ -363,20 +363,13 @@ public class StaffSelectionControlHandler : MonoBehaviour
   }
 
   /// <summary>
-  /// The jobs and staff slots of the selected room: a ward's while a ward is selected.
+  /// The jobs of the selected room: a ward's while a ward is selected.
   /// </summary>
   private JobTitle[] GetSelectedStaffRequired()
   {
     if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
       return wardDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<WardRoomDataHandler>().room.staffRequired;
     return floorDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<RoomDataHandler>().staffRequired;
-  }
-
-  private int[] GetSelectedStaffID()
-  {
-    if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
-      return wardSaveLoadData.wardData.wards[FloorDataHandler.currentFloorSelected].staffID;
-    return saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.staffID;
   }
 
   private void ResetStaffSlots()
@@ -1192,7 +1185,7 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
       // Marks the staff member already sitting in the slot being edited (left or right) with the
       // eighth child indicator.
-      if (staffDataList[i].staffID == GetSelectedStaffID()[staffLeftOrRightIndex])
+      if (staffDataList[i].staffID == staffDisplayControlHandler.GetSelectedStaffID()[staffLeftOrRightIndex])
       {
         staffPanelSlots[i].transform.GetChild(8).gameObject.SetActive(true);
       }

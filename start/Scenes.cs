@@ -114,10 +114,7 @@ public static class Scenes
         SystemMenuControlHandler systemMenu = Add<SystemMenuControlHandler>();
         MailControlHandler mail = Add<MailControlHandler>();
         Shared(Hidden("MailButton"), (overallMenu, "mailNotification"), (mail, "mailButton"));
-        GameObject mailCanvas = new GameObject("MailCanvas");
-        mailCanvas.SetActive(false);
-        Set(systemMenu, "mailCanvas", mailCanvas);
-        Set(mail, "mailCanvas", mailCanvas);
+        Shared(Hidden("MailCanvas"), (systemMenu, "mailCanvas"), (mail, "mailCanvas"));
         Add<WardsMenuControlHandler>();
         Add<MiniHospitalStatsControlHandler>();
         Add<RoomStatusControlHandler>();
