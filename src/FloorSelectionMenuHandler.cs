@@ -118,9 +118,11 @@ public class FloorSelectionMenuHandler : MonoBehaviour
         }
         else if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
         {
-            // The old slot is cleared first, as for a hospital floor.
+            // The old slot is cleared first, and the floor left and the ward refreshed after, as
+            // for a hospital floor.
             int oldFloorNumber = 0;
-            if (ClearStaffOldSlot(CheckStaffWardLocation(), ref oldFloorNumber))
+            HospitalType staffLocation = CheckStaffWardLocation();
+            if (ClearStaffOldSlot(staffLocation, ref oldFloorNumber))
             {
                 List<Staff> staffData = staffSaveLoadData.staffData.staff;
                 for (int i = 0; i < staffData.Count; i++)
@@ -131,6 +133,18 @@ public class FloorSelectionMenuHandler : MonoBehaviour
                         break;
                     }
                 }
+                if (staffLocation == HospitalType.MiniHospital)
+                {
+                    floorDataHandler.CheckRoomOccupancyForLightingSwitches(oldFloorNumber);
+                    floorDataHandler.rooms[oldFloorNumber].GetComponent<RoomDataHandler>().EnableOrDisableStaffIcon();
+                }
+                else if (staffLocation == HospitalType.PatientsWard)
+                {
+                    wardDataHandler.CheckRoomOccupancyForLightingSwitches(oldFloorNumber);
+                    wardDataHandler.rooms[oldFloorNumber].GetComponent<WardRoomDataHandler>().EnableOrDisableStaffIcon();
+                }
+                wardDataHandler.rooms[FloorDataHandler.currentFloorSelected].GetComponent<WardRoomDataHandler>().EnableOrDisableStaffIcon();
+                staffDisplayControlHandler.UpdateRoomStatusStaffUI(false);
             }
         }
 

@@ -171,6 +171,12 @@ public class RoomStatusControlHandler : MonoBehaviour
     /// </summary>
     private void EnableOrDisableRoomMaintenanceChecbox()
     {
+        // A ward has no maintenance slot.
+        if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.PatientsWard)
+        {
+            roomMaintenanceCheckbox.SetActive(false);
+            return;
+        }
         Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
 
         if(room.roomType == RoomType.UtilityRoom || room.roomType == RoomType.UtilityRoom)
@@ -751,9 +757,7 @@ public class RoomStatusControlHandler : MonoBehaviour
     /// </summary>
     private void CheckIfAllowedToRefillStamina(int staffSlotIndex)
     {
-        Room selectedRoom = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
-
-        int staffID = selectedRoom.staffID[staffSlotIndex];
+        int staffID = staffDisplayControlHandler.GetSelectedStaffID()[staffSlotIndex];
         var staffList = staffSaveLoadData.staffData.staff;
         bool staminaCheck = false;
 
@@ -806,9 +810,9 @@ public class RoomStatusControlHandler : MonoBehaviour
     /// </summary>
     private void RefillStaffStamina(int staffSlotIndex)
     {
-        Room selectedRoom = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+        string roomName = GetSelectedRoomName();
 
-        int staffID = selectedRoom.staffID[staffSlotIndex];
+        int staffID = staffDisplayControlHandler.GetSelectedStaffID()[staffSlotIndex];
         var staffList = staffSaveLoadData.staffData.staff;
 
         for (int i = 0; i < staffList.Count; i++)
@@ -822,9 +826,9 @@ public class RoomStatusControlHandler : MonoBehaviour
                 currencyManager.DeductGem(10);
 
                 // Resting rooms keep their own stamina counter, which must be told about the
-                // refill.
-                if (selectedRoom.roomName == "Break Room"
-                    || selectedRoom.roomName == "Nurse Station" || selectedRoom.roomName == "Doctors Lounge")
+                // refill. A ward's name is never a resting room's.
+                if (roomName == "Break Room"
+                    || roomName == "Nurse Station" || roomName == "Doctors Lounge")
                 {
                     floorDataHandler.rooms[FloorDataHandler.currentFloorSelected]
                         .GetComponent<RoomStaminaCounterHandler>().AddStaffStaminaInARestingRoom();

@@ -170,7 +170,7 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     // Room names pick the check for the room type. The special checks only apply in MiniHospital,
     // and every other case, a ward among them, falls to the general path through goto default.
-    string roomName = FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital ? saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName : string.Empty;
+    string roomName = GetSelectedHospitalRoomName();
     switch (roomName)
     {
       case "Break Room":
@@ -360,6 +360,16 @@ public class StaffSelectionControlHandler : MonoBehaviour
     ConfirmStaffSortButton();
 
     tutorialControlHandler.EnableFingerTapBasedOnStaffSlectionFloorNumberTapped();
+  }
+
+  /// <summary>
+  /// The selected hospital room's name, which picks its room checks; a ward has none of them.
+  /// </summary>
+  private string GetSelectedHospitalRoomName()
+  {
+    if (FloorDataHandler.currentHospitalTypeSelected == HospitalType.MiniHospital)
+      return saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room.roomName;
+    return string.Empty;
   }
 
   /// <summary>
@@ -604,11 +614,11 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     List<Staff> staffList = staffSaveLoadData.staffData.staff;
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
     // In resting rooms, staff already at full stamina are left out, so only those who can still
     // recover are listed. Every sort and filter method repeats this same rule.
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffList.Count; i++)
       {
@@ -651,9 +661,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     staffDataList = new List<Staff>();
     List<Staff> staffList = staffSaveLoadData.staffData.staff;
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffList.Count; i++)
       {
@@ -701,9 +711,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     staffDataList = new List<Staff>();
     List<Staff> staffList = staffSaveLoadData.staffData.staff;
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffList.Count; i++)
       {
@@ -751,9 +761,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     staffDataList = new List<Staff>();
     List<Staff> staffList = staffSaveLoadData.staffData.staff;
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffList.Count; i++)
       {
@@ -802,9 +812,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     List<Staff> staffListSaved = staffSaveLoadData.staffData.staff;
     List<Staff> staffListSort = new List<Staff>();
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffListSaved.Count; i++)
       {
@@ -871,9 +881,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     List<Staff> staffListSaved = staffSaveLoadData.staffData.staff;
     List<Staff> staffListSort = new List<Staff>();
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffListSaved.Count; i++)
       {
@@ -934,9 +944,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     List<Staff> staffListSaved = staffSaveLoadData.staffData.staff;
     List<Staff> staffListSort = new List<Staff>();
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffListSaved.Count; i++)
       {
@@ -997,9 +1007,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     List<Staff> staffListSaved = staffSaveLoadData.staffData.staff;
     List<Staff> staffListSort = new List<Staff>();
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffListSaved.Count; i++)
       {
@@ -1062,9 +1072,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     staffDataList = new List<Staff>();
     List<Staff> staffList = staffSaveLoadData.staffData.staff;
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffList.Count; i++)
       {
@@ -1113,9 +1123,9 @@ public class StaffSelectionControlHandler : MonoBehaviour
     staffDataList = new List<Staff>();
     List<Staff> staffList = staffSaveLoadData.staffData.staff;
 
-    Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
+    string roomName = GetSelectedHospitalRoomName();
 
-    if (room.roomName == "Break Room" || room.roomName == "Nurse Station" || room.roomName == "Doctors Lounge")
+    if (roomName == "Break Room" || roomName == "Nurse Station" || roomName == "Doctors Lounge")
     {
       for (int i = 0; i < staffList.Count; i++)
       {
@@ -1227,13 +1237,15 @@ public class StaffSelectionControlHandler : MonoBehaviour
   void UpdateStaffRoomName(int i)
   {
     // A floorNumber of 999 means the staff member is not assigned to any floor. Any other value is
-    // used directly as an index into floors.
+    // used directly as an index into floors, or into the wards for a ward's staff.
     if (staffDataList[i].floorNumber != 999)
     {
-      Floor floor = saveLoadData.playerData.floors[staffDataList[i].floorNumber];
+      string roomName = staffDataList[i].hospitalType == HospitalType.PatientsWard
+        ? wardDataHandler.wardSaveLoadData.wardData.wards[staffDataList[i].floorNumber].roomName
+        : saveLoadData.playerData.floors[staffDataList[i].floorNumber].room.roomName;
       //activate indicator
       staffPanelSlots[i].transform.GetChild(7).gameObject.SetActive(true);
-      staffPanelSlots[i].transform.GetChild(7).transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = floor.room.roomName;
+      staffPanelSlots[i].transform.GetChild(7).transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = roomName;
     }
     else
       staffPanelSlots[i].transform.GetChild(7).gameObject.SetActive(false);
@@ -1282,7 +1294,8 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     else if (staffDataList[i].floorNumber != 999)
     {
-      string roomName = saveLoadData.playerData.floors[staffFloorNumber].room.roomName;
+      // Only a hospital room can be a resting room.
+      string roomName = staffDataList[i].hospitalType == HospitalType.MiniHospital ? saveLoadData.playerData.floors[staffFloorNumber].room.roomName : string.Empty;
       switch (roomName)
       {
         case "Break Room":

@@ -113,7 +113,8 @@ public static class Scenes
         SlotHolder(library, "milestoneHolder", 4);
         SystemMenuControlHandler systemMenu = Add<SystemMenuControlHandler>();
         MailControlHandler mail = Add<MailControlHandler>();
-        Shared(Hidden("MailButton"), (overallMenu, "mailNotification"), (mail, "mailButton"));
+        Shared(Hidden("MailButton"), (overallMenu, "mailNotification"), (mail, "mailButton"), (floorBuilderHandler, "mailIcons"), (buildWardMenu, "mailIcons"));
+        Shared(new GameObject("QuestIcons"), (overallMenu, "questNotifications"), (floorBuilderHandler, "questIcons"), (buildRoomMenu, "questIcons"), (buildWardMenu, "questIcons"));
         Shared(Hidden("MailCanvas"), (systemMenu, "mailCanvas"), (mail, "mailCanvas"));
         Add<WardsMenuControlHandler>();
         Add<MiniHospitalStatsControlHandler>();
@@ -165,6 +166,9 @@ public static class Scenes
         Set(constructors, "constructors", new[] { Child(constructors.gameObject, "Constructor 1").transform, Child(constructors.gameObject, "Constructor 2").transform });
         CameraHandler cameraHandler = Add<CameraHandler>();
         cameraHandler.cameraSpeed = 5;
+        // The camera looks at the tower from z -10, where CameraHandler keeps it.
+        cameraHandler.transform.position = new Vector3(0, 0, -10);
+        cameraHandler.newPosition = cameraHandler.transform.position;
         Set(topMenu, "gameCamera", cameraHandler.gameObject.AddComponent<Camera>());
         Set(Add<Parallaxing>(), "cameraTransform", cameraHandler.transform);
         Add<BackgroundSceneHandler>();

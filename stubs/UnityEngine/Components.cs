@@ -5,10 +5,10 @@ namespace UnityEngine
     /// <summary>A blank placeholder: a sprite is named, not drawn.</summary>
     public class Sprite : Object { }
 
-    /// <summary>A blank placeholder clip.</summary>
+    /// <summary>A blank placeholder clip, one minute long.</summary>
     public class AudioClip : Object
     {
-        public float length { get { return 0; } }
+        public float length { get { return 60; } }
     }
 
     public class AudioSource : Behaviour

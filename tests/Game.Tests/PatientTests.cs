@@ -159,8 +159,11 @@ public class PatientTests
         Assert.Equal("TapClick", play.Run("show TouchScreenClickController.gameObject.Animator.lastTrigger"));
         play.Run("tap Floors/0");
         Assert.Equal("0", play.Run("show ReceptionFingerTapHandler.gameObject.Image.color.a"));
+        // The reception warning brings the camera down to the tower, from where it keeps looking.
+        Assert.Equal("-10", play.Run("click OverallMenuControlHandler.CloseRoomStatusButton", "click TopMenuControlHandler.WarningReceptionButton", "wait 0.5",
+            "show TopMenuControlHandler.gameCamera.transform.position.z"));
         // The wheel moves the camera a floor's worth, up to the clamp three floors allow.
-        Assert.Equal(3 * ConstVariable._newFloorYOffset - 3.25f, float.Parse(play.Run("click OverallMenuControlHandler.CloseRoomStatusButton", "scroll 1", "wait 2", "scroll 1", "wait 2", "show TopMenuControlHandler.gameCamera.transform.position.y"), System.Globalization.CultureInfo.InvariantCulture), 3);
+        Assert.Equal(3 * ConstVariable._newFloorYOffset - 3.25f, float.Parse(play.Run("scroll 1", "wait 2", "scroll 1", "wait 2", "show TopMenuControlHandler.gameCamera.transform.position.y"), System.Globalization.CultureInfo.InvariantCulture), 3);
         Assert.Equal(0, float.Parse(play.Run("scroll -1", "wait 3", "show CameraHandler.transform.position.y"), System.Globalization.CultureInfo.InvariantCulture), 3);
     }
 }

@@ -13,6 +13,10 @@ public class RoomTests
         Assert.Equal("16\n3\nFalse\nTrue", play.Run("show BuildRoomMenuControlHandler.blueprintPanelSlots.Count", "show StaffMaintenanceRoomHandler.roomSlots.Count",
             "show OverallMenuControlHandler.staffButtonBorder.interactable", "show OverallMenuControlHandler.gameFader").Replace("\r", ""));
         Assert.Equal(5f, BitBenderGames.MobileTouchCamera.camPosMax, 3);
+        // Each music track plays twice, a clip's length each time, before the next one.
+        string track = play.Run("show SoundManager.BGMPlayer.clip.name");
+        for (int i = 0; i < 10; i++) Assert.Equal(track, play.Run("wait 11.5", "show SoundManager.BGMPlayer.clip.name"));
+        Assert.NotEqual(track, play.Run("wait 10", "show SoundManager.BGMPlayer.clip.name"));
     }
 
     [Fact]
@@ -23,7 +27,12 @@ public class RoomTests
         Assert.Equal(1, FloorDataHandler.currentFloorSelected);
         Assert.Equal(HospitalType.MiniHospital, FloorDataHandler.currentHospitalTypeSelected);
         Assert.Equal("True", play.Run("show BuildRoomMenuControlHandler.gameObject"));
-        play.Run("click BuildRoomMenuControlHandler.CloseBuildRoomMenuCanvas", "tap Floors/2");
+        // The build menu hides the top bar's quest icons and mail button, and closing shows them.
+        Assert.Equal("False\nFalse", play.Run("click BuildRoomMenuControlHandler.CloseBuildRoomMenuCanvas", "tap Floors/1",
+            "show OverallMenuControlHandler.questNotifications", "show MailControlHandler.mailButton").Replace("\r", ""));
+        Assert.Equal("True\nTrue", play.Run("click BuildRoomMenuControlHandler.CloseBuildRoomMenuCanvas",
+            "show OverallMenuControlHandler.questNotifications", "show MailControlHandler.mailButton").Replace("\r", ""));
+        play.Run("tap Floors/2");
         Assert.Equal("Build a new floor for $10,000?", play.Run("show FloorDataHandler.buildFloorPriceText"));
         play.Run("click FloorDataHandler.CloseBuildFloorPopupCanvas");
         play.BuildRoom(0, "Reception");

@@ -147,28 +147,45 @@ public class WardTests
     [Fact]
     public void StaffArePutOnAWardFromItsSlotAndTakenOffAgain()
     {
+        // Ward 3 has no hospital floor of its number: the hospital has three.
         Play play = WithMaleWard();
+        for (int floor = 1; floor <= 3; floor++) play.Run("tap Wards/" + floor, "click WardDataHandler.ConfirmBuildFloorButton", "wait 0.1");
+        play.Run("tap Wards/3", "click BuildWardRoomMenuControlHandler.MaleWardButton", "click BuildWardRoomMenuControlHandler.BuildRoomButton");
         play.BuildRoom(0, "Reception");
         play.HireAndAssign("Buy1NurseTicketButton", 0, "Right");
         Staff nurse = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff[0];
+        Assert.Equal("True\nFalse", play.Run("tap Wards/3", "show RoomStatusControlHandler.roomUpgradeCanvas", "show RoomStatusControlHandler.roomMaintenanceCheckbox").Replace("\r", ""));
         // The ward's right slot takes nurses; the one at Reception moves over.
-        Assert.Equal("Nurses\nAssign to floor 0?", play.Run("tap Wards/0", "click RoomStatusStaffControlHandler.RightStaffSlotButton", "show StaffSelectionControlHandler.staffTypeTitle",
+        Assert.Equal("Nurses\nAssign to floor 3?", play.Run("click RoomStatusStaffControlHandler.RightStaffSlotButton", "show StaffSelectionControlHandler.staffTypeTitle",
             "tap staffSelectionSlotHolder/Slots/Slot 0", "show FloorSelectionMenuHandler.confirmationPopupText").Replace("\r", ""));
         play.Run("click FloorSelectionMenuHandler.YesButton", "wait 0.1");
-        Assert.Equal(nurse.staffID, Wards().wards[0].staffID[1]);
+        Assert.Equal(nurse.staffID, Wards().wards[3].staffID[1]);
         Assert.Equal(new[] { 0, 0 }, Player().floors[0].room.staffID);
         Assert.Equal(HospitalType.PatientsWard, nurse.hospitalType);
         Assert.Equal("Male Ward", nurse.roomName);
-        Assert.Equal(nurse.staffID, JsonUtility.FromJson<WardJsonWrapper>(play.Save("Ward.json")).wardData.wards[0].staffID[1]);
-        Assert.Equal(nurse.staffName + "\n1\nTrue", play.Run("click OverallMenuControlHandler.CloseRoomStatusButton", "tap Wards/0", "show StaffDisplayControlHandler.rightStaffNameText",
-            "show WardDataHandler.rooms[0].transform.children[0].transform.childCount", "show WardDataHandler.rooms[0].WardRoomDataHandler.floorLight").Replace("\r", ""));
+        Assert.Equal(nurse.staffID, JsonUtility.FromJson<WardJsonWrapper>(play.Save("Ward.json")).wardData.wards[3].staffID[1]);
+        // Reception, left, is dark and shows its empty slot; the ward's filled slot shows none.
+        Assert.Equal(nurse.staffName + "\nFalse\nTrue\nFalse", play.Run("show StaffDisplayControlHandler.rightStaffNameText", "show FloorDataHandler.rooms[0].RoomDataHandler.floorLight",
+            "show FloorDataHandler.rooms[0].RoomDataHandler.rightStaffIcon", "show WardDataHandler.rooms[3].WardRoomDataHandler.rightStaffIcon").Replace("\r", ""));
+        Assert.Equal("1\nTrue", play.Run("click StaffSelectionControlHandler.CloseStaffSelectionCanvasButton", "click OverallMenuControlHandler.CloseRoomStatusButton",
+            "show WardDataHandler.rooms[3].transform.children[0].transform.childCount", "show WardDataHandler.rooms[3].WardRoomDataHandler.floorLight").Replace("\r", ""));
+        // A hospital room's list shows her under the ward's room.
+        Assert.Equal("Male Ward", play.Run("tap Floors/0", "click RoomStatusStaffControlHandler.RightStaffSlotButton",
+            "show StaffSelectionControlHandler.staffSlotHolder.transform.children[0].transform.children[0].transform.children[7].transform.children[0].gameObject.TextMeshProUGUI"));
+
+        // An earlier game left her tired: the ward's status refills her.
+        play.Restart<StaffJsonWrapper>("Staff.json", saved => saved.staffData.staff[0].stamina = 3);
+        play.Run("click DebuggerManager.Add100KGems", "tap Wards/3", "click RoomStatusControlHandler.RightStaffStaminaButton", "click RoomStatusControlHandler.ConfirmRefillStamina");
+        nurse = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff[0];
+        Assert.Equal(nurse.staffStats.maxStamina, nurse.stamina);
+        Assert.Equal(100000 - 10, Player().gem);
 
         // A taken ward slot answers as a taken hospital slot does.
         Assert.Equal("Remove staff on this slot", play.Run("click RoomStatusStaffControlHandler.RightStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 0",
             "show PopupCanvasManager.popupErrorText"));
         play.Run("click StaffSelectionControlHandler.CloseStaffSelectionCanvasButton", "click StaffDisplayControlHandler.RemoveRightStaffButton");
-        Assert.Equal(new[] { 0, 0 }, Wards().wards[0].staffID);
-        Assert.Equal(999, nurse.floorNumber);
+        Assert.Equal(new[] { 0, 0 }, Wards().wards[3].staffID);
+        Assert.Equal(999, Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff[0].floorNumber);
         Assert.Equal("Empty", play.Run("show StaffDisplayControlHandler.rightStaffNameText"));
     }
 }
