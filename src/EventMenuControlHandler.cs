@@ -98,15 +98,15 @@ public class EventMenuControlHandler : MonoBehaviour
         {
             eventItemsSlotPanel.transform.GetChild(i).gameObject.SetActive(true);
 
-            // Only the first non-zero reward picks the icon, checked gem first; the confirm dialog
-            // and the grant check money first, so an item with both would show different icons.
-            if (eventItems[i].gem != 0)
-            {
-                eventItemsSlotPanel.transform.GetChild(i).transform.GetChild(2).GetComponent<Image>().sprite = gemSprite;
-            }
-            else if(eventItems[i].money != 0)
+            // Only the first non-zero reward picks the icon, checked money first as the confirm
+            // dialog and the grant do.
+            if (eventItems[i].money != 0)
             {
                 eventItemsSlotPanel.transform.GetChild(i).transform.GetChild(2).GetComponent<Image>().sprite = moneySprite;
+            }
+            else if(eventItems[i].gem != 0)
+            {
+                eventItemsSlotPanel.transform.GetChild(i).transform.GetChild(2).GetComponent<Image>().sprite = gemSprite;
             }
             else if (eventItems[i].staffTicket != 0)
             {

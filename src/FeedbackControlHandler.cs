@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Net.Mail;
 using System.Net;
+using System.Threading.Tasks;
 using UnityEngine;
 using TMPro;
 
@@ -25,14 +27,11 @@ public class FeedbackControlHandler : MonoBehaviour
     private int smtpPort = 587;
 
     /// <summary>
-    /// Shows the sent confirmation before sending. SendAsync returns at once, so the canvas never
-    /// reflects whether delivery worked.
+    /// Sends without holding up the frame; the sent confirmation shows once the server has taken
+    /// the mail, and not when it fails.
     /// </summary>
     public void SendMail()
     {
-        // Enable mail sent canvas
-        mailSentCanvas.SetActive(true);
-
         // Email
         MailMessage mail = new MailMessage
         {
@@ -55,7 +54,27 @@ public class FeedbackControlHandler : MonoBehaviour
         // just this client, and accepts a certificate only when there are no policy errors.
         ServicePointManager.ServerCertificateValidationCallback =
             delegate (object s, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors) { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
-        smtpServer.SendAsync(mail, null);
+        StartCoroutine(ShowMailSentWhenDelivered(smtpServer.SendMailAsync(mail), smtpServer, mail));
+    }
+
+    /// <summary>
+    /// Waits for the send, enables the mail sent canvas only if it succeeded, then releases the
+    /// client and the message.
+    /// </summary>
+    IEnumerator ShowMailSentWhenDelivered(Task sending, SmtpClient smtpServer, MailMessage mail)
+    {
+        while (!sending.IsCompleted)
+        {
+            yield return null;
+        }
+
+        if (sending.Status == TaskStatus.RanToCompletion)
+        {
+            // Enable mail sent canvas
+            mailSentCanvas.SetActive(true);
+        }
+        mail.Dispose();
+        smtpServer.Dispose();
     }
 
     public void CloseMailSentCanvas()

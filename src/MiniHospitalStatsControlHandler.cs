@@ -83,16 +83,38 @@ public class MiniHospitalStatsControlHandler : MonoBehaviour
     private TextMeshProUGUI cashBalance;
 
     /// <summary>
-    /// Each section re-enables its own panel. ResetStatsCanvas is the counterpart that hides them
-    /// all.
+    /// ResetStatsCanvas hides every panel first; each rank of the best staffed Accounting Room
+    /// then shows one more section, in this order. Without one, only the notice shows.
     /// </summary>
     public void UpdateStats()
     {
-        UpdateFloorStats();
-        UpdateRoomStats();
-        UpdateStaffStats();
-        UpdateResourcesStats();
-        UpdateFinancesStats();
+        ResetStatsCanvas();
+        int accountingRoomRank = GetAccountingRoomRank();
+
+        if (accountingRoomRank == 0)
+        {
+            noAccountingRoomText.SetActive(true);
+        }
+        if (accountingRoomRank >= 1)
+        {
+            UpdateFloorStats();
+        }
+        if (accountingRoomRank >= 2)
+        {
+            UpdateRoomStats();
+        }
+        if (accountingRoomRank >= 3)
+        {
+            UpdateStaffStats();
+        }
+        if (accountingRoomRank >= 4)
+        {
+            UpdateResourcesStats();
+        }
+        if (accountingRoomRank >= 5)
+        {
+            UpdateFinancesStats();
+        }
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,15 +23,14 @@ public class VersionControlHandler : MonoBehaviour
         StartCoroutine(RunVersionChecker());
     }
 
-    void CheckConnection()
+    void CheckConnection(string HtmlText)
     {
-        string HtmlText = GetHtmlFromUri("http://google.com");
-        if (HtmlText == string.Empty)
+        if (!HtmlText.Contains("schema.org/WebPage"))
         {
-            // No Connection
+            // No Connection, or a page other than the one asked for (a login portal)
             errorPopupBox.SetActive(true);
         }
-        else if (HtmlText.Contains("schema.org/WebPage"))
+        else
         {
             // Successful, Has Internet
             LoadTitleScene();
@@ -77,7 +77,13 @@ public class VersionControlHandler : MonoBehaviour
         versionCheckerText.text = "Checking version..";
         yield return new WaitForSeconds(0.5f);
         versionCheckerText.text = "Checking version...";
-        CheckConnection();
+        // The request runs off the main thread, so frames go on while it waits.
+        Task<string> request = Task.Run(() => GetHtmlFromUri("http://google.com"));
+        while (!request.IsCompleted)
+        {
+            yield return null;
+        }
+        CheckConnection(request.Result);
     }
 
     void LoadTitleScene()

@@ -38,12 +38,30 @@ public class MenuTests
     }
 
     [Fact]
-    public void TowerStatisticsCountRoomsAndCash()
+    public void TowerStatisticsShowASectionForEachRankOfTheStaffedAccountingRoom()
     {
         Play play = new Play().ToGame();
+        play.Run("click DebuggerManager.Add10MButton", "click DebuggerManager.Add100Blueprints", "click DebuggerManager.Add1000StaffTickets");
         play.BuildRoom(0, "Reception");
-        string stats = play.Run("click OverallMenuControlHandler.OpenOrCloseTowerCanvasButton", "show MiniHospitalStatsControlHandler.medicalFacility", "show MiniHospitalStatsControlHandler.totalFloors");
-        Assert.Equal("Medical: 1\nTotal floors: 3", stats.Replace("\r", ""));
+        const string tower = "click OverallMenuControlHandler.OpenOrCloseTowerCanvasButton";
+        // Without a staffed Accounting Room only the notice shows.
+        Assert.Equal("True\nFalse", play.Run(tower, "show MiniHospitalStatsControlHandler.noAccountingRoomText", "show MiniHospitalStatsControlHandler.floorStats").Replace("\r", ""));
+
+        play.Run("click OverallMenuControlHandler.CloseAllCanvasButton");
+        play.BuildRoom(1, "Accounting Room");
+        // A misc ticket hires a guard, a chef, an assistant or a janitor: hire until two assistants come.
+        System.Collections.Generic.List<Staff> roster = Object.FindObjectOfType<StaffSaveLoadData>().staffData.staff;
+        while (roster.FindAll(s => s.jobTitle == JobTitle.Assistants).Count < 2)
+        {
+            play.Run("click ShopMenuControlHandler.Buy1MiscTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton", "wait 1.1", "tap HireStaffCanvas");
+        }
+        play.Run("tap Floors/1", "click RoomStatusStaffControlHandler.LeftStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton",
+            "click RoomStatusStaffControlHandler.RightStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 1", "click FloorSelectionMenuHandler.YesButton",
+            "click OverallMenuControlHandler.CloseRoomStatusButton", "tap Floors/1", "click RoomStatusControlHandler.UpgradeRoomButton", "click RoomStatusControlHandler.ConfirmUpgradeRoomButton");
+        // Rank 2: floors and rooms, not yet staff.
+        string stats = play.Run(tower, "show MiniHospitalStatsControlHandler.noAccountingRoomText", "show MiniHospitalStatsControlHandler.totalFloors",
+            "show MiniHospitalStatsControlHandler.medicalFacility", "show MiniHospitalStatsControlHandler.roomStats", "show MiniHospitalStatsControlHandler.staffStats");
+        Assert.Equal("False\nTotal floors: 3\nMedical: 1\nTrue\nFalse", stats.Replace("\r", ""));
     }
 
     [Fact]

@@ -10,7 +10,11 @@ public class StartTests
         Assert.Equal("Checking version.", play.Run("show VersionControlHandler.versionCheckerText"));
         Assert.Equal("Checking version..", play.Run("wait 0.5", "show VersionControlHandler.versionCheckerText"));
         Assert.Equal("False", play.Run("show VersionControlHandler.errorPopupBox"));
-        Assert.Equal("Checking version...\nTrue", play.Run("wait 0.5", "show VersionControlHandler.versionCheckerText", "show VersionControlHandler.errorPopupBox").Replace("\r", ""));
+        Assert.Equal("Checking version...", play.Run("wait 0.5", "show VersionControlHandler.versionCheckerText"));
+        // The request fails in real time while the frames go on.
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (play.Run("wait 0.1", "show VersionControlHandler.errorPopupBox") != "True" && clock.Elapsed.TotalSeconds < 20) System.Threading.Thread.Sleep(50);
+        Assert.Equal("True", play.Run("show VersionControlHandler.errorPopupBox"));
         Assert.Equal(0, EngineHost.CurrentScene);
         play.Run("click VersionControlHandler.CloseErroBox");
         Assert.Equal(1, EngineHost.CurrentScene);
