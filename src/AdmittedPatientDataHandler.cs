@@ -102,6 +102,8 @@ public class AdmittedPatientDataHandler : MonoBehaviour
 
         GenerateAge(newPatient);
 
+        SetPatientGender(newPatient);
+
         patients.Add(newPatient);
 
         //Save patient into PatientList
@@ -141,13 +143,16 @@ public class AdmittedPatientDataHandler : MonoBehaviour
         newPatient.patientID = randPatientID;
     }
 
+    /// <summary>
+    /// Takes the gender of the in-patient asset the patient was drawn from.
+    /// </summary>
     void SetPatientGender(AdmittedPatient newPatient)
     {
-        for (int i = 0; i < soCacheLoader.patientSOCache.Length; i++)
+        for (int i = 0; i < soCacheLoader.inPatientSOCache.Length; i++)
         {
-            if (soCacheLoader.patientSOCache[i].patientName == newPatient.patientSOName)
+            if (soCacheLoader.inPatientSOCache[i].patientName == newPatient.patientSOName)
             {
-                newPatient.patientGender = soCacheLoader.patientSOCache[i].patientGender;
+                newPatient.patientGender = soCacheLoader.inPatientSOCache[i].patientGender;
             }
         }
     }

@@ -134,7 +134,8 @@ public class CurrencyManager : MonoBehaviour
     private int AddMoneyEarnedFromHooman(int min, int max, int multiplier)
     {
         //Execution for Normal Patients
-        int moneyToAdd = UnityEngine.Random.Range(min, max);
+        // The integer Range leaves out its upper bound, so max + 1 lets the room's max be paid.
+        int moneyToAdd = UnityEngine.Random.Range(min, max + 1);
         moneyToAdd += saveLoadData.playerData.miniHospitalIncome;
         moneyToAdd *= multiplier;
         saveLoadData.playerData.money += moneyToAdd;
@@ -326,7 +327,7 @@ public class CurrencyManager : MonoBehaviour
     {
         if (num >= 100000)
         {
-            return (FormatNumber(num / 1000) + "K");
+            return ((num / 1000).ToString("#,0") + "K");
         }
         else
         {

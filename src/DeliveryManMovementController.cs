@@ -50,7 +50,7 @@ public class DeliveryManMovementController : MonoBehaviour
             floorChecked = true;
         }
 
-        // Builds the fade-in coroutine that UpdateMovement resumes every frame.
+        // Builds and starts the fade-in coroutine; UpdateMovement waits for it to reach 0.95.
         SetFadingValue(1f, 1f);
         InitializeStaffMovementComponent();
     }
@@ -63,6 +63,7 @@ public class DeliveryManMovementController : MonoBehaviour
     private void SetFadingValue(float aValue, float aTime)
     {
         fading = FadeTo(aValue, aTime);
+        StartCoroutine(fading);
     }
     void Update()
     {
@@ -74,12 +75,11 @@ public class DeliveryManMovementController : MonoBehaviour
                 MovingDirection = Vector3.zero;
                 anim.SetBool("IsExit", true);
                 isExitingFloor = true;
+                SetFadingValue(0f, 1f);
             }
         }
         if (isExitingFloor)
         {
-            SetFadingValue(0f, 1f);
-            StartCoroutine(fading);
             // Destroyed at half alpha rather than at zero.
             if (GetComponent<SpriteRenderer>().color.a <= 0.5f)
             {
@@ -90,8 +90,7 @@ public class DeliveryManMovementController : MonoBehaviour
     }
     private void UpdateMovement()
     {
-        // Started every frame; walking only begins once alpha reaches 0.95.
-        StartCoroutine(fading);
+        // Walking only begins once the fade-in reaches 0.95 alpha.
         if (GetComponent<SpriteRenderer>().color.a >= 0.95f)
         {
             if (!isJobDone)

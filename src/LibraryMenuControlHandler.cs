@@ -631,7 +631,7 @@ public class LibraryMenuControlHandler : MonoBehaviour
         {
             // Recurses on the value divided by 1000, so each call drops three digits and appends a
             // "K". Example: 250000 -> "250K"; 123456789 -> 123456 -> 123 -> "123KK".
-            return FormatNumber(num / 1000) + "K";
+            return (num / 1000).ToString("#,0") + "K";
         }
         // Below 100000 the full value is shown with group separators from the current culture,
         // e.g. 99999 -> "99,999".

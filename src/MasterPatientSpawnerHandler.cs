@@ -212,8 +212,8 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
         // chance.
         roomFame /= 100;
 
-        // The integer overload of Random.Range gives 0 to 99, so a chance of 100 or more always
-        // makes a VIP.
+        // The integer overload of Random.Range gives 0 to 99, so a chance of 0 never and a chance
+        // of 100 or more always makes a VIP.
         float randomNumber = Random.Range(0, 100);
 
         float vipPossibility = variables.chanceToSpawnVIP + roomFame;
@@ -232,7 +232,7 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
             topMenuControlHandler.UpdateMarketingBoosterCanvasCounter();
         }
 
-        if (randomNumber <= vipPossibility)
+        if (randomNumber < vipPossibility)
         {
             newPatient.isVIP = true;
         }

@@ -301,7 +301,7 @@ public class MiniHospitalStatsControlHandler : MonoBehaviour
     {
         if (num >= 100000)
         {
-            return FormatNumber(num / 1000) + "K";
+            return (num / 1000).ToString("#,0") + "K";
         }
         else
         {

@@ -226,6 +226,8 @@ public class PatientMovementController : MonoBehaviour
                 // The shift is relative: floorToMove 2 adds 2 × _newFloorYOffset to the current y,
                 // so this assumes the patient stands at floor 0's height.
                 this.transform.position = new Vector2(this.transform.position.x, this.transform.position.y + ConstVariable._newFloorYOffset * floorToMove);
+                // The fade-outs started on earlier frames stop here, so they don't fight the fade-in.
+                StopAllCoroutines();
                 isTransitioning = true;
             }
         }

@@ -840,14 +840,14 @@ public class RoomStatusControlHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Values of 100,000 or more are divided by 1000 and recursed, with "K" appended per step. For
-    /// example, 1,234,567 becomes "1,234K", 99,999 stays "99,999", and 150,000,000 becomes "150KK".
+    /// Values of 100,000 or more are shown in thousands with one "K". For example, 1,234,567
+    /// becomes "1,234K", 99,999 stays "99,999", and 150,000,000 becomes "150,000K".
     /// </summary>
     private string FormatNumber(int num)
     {
         if (num >= 100000)
         {
-            return FormatNumber(num / 1000) + "K";
+            return (num / 1000).ToString("#,0") + "K";
         }
 
         return num.ToString("#,0");

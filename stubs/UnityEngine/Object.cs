@@ -235,6 +235,11 @@ namespace UnityEngine
         {
             EngineHost.StopCoroutine(routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            EngineHost.StopAllCoroutines(this);
+        }
     }
 
     public sealed class Coroutine
