@@ -149,15 +149,17 @@ public class BlueprintDataHandler : MonoBehaviour
 
     private void AdjustBlueprintFontProperties(string newBlueprintName, Transform blueprintText)
     {
-        // Long names are shortened or shrunk to fit the slot; every other name resets to size 14,
-        // because the slots are reused between batches.
+        // Long names are shortened or shrunk to fit the slot; every name not shrunk resets to size
+        // 14, because the slots are reused between batches.
         if (newBlueprintName == "Physiotherapy")
         {
             newBlueprintName = "Physio";
+            blueprintText.GetComponent<TextMeshProUGUI>().fontSize = 14;
         }
         else if (newBlueprintName == "Orthopaedic")
         {
             newBlueprintName = "Ortho";
+            blueprintText.GetComponent<TextMeshProUGUI>().fontSize = 14;
         }
         else if (newBlueprintName == "Mammogram Room")
         {
@@ -166,6 +168,7 @@ public class BlueprintDataHandler : MonoBehaviour
         else if (newBlueprintName == "Ophthalmology")
         {
             newBlueprintName = "Ophthal";
+            blueprintText.GetComponent<TextMeshProUGUI>().fontSize = 14;
         }
         else if (newBlueprintName == "Gynaecology")
         {

@@ -443,12 +443,19 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the left or right slot chosen in staffSelectionControlHandler only when that slot is
-    /// empty. Saved data is written before the staff is respawned on the new floor.
+    /// Fills the left or right slot chosen in staffSelectionControlHandler, or the other one when
+    /// it is taken: the floor selection chooses no slot, and the caller has found one free. Saved
+    /// data is written before the staff is respawned on the new floor.
     /// </summary>
     private void AssignStaffToFloor(Room roomData, Staff staffData, int newFloorNumber)
     {
-        if (roomData.staffID[staffSelectionControlHandler.GetLeftOrRightStaffIndex()] == 0)
+        int slotIndex = staffSelectionControlHandler.GetLeftOrRightStaffIndex();
+        if (roomData.staffID[slotIndex] != 0)
+        {
+            slotIndex = 1 - slotIndex;
+        }
+
+        if (roomData.staffID[slotIndex] == 0)
         {
             staffSpawnerHandler = floors.transform.GetChild(newFloorNumber).GetChild(2).GetComponent<StaffSpawnerHandler>();
             HospitalType staffLocation = CheckStaffWardLocation();
@@ -465,7 +472,7 @@ public class FloorSelectionMenuHandler : MonoBehaviour
                 staffInstantiateHolder.RemoveEmployeeOnFloor(StaffIDSelected);
             }
 
-            roomData.staffID[staffSelectionControlHandler.GetLeftOrRightStaffIndex()] = StaffIDSelected;
+            roomData.staffID[slotIndex] = StaffIDSelected;
             saveLoadData.SaveData();
             staffData.floorNumber = newFloorNumber;
             staffData.roomName = saveLoadData.playerData.floors[newFloorNumber].room.roomName;
@@ -492,7 +499,7 @@ public class FloorSelectionMenuHandler : MonoBehaviour
         }
         else
         {
-            if (staffData.staffID == roomData.staffID[staffSelectionControlHandler.GetLeftOrRightStaffIndex()])
+            if (staffData.staffID == roomData.staffID[slotIndex])
             {
                 print("Employee already working on current floor");
                 confirmationPopupCanvas.SetActive(false);
@@ -600,7 +607,8 @@ public class FloorSelectionMenuHandler : MonoBehaviour
 
             for (int i = 0; i < staffSaveList.Count; i++)
             {
-                if (staffSaveList[i].floorNumber == floorIndex)
+                // A ward's staff share its floor numbers, so only hospital staff count.
+                if (staffSaveList[i].floorNumber == floorIndex && staffSaveList[i].hospitalType == HospitalType.MiniHospital)
                 {
                     JobTitle temp = staffSaveList[i].jobTitle;
 
@@ -641,8 +649,8 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false for a full same-role room, or when a staff member with the selected person's
-    /// job title is already on this mixed-role floor. Otherwise the job title must match one of the
+    /// Returns false for a full same-role room, or when a hospital staff member with the selected
+    /// person's job title is already on this mixed-role floor. Otherwise the job title must match one of the
     /// required roles. If the selected ID isn't found, staffRanking stays None.
     /// </summary>
     private bool IsStaffAssignable(int floorIndex)
@@ -682,7 +690,7 @@ public class FloorSelectionMenuHandler : MonoBehaviour
         {
             for (int i = 0; i < staffSaveList.Count; i++)
             {
-                if (staffSaveList[i].floorNumber == floorIndex)
+                if (staffSaveList[i].floorNumber == floorIndex && staffSaveList[i].hospitalType == HospitalType.MiniHospital)
                 {
                     if (staffSaveList[i].jobTitle == staffRanking)
                     {

@@ -302,7 +302,8 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
         List<Staff> staffs = staffSaveLoadData.staffData.staff;
         for (int i = 0; i < staffs.Count; i++)
         {
-            if (staffs[i].floorNumber == goingToFloorNumber)
+            // A ward's staff share its floor numbers, so only hospital staff count.
+            if (staffs[i].floorNumber == goingToFloorNumber && staffs[i].hospitalType == HospitalType.MiniHospital)
             {
                 totalFame += staffs[i].staffStats.fame;
             }

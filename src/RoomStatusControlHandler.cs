@@ -566,10 +566,11 @@ public class RoomStatusControlHandler : MonoBehaviour
         }
 
         // Staff on floor 0 are reception assistants and fill up to two reception fame rows. Floor
-        // 0 itself shows no fame, so these rows stay unfilled there.
+        // 0 itself shows no fame, so these rows stay unfilled there. A ward's staff share its
+        // floor numbers, so only hospital staff count here.
         for (int i = 0; i < staffList.Count; i++)
         {
-            if (staffList[i].floorNumber == 0)
+            if (staffList[i].floorNumber == 0 && staffList[i].hospitalType == HospitalType.MiniHospital)
             {
                 // The slot-1 check comes before the slot-0 check. This way the staff member that
                 // just filled slot 0 cannot also fill slot 1 in the same pass, and only the next
@@ -588,7 +589,7 @@ public class RoomStatusControlHandler : MonoBehaviour
                 }
             }
 
-            if (staffList[i].floorNumber == FloorDataHandler.currentFloorSelected)
+            if (staffList[i].floorNumber == FloorDataHandler.currentFloorSelected && staffList[i].hospitalType == HospitalType.MiniHospital)
             {
                 if (staffCurrentFloorCount == 1)
                 {
@@ -690,11 +691,12 @@ public class RoomStatusControlHandler : MonoBehaviour
 
     /// <summary>
     /// Sets every breakdown field to its "no data" default and re-enables the income and fame
-    /// canvases, which the previous open may have hidden.
+    /// canvases and the scrolling, which the previous open may have turned off.
     /// </summary>
     private void ResetRoomInfoUIValue()
     {
         incomeCanvas.SetActive(true);
+        roomInfoScrollRect.vertical = true;
         staff0IncomeTextName_roomInfo.text = "(No Staff)";
         staff0IncomeText_roomInfo.text = "0";
         staff1IncomeTextName_roomInfo.text = "(No Staff)";

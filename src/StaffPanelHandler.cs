@@ -400,7 +400,7 @@ public class StaffPanelHandler : MonoBehaviour
 
     /// <summary>
     /// Costs 100 gems for 5 more slots, checked in that order, so a player short of gems sees the
-    /// gem error even when at the slot limit.
+    /// gem error even when at the slot limit. The slots never pass the panel's slot count.
     /// </summary>
     public void ConfirmAddStaffSlotButton()
     {
@@ -408,7 +408,7 @@ public class StaffPanelHandler : MonoBehaviour
         {
             popupCanvasManager.ActivatePopupErrorBoxCanvas("Not enough gems");
         }
-        else if (saveLoadData.playerData.staffSlots > staffPanelSlots.Count)
+        else if (saveLoadData.playerData.staffSlots + 5 > staffPanelSlots.Count)
         {
             popupCanvasManager.ActivatePopupErrorBoxCanvas("You have reached maximum number of staff slots");
         }

@@ -1080,9 +1080,8 @@ public class StaffSelectionControlHandler : MonoBehaviour
       {
         if (staffList[i].stamina < staffList[i].staffStats.maxStamina)
         {
-          // In resting rooms the sort filter ignores staffJobTitle and matches newJobTitle alone,
-          // unlike the other branch below.
-          if (staffList[i].jobTitle == newJobTitle)
+          // The slot's own job still restricts the list, as in the other branch below.
+          if (staffList[i].jobTitle == newJobTitle && (staffJobTitle == staffList[i].jobTitle || staffJobTitle == JobTitle.Any))
           {
             staffDataList.Add(staffList[i]);
           }

@@ -94,7 +94,7 @@ public class WardRoomUpgradeHandler : MonoBehaviour
         GameObject roomGameObject = wardDataHandler.rooms[currentFloorSelected];
 
         // The enum's integer value is the index into the room's furniture list, so that list needs
-        // at least four entries in First to Fourth order.
+        // the three entries First to Third, in that order.
         Vector2 spawnPoint = roomGameObject.GetComponent<WardRoomDataHandler>().room.furnitures[(int)newFurniturePosition].spawnPoint;
         Sprite furnitureSprite = roomGameObject.GetComponent<WardRoomDataHandler>().room.furnitures[(int)newFurniturePosition].furnitureSprite;
 

@@ -132,6 +132,12 @@ public class RoomTests
         play.BuildRoom(0, "Reception");
         Assert.Equal("15\n5", play.Run("tap Floors/0", "click RoomStatusControlHandler.OpenRoomInfoCanvasButton",
             "show RoomStatusControlHandler.roomIncomeText_roomInfo", "show RoomStatusControlHandler.roomFameText_roomInfo").Replace("\r", ""));
+        // Floor 0's short info does not scroll; the next room's longer one does again.
+        play.Run("click DebuggerManager.Add100Blueprints");
+        play.BuildRoom(1, "XRay Room");
+        Assert.Equal("False\nTrue", play.Run("tap Floors/0", "click RoomStatusControlHandler.OpenRoomInfoCanvasButton", "show RoomStatusControlHandler.roomInfoScrollRect.vertical",
+            "click RoomStatusControlHandler.CloseRoomInfoCanvasButton", "tap Floors/1", "click RoomStatusControlHandler.OpenRoomInfoCanvasButton",
+            "show RoomStatusControlHandler.roomInfoScrollRect.vertical").Replace("\r", ""));
     }
 
     [Fact]

@@ -95,6 +95,13 @@ public class StaffTests
         Assert.Equal("2", play.Run("tap Floors/1", "click RoomStatusStaffControlHandler.LeftStaffSlotButton", "show StaffSelectionControlHandler.staffDataList.Count"));
         Assert.Equal("1\nDoctors", play.Run("click StaffSelectionControlHandler.DoctorButton", "click StaffSelectionControlHandler.ConfirmStaffSortButton",
             "show StaffSelectionControlHandler.staffDataList.Count", "show StaffSelectionControlHandler.staffDataList[0].jobTitle").Replace("\r", ""));
+
+        // In a resting room's doctor slot, sorting by nurses lists no nurse. An earlier game left both tired.
+        play.Run("click StaffSelectionControlHandler.CloseStaffSelectionCanvasButton", "click OverallMenuControlHandler.CloseRoomStatusButton");
+        play.BuildRoom(0, "Doctors Lounge");
+        play.Restart<StaffJsonWrapper>("Staff.json", saved => saved.staffData.staff.ForEach(s => s.stamina = 3));
+        Assert.Equal("Doctors\n0", play.Run("tap Floors/0", "click RoomStatusStaffControlHandler.LeftStaffSlotButton", "show StaffSelectionControlHandler.staffTypeTitle",
+            "click StaffSelectionControlHandler.NurseButton", "click StaffSelectionControlHandler.ConfirmStaffSortButton", "show StaffSelectionControlHandler.staffDataList.Count").Replace("\r", ""));
     }
 
     [Fact]
@@ -112,6 +119,19 @@ public class StaffTests
         play.Run("click OverallMenuControlHandler.OpenFloorSelectionCanvasButton", "tap floorSelectionHolder/GameObject", "click FloorSelectionMenuHandler.YesButton");
         Assert.Equal(nurse.staffID, Object.FindObjectOfType<SaveLoadData>().playerData.floors[0].room.staffID[0]);
         Assert.Equal(0, nurse.floorNumber);
+
+        // The staff page chooses no slot: the one last chosen, on floor 1, holds the doctor, so she
+        // takes the free one.
+        play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "click DebuggerManager.Add100Blueprints");
+        play.BuildRoom(1, "XRay Room");
+        Staff doctor = Roster()[0];
+        play.Run("tap Floors/1", "click RoomStatusStaffControlHandler.LeftStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton",
+            "click OverallMenuControlHandler.CloseRoomStatusButton", "click OverallMenuControlHandler.OpenStaffSelectionCanvasButton", "click StaffPanelHandler.NurseButton",
+            "tap staffSlotHolder/Slots/0", "click OverallMenuControlHandler.OpenFloorSelectionCanvasButton", "tap FloorSelectionMenuHandler.floorSelectionHolder.transform.children[1]",
+            "click FloorSelectionMenuHandler.YesButton");
+        Assert.Equal(new[] { doctor.staffID, nurse.staffID }, Object.FindObjectOfType<SaveLoadData>().playerData.floors[1].room.staffID);
+        Assert.Equal(new[] { 0, 0 }, Object.FindObjectOfType<SaveLoadData>().playerData.floors[0].room.staffID);
+        Assert.Equal(1, nurse.floorNumber);
     }
 
     [Fact]
@@ -148,9 +168,10 @@ public class StaffTests
         play.Run("click DebuggerManager.Add100KGems", "click StaffPanelHandler.ConfirmAddStaffSlotButton");
         Assert.Equal(57, Object.FindObjectOfType<SaveLoadData>().playerData.staffSlots);
         Assert.Equal("Staff slot increased by 5 slots", play.Run("show PopupCanvasManager.infoMessageText"));
-        Assert.Equal("You have reached maximum number of staff slots", play.Run("click StaffPanelHandler.ConfirmAddStaffSlotButton",
-            "click StaffPanelHandler.ConfirmAddStaffSlotButton", "show PopupCanvasManager.popupErrorBoxText"));
-        Assert.Equal(62, Object.FindObjectOfType<SaveLoadData>().playerData.staffSlots);
+        // Five more would pass the panel's 60 slots.
+        Assert.Equal("You have reached maximum number of staff slots", play.Run("click StaffPanelHandler.ConfirmAddStaffSlotButton", "show PopupCanvasManager.popupErrorBoxText"));
+        Assert.Equal(57, Object.FindObjectOfType<SaveLoadData>().playerData.staffSlots);
+        Assert.Equal(100000 - 100, Object.FindObjectOfType<SaveLoadData>().playerData.gem);
     }
 
     [Fact]

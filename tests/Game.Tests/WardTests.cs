@@ -145,6 +145,24 @@ public class WardTests
     }
 
     [Fact]
+    public void AWardsStaffLeaveTheHospitalFloorOfItsNumberFree()
+    {
+        Play play = WithMaleWard();
+        play.BuildRoom(0, "Reception");
+        play.HireAndAssign("Buy1NurseTicketButton", 0, "Right");
+        play.Run("tap Wards/0", "click RoomStatusStaffControlHandler.RightStaffSlotButton", "tap staffSelectionSlotHolder/Slots/Slot 0", "click FloorSelectionMenuHandler.YesButton",
+            "click StaffSelectionControlHandler.CloseStaffSelectionCanvasButton", "click OverallMenuControlHandler.CloseRoomStatusButton",
+            "click ShopMenuControlHandler.Buy1NurseTicketButton", "click ShopMenuControlHandler.Confirm1StaffTicketButton", "wait 1.1", "tap HireStaffCanvas");
+        // Reception's nurse slot is free for a second nurse, and its icon shows it empty.
+        Assert.Equal("True\n0.75", play.Run("click OverallMenuControlHandler.OpenStaffSelectionCanvasButton", "click StaffPanelHandler.NurseButton", "tap staffSlotHolder/Slots/1",
+            "click OverallMenuControlHandler.OpenFloorSelectionCanvasButton", "show FloorSelectionMenuHandler.floorSelectionHolder.transform.children[0].gameObject.Button.interactable",
+            "show FloorSelectionMenuHandler.floorSelectionHolder.transform.children[0].transform.children[3].gameObject.Image.color.r").Replace("\r", ""));
+        // Nor does Reception's income count her.
+        Assert.Equal("(No Staff)", play.Run("click OverallMenuControlHandler.CloseAllCanvasButton", "tap Floors/0", "click RoomStatusControlHandler.OpenRoomInfoCanvasButton",
+            "show RoomStatusControlHandler.staff0IncomeTextName_roomInfo"));
+    }
+
+    [Fact]
     public void StaffArePutOnAWardFromItsSlotAndTakenOffAgain()
     {
         // Ward 3 has no hospital floor of its number: the hospital has three.
