@@ -143,9 +143,6 @@ public class AdmittedPatientDataHandler : MonoBehaviour
         newPatient.patientID = randPatientID;
     }
 
-    /// <summary>
-    /// Takes the gender of the in-patient asset the patient was drawn from.
-    /// </summary>
     void SetPatientGender(AdmittedPatient newPatient)
     {
         for (int i = 0; i < soCacheLoader.inPatientSOCache.Length; i++)

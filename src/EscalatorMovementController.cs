@@ -30,7 +30,8 @@ public class EscalatorMovementController : MonoBehaviour
         if (isMoving)
         {
             isAvailable = false;
-            // Inside FixedUpdate deltaTime is the fixed step, so the ride speed does not follow the frame rate.
+            // Inside FixedUpdate deltaTime is the fixed step, so the ride speed does not follow the
+            // frame rate.
             if (isUp) { transform.Translate(new Vector3(-0.1725f, 0.1725f, 0f) * Time.deltaTime); }
             else if (!isUp) { transform.Translate(new Vector3(-0.1725f, -0.1725f, 0f) * Time.deltaTime); }
 

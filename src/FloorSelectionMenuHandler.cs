@@ -650,8 +650,8 @@ public class FloorSelectionMenuHandler : MonoBehaviour
 
     /// <summary>
     /// Returns false for a full same-role room, or when a hospital staff member with the selected
-    /// person's job title is already on this mixed-role floor. Otherwise the job title must match one of the
-    /// required roles. If the selected ID isn't found, staffRanking stays None.
+    /// person's job title is already on this mixed-role floor. Otherwise the job title must match
+    /// one of the required roles. If the selected ID isn't found, staffRanking stays None.
     /// </summary>
     private bool IsStaffAssignable(int floorIndex)
     {

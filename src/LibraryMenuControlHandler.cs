@@ -629,8 +629,8 @@ public class LibraryMenuControlHandler : MonoBehaviour
     {
         if (num >= 100000)
         {
-            // Recurses on the value divided by 1000, so each call drops three digits and appends a
-            // "K". Example: 250000 -> "250K"; 123456789 -> 123456 -> 123 -> "123KK".
+            // Shows the value in thousands with one "K". Example: 250000 -> "250K"; 123456789 ->
+            // "123,456K".
             return (num / 1000).ToString("#,0") + "K";
         }
         // Below 100000 the full value is shown with group separators from the current culture,
