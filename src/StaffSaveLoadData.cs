@@ -71,6 +71,8 @@ public class StaffSaveLoadData : MonoBehaviour
         catch(System.Exception e)
         {
             Debug.Log(e.Message);
+            // The next save writes the default roster over the file, so a copy of it is kept beside.
+            File.Copy(path, path + ".bak", true);
         }
     }
 }
