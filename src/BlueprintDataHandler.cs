@@ -65,7 +65,7 @@ public class BlueprintDataHandler : MonoBehaviour
         blueprintMoneyConfirmationCanvas.SetActive(false);
     }
 
-    //Blueprint 250 Gems
+    //Blueprint 100 Gems
     public void Confirm100GemsBlueprintButton()
     {
         soundManager.PlaySelectMenuSFX();
@@ -85,8 +85,8 @@ public class BlueprintDataHandler : MonoBehaviour
         currencyManager.DeductGem(100);
         // Random.Range with ints excludes the upper bound, so 0 to 148: below 50 bronze, 50 to 89
         // silver, 90 and above gold.
-        int ranTemp = Random.Range(0, 149);
-        string blueprintName = ProcessBlueprintGeneration(ranTemp);
+        int rarityRoll = Random.Range(0, 149);
+        string blueprintName = ProcessBlueprintGeneration(rarityRoll);
         DisplayBlueprintUIConfirmedCanvas(blueprintName);
         blueprintReceivedCanvas.SetActive(true);
     }
@@ -100,43 +100,43 @@ public class BlueprintDataHandler : MonoBehaviour
         blueprint9AnimCanvas.SetActive(true);
         currencyManager.DeductGem(gemCost);
 
-        int ranTemp = 0;
+        int rarityRoll = 0;
 
         for (int i = 0; i < 9; i++)
         {
             // The roll is cumulative, so later slots drift towards rarer tiers; for example steps
             // 10, 12 and 15 give 10, 22 and 37.
-            ranTemp += Random.Range(5, 20);
+            rarityRoll += Random.Range(5, 20);
 
             // The ninth draw is forced to 90, which always gives a gold blueprint.
             if (i == 8)
             {
-                ranTemp = 90;
+                rarityRoll = 90;
             }
 
             // Each call adds to the saved amount and saves the file, so one batch writes the save
             // nine times.
-            string blueprintName = ProcessBlueprintGeneration(ranTemp);
-            RoomSO[] myArray = soCacheLoader.roomSoCache;
+            string blueprintName = ProcessBlueprintGeneration(rarityRoll);
+            RoomSO[] roomSoCache = soCacheLoader.roomSoCache;
 
-            for (int x = 0; x < myArray.Length; x++)
+            for (int x = 0; x < roomSoCache.Length; x++)
             {
                 // Matches on the asset name of the RoomSO, not roomName, so asset names must equal
                 // the blueprint names.
-                if (myArray[x].name == blueprintName)
+                if (roomSoCache[x].name == blueprintName)
                 {
                     Transform blueprintHolder = blueprint9ReceivedList.transform.GetChild(i);
-                    blueprintHolder.transform.GetChild(0).GetComponent<Image>().sprite = myArray[x].blueprintPotrait;
+                    blueprintHolder.transform.GetChild(0).GetComponent<Image>().sprite = roomSoCache[x].blueprintPotrait;
                     AdjustBlueprintFontProperties(blueprintName, blueprintHolder.transform.GetChild(1));
-                    if (myArray[x].roomRarity == RoomRarity.Bronze)
+                    if (roomSoCache[x].roomRarity == RoomRarity.Bronze)
                     {
                         blueprintHolder.transform.GetChild(2).GetComponent<Image>().sprite = bronzeIcon;
                     }
-                    else if (myArray[x].roomRarity == RoomRarity.Silver)
+                    else if (roomSoCache[x].roomRarity == RoomRarity.Silver)
                     {
                         blueprintHolder.transform.GetChild(2).GetComponent<Image>().sprite = silverIcon;
                     }
-                    else if (myArray[x].roomRarity == RoomRarity.Gold)
+                    else if (roomSoCache[x].roomRarity == RoomRarity.Gold)
                     {
                         blueprintHolder.transform.GetChild(2).GetComponent<Image>().sprite = goldIcon;
                     }
@@ -221,7 +221,7 @@ public class BlueprintDataHandler : MonoBehaviour
 
         if (newSpecialRoomType == SpecialRoomType.None)
         {
-            List<int> tempList = new List<int>();
+            List<int> matchingIndices = new List<int>();
 
             //Shuffle and get a blueprint
             for (int y = 1; y < newBlueprintList.Count; y++)
@@ -229,25 +229,23 @@ public class BlueprintDataHandler : MonoBehaviour
                 // costToBuild 5 marks gold, so tickets cannot draw gold blueprints.
                 if (newBlueprintList[y].roomType == newRoomType && newBlueprintList[y].costToBuild != 5)
                 {
-                    tempList.Add(y);
+                    matchingIndices.Add(y);
                 }
             }
 
-            // If no blueprint matches, tempList is empty and the index below throws.
-            int ranTemp = Random.Range(0, tempList.Count);
+            // If no blueprint matches, matchingIndices is empty and the index below throws.
+            int randomIndex = Random.Range(0, matchingIndices.Count);
 
             //Replace new name
-            newBlueprintName = newBlueprintList[tempList[ranTemp]].blueprintName;
+            newBlueprintName = newBlueprintList[matchingIndices[randomIndex]].blueprintName;
 
         }
         else if (newSpecialRoomType == SpecialRoomType.MaintenanceRoom)
         {
             string[] specialRoom = { "Janitors Room", "Accounting Room", "Security Room", "Laundry Room" };
-            List<string> temp = new List<string>(specialRoom);
-
             // These names must match entries in the blueprint list; otherwise nothing is added and
             // no result is shown.
-            newBlueprintName = temp[Random.Range(0, temp.Count)];
+            newBlueprintName = specialRoom[Random.Range(0, specialRoom.Length)];
         }
 
         //Update Blueprint Amount
@@ -269,24 +267,24 @@ public class BlueprintDataHandler : MonoBehaviour
     private void GenerateBlueprint()
     {
         // 0 to 48 always falls in the bronze range, so a money draw only gives bronze.
-        int ranTemp = Random.Range(0, 49);
-        string blueprintName = ProcessBlueprintGeneration(ranTemp);
+        int rarityRoll = Random.Range(0, 49);
+        string blueprintName = ProcessBlueprintGeneration(rarityRoll);
         DisplayBlueprintUIConfirmedCanvas(blueprintName);
     }
 
     /// <summary>
-    /// Picks a random blueprint of the rarity tier given by ranTemp, adds one to its amount, saves,
-    /// and returns its name.
+    /// Picks a random blueprint of the rarity tier given by rarityRoll, adds one to its amount,
+    /// saves, and returns its name.
     /// </summary>
-    private string ProcessBlueprintGeneration(int ranTemp)
+    private string ProcessBlueprintGeneration(int rarityRoll)
     {
         List<RoomBlueprint> blueprintList = saveLoadData.playerData.roomBlueprint;
 
         //Create a list and get all blueprints that are bronze, silver and gold
-        List<int> bronzeList = new List<int>();
+        List<int> tierList = new List<int>();
 
         //Bronze Range
-        if (ranTemp < 50) //49 is the cut off
+        if (rarityRoll < 50) //49 is the cut off
         {
             // Rarity is read from costToBuild (3 bronze, 4 silver, 5 gold), not from roomRarity;
             // index 0 (Reception) is skipped.
@@ -294,43 +292,43 @@ public class BlueprintDataHandler : MonoBehaviour
             {
                 if (blueprintList[i].costToBuild == 3)
                 {
-                    bronzeList.Add(i);
+                    tierList.Add(i);
                 }
             }
         }
-        else if (ranTemp >= 50 && ranTemp < 90) //50-89 is silver
+        else if (rarityRoll >= 50 && rarityRoll < 90) //50-89 is silver
         {
             //Silver Range
             for (int i = 1; i < blueprintList.Count; i++)
             {
                 if (blueprintList[i].costToBuild == 4)
                 {
-                    bronzeList.Add(i);
+                    tierList.Add(i);
                 }
             }
         }
-        else if (ranTemp >= 90 && ranTemp < 150) //90 -149 is gold
+        else if (rarityRoll >= 90 && rarityRoll < 150) //90 -149 is gold
         {
             //Gold Range
             for (int i = 1; i < blueprintList.Count; i++)
             {
                 if (blueprintList[i].costToBuild == 5)
                 {
-                    bronzeList.Add(i);
+                    tierList.Add(i);
                 }
             }
         }
 
         //Shuffle and get a blueprint
-        int ranTemp2 = Random.Range(0, bronzeList.Count);
-        string blueprintName = blueprintList[bronzeList[ranTemp2]].blueprintName;
+        int randomIndex = Random.Range(0, tierList.Count);
+        string blueprintName = blueprintList[tierList[randomIndex]].blueprintName;
 
         //Update Blueprint Amount
         for (int j = 1; j < blueprintList.Count; j++)
         {
             // Finds the first entry with that name, so a duplicate name would get the increment on
             // the earlier entry.
-            if (blueprintList[j].blueprintName == blueprintList[bronzeList[ranTemp2]].blueprintName)
+            if (blueprintList[j].blueprintName == blueprintList[tierList[randomIndex]].blueprintName)
             {
                 blueprintList[j].blueprintAmount += 1;
                 break;

@@ -142,14 +142,14 @@ public class EventMenuControlHandler : MonoBehaviour
         // the list and stack click handlers.
         for (int i = 0; i < eventItemsSlotPanel.transform.childCount; i++)
         {
-            GameObject gameObject = eventItemsSlotPanel.transform.GetChild(i).transform.GetChild(6).gameObject;
+            GameObject itemButton = eventItemsSlotPanel.transform.GetChild(i).transform.GetChild(6).gameObject;
 
-            eventItemPanelSlots.Add(gameObject);
+            eventItemPanelSlots.Add(itemButton);
 
             // Copies the loop index so each lambda keeps its own slot number rather than the final
             // value of i.
-            int tempi = i;
-            eventItemPanelSlots[i].GetComponent<Button>().onClick.AddListener(() => EventItemTaskOnClick(tempi));
+            int slotIndex = i;
+            eventItemPanelSlots[i].GetComponent<Button>().onClick.AddListener(() => EventItemTaskOnClick(slotIndex));
         }
     }
 

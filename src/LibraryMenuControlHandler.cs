@@ -473,13 +473,13 @@ public class LibraryMenuControlHandler : MonoBehaviour
     #region MILESTONE
     public void InitializeMilestonePage()
     {
-        Transform milstonePanels = milestoneHolder.transform.GetChild(0);
+        Transform milestonePanels = milestoneHolder.transform.GetChild(0);
         // Adds to milestonePanelSlots without clearing it, so calling this twice duplicates slots
         // and stacks listeners.
-        for (int i = 0; i < milstonePanels.childCount; i++)
+        for (int i = 0; i < milestonePanels.childCount; i++)
         {
-            GameObject togglePanelBlueprintObject = milstonePanels.GetChild(i).gameObject;
-            milestonePanelSlots.Add(togglePanelBlueprintObject);
+            GameObject milestonePanelObject = milestonePanels.GetChild(i).gameObject;
+            milestonePanelSlots.Add(milestonePanelObject);
             int j = i;
             // add listener to each milestone panel button
             milestonePanelSlots[i].GetComponent<Button>().onClick

@@ -698,21 +698,9 @@ public class OverallMenuControlHandler : MonoBehaviour
         // menu buttons are.
         eventMenuControlHandler.EnableOrDisableEventButton();
     }
-    /// <summary>
-    /// Returns isBasicTutorialDone unchanged.
-    /// </summary>
     private bool CheckIfBasicTutorialFinished()
     {
-        bool isTutorialFinished = milestoneSaveLoadData.milestoneData.isBasicTutorialDone;
-
-        if (isTutorialFinished == true)
-        {
-            return true;
-        }
-        else
-        {
-            return false;
-        }
+        return milestoneSaveLoadData.milestoneData.isBasicTutorialDone;
     }
 
     /// <summary>

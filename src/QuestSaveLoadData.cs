@@ -50,8 +50,8 @@ public class QuestSaveLoadData : MonoBehaviour
         // serializable holder class.
         QuestJsonWrapper wrapper = new QuestJsonWrapper { questData = questData };
 
-        var binaryFormatter = JsonUtility.ToJson(wrapper, true);
-        File.WriteAllText(path, binaryFormatter);
+        string json = JsonUtility.ToJson(wrapper, true);
+        File.WriteAllText(path, json);
     }
 
     void LoadQuestData()
@@ -62,8 +62,8 @@ public class QuestSaveLoadData : MonoBehaviour
         {
             if (File.Exists(path))
             {
-                var binaryFormatter = File.ReadAllText(path);
-                QuestJsonWrapper wrapper = JsonUtility.FromJson<QuestJsonWrapper>(binaryFormatter);
+                string json = File.ReadAllText(path);
+                QuestJsonWrapper wrapper = JsonUtility.FromJson<QuestJsonWrapper>(json);
                 questData = wrapper.questData;
             }
         }

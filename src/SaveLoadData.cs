@@ -92,20 +92,20 @@ public class SaveLoadData : MonoBehaviour
     private void LoopThroughBlueprintResourceAndAddToPlayerData(RoomType newRoomType, RoomRarity newRoomRarity)
     {
         // Loads every room asset on each call, for twelve calls on a new save.
-        RoomSO[] myArray = Resources.LoadAll<RoomSO>(ConstVariable._scriptableObjectPathForRoom);
+        RoomSO[] roomSOs = Resources.LoadAll<RoomSO>(ConstVariable._scriptableObjectPathForRoom);
 
-        for (int index = 0; index < myArray.Length; index++)
+        for (int index = 0; index < roomSOs.Length; index++)
         {
-            if(myArray[index].roomType == newRoomType)
+            if(roomSOs[index].roomType == newRoomType)
             {
-                if (myArray[index].roomRarity == newRoomRarity)
+                if (roomSOs[index].roomRarity == newRoomRarity)
                 {
                     // Skips Reception, which is already added.
-                    if (myArray[index].roomName == "Reception")
+                    if (roomSOs[index].roomName == "Reception")
                     {
                         continue;
                     }
-                    playerData.roomBlueprint.Add(new RoomBlueprint(myArray[index].roomName, myArray[index].roomRarity, myArray[index].roomType, 0, myArray[index].costToBuild));
+                    playerData.roomBlueprint.Add(new RoomBlueprint(roomSOs[index].roomName, roomSOs[index].roomRarity, roomSOs[index].roomType, 0, roomSOs[index].costToBuild));
                 }
             }
         }

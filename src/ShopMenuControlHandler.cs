@@ -386,13 +386,13 @@ public class ShopMenuControlHandler : MonoBehaviour
 
         // This is the player's list, not a copy, so the increment below changes saved data
         // directly.
-        List<RoomBlueprint> newRoommBlueprint = saveLoadData.playerData.roomBlueprint;
+        List<RoomBlueprint> roomBlueprints = saveLoadData.playerData.roomBlueprint;
 
-        for (int i = 0; i < newRoommBlueprint.Count; i++)
+        for (int i = 0; i < roomBlueprints.Count; i++)
         {
-            if (newRoommBlueprint[i].blueprintName == "Security Room")
+            if (roomBlueprints[i].blueprintName == "Security Room")
             {
-                newRoommBlueprint[i].blueprintAmount += 15;
+                roomBlueprints[i].blueprintAmount += 15;
             }
         }
 
@@ -755,9 +755,7 @@ public class ShopMenuControlHandler : MonoBehaviour
     public void CompletePurchasePatientBooster()
     {
         purchase2XIncomePatientsConfirmationCanvas.SetActive(false);
-        // Adds 100 to the patient booster counter; the compound assignment already stores the sum,
-        // so the outer assignment writes the same value again.
-        saveLoadData.playerData.patientBoosterCounter = saveLoadData.playerData.patientBoosterCounter += 100;
+        saveLoadData.playerData.patientBoosterCounter += 100;
         saveLoadData.SaveData();
         // The counter is saved before the top menu is refreshed, so the shown count matches stored
         // data.
@@ -802,7 +800,7 @@ public class ShopMenuControlHandler : MonoBehaviour
     public void CompletePurchaseMarketingBooster()
     {
         purchaseMarketingBoosterConfirmationCanvas.SetActive(false);
-        saveLoadData.playerData.marketingBoosterCounter = saveLoadData.playerData.marketingBoosterCounter += 100;
+        saveLoadData.playerData.marketingBoosterCounter += 100;
         saveLoadData.SaveData();
         topMenuControlHandler.UpdateMarketingBoosterCanvasCounter();
         popupCanvasManager.ActivateInfoCanvas("Marketing Booster", "Marketing Boost Purchased");
@@ -847,8 +845,8 @@ public class ShopMenuControlHandler : MonoBehaviour
     public void CompleteComboPack()
     {
         purchaseComboPackConfirmationCanvas.SetActive(false);
-        saveLoadData.playerData.marketingBoosterCounter = saveLoadData.playerData.marketingBoosterCounter += 300;
-        saveLoadData.playerData.patientBoosterCounter = saveLoadData.playerData.patientBoosterCounter += 300;
+        saveLoadData.playerData.marketingBoosterCounter += 300;
+        saveLoadData.playerData.patientBoosterCounter += 300;
         saveLoadData.SaveData();
         topMenuControlHandler.UpdateMarketingBoosterCanvasCounter();
         topMenuControlHandler.UpdatePatientBoosterCanvasCounter();

@@ -22,11 +22,11 @@ public class Variables : MonoBehaviour
     
     public void SetNewFloorPrice()
     {
-        int num = ConstVariable._totalFloor;
+        int totalFloor = ConstVariable._totalFloor;
 
-        if(num > 9)
+        if(totalFloor > 9)
         {
-            saveLoadData.playerData.floorPrice = CheckFloorPrice(num);
+            saveLoadData.playerData.floorPrice = CheckFloorPrice(totalFloor);
         }
 
         saveLoadData.SaveData();
@@ -46,9 +46,9 @@ public class Variables : MonoBehaviour
 
     public void SetNewFloorPriceForPatientsWard()
     {
-        int num = wardSaveLoadData.wardData.wards.Count;
+        int wardCount = wardSaveLoadData.wardData.wards.Count;
 
-        wardSaveLoadData.wardData.floorPrice = Mathf.RoundToInt(5000 * Mathf.Pow(num, 2));
+        wardSaveLoadData.wardData.floorPrice = Mathf.RoundToInt(5000 * Mathf.Pow(wardCount, 2));
         wardSaveLoadData.SaveWardData();
     }
 }
