@@ -133,7 +133,7 @@ public static class GameStart
     static void Set(string path, string value)
     {
         object current = Resolve(path, out object owner, out FieldInfo field);
-        if (current is GameObject go) current = (object)Array.Find(EngineHost.ComponentsOf(go), c => c is TMP_Text) ?? go.GetComponent<TMP_InputField>();
+        if (current is GameObject go) current = Array.Find(EngineHost.ComponentsOf(go), c => c is TMP_Text) ?? go.GetComponent<TMP_InputField>();
         if (current is TMP_Text text) text.text = value;
         else if (current is TMP_InputField input) input.text = value;
         else if (current is Slider slider) slider.value = (float)Convert(value, typeof(float));
