@@ -24,7 +24,7 @@ public class AdmittedPatientSaveLoadData : MonoBehaviour
 
         if (!File.Exists(path))
         {
-            CreateNewStaffSaveFile();
+            CreateNewAdmittedPatientSaveFile();
         }
         else
         {
@@ -35,7 +35,7 @@ public class AdmittedPatientSaveLoadData : MonoBehaviour
     /// <summary>
     /// A new save file starts with 10 waiting slots and no patients.
     /// </summary>
-    void CreateNewStaffSaveFile()
+    void CreateNewAdmittedPatientSaveFile()
     {
         admittedPatientData.admittedPatientSlots = 10;
 

@@ -31,11 +31,11 @@ public class AssignPatientFloorHandler : MonoBehaviour
         if (patient0ExistInPatientData)
         {
             bool floorIsAvailable = CheckFloorAvailability(0);
-            bool TBDIsNotOnScreen = CheckForTBDGO();
+            bool TBDIsOnScreen = CheckForTBDGO();
 
             // CheckFloorAvailability must run right before AssignPatient for the same index,
             // because it stores the floorNumberAvailable that AssignPatient reads.
-            if (floorIsAvailable && !TBDIsNotOnScreen)
+            if (floorIsAvailable && !TBDIsOnScreen)
             {
                 patient0Timer -= Time.deltaTime;
                 if (patient0Timer <= 0f)
@@ -50,9 +50,9 @@ public class AssignPatientFloorHandler : MonoBehaviour
         if (patient1ExistInPatientData)
         {
             bool floorIsAvailable = CheckFloorAvailability(1);
-            bool TBDIsNotOnScreen = CheckForTBDGO();
+            bool TBDIsOnScreen = CheckForTBDGO();
 
-            if (floorIsAvailable && !TBDIsNotOnScreen)
+            if (floorIsAvailable && !TBDIsOnScreen)
             {
                 patient1Timer -= Time.deltaTime;
                 if (patient1Timer <= 0f)
@@ -67,9 +67,9 @@ public class AssignPatientFloorHandler : MonoBehaviour
         if (patient2ExistInPatientData)
         {
             bool floorIsAvailable = CheckFloorAvailability(2);
-            bool TBDIsNotOnScreen = CheckForTBDGO();
+            bool TBDIsOnScreen = CheckForTBDGO();
 
-            if (floorIsAvailable && !TBDIsNotOnScreen)
+            if (floorIsAvailable && !TBDIsOnScreen)
             {
                 patient2Timer -= Time.deltaTime;
                 if (patient2Timer <= 0f)
@@ -180,15 +180,15 @@ public class AssignPatientFloorHandler : MonoBehaviour
 
         // The patient is looked up by ID on floor 0. If no slot matches, nothing changes and the
         // timer still resets.
-        var patientArr1 = saveLoadData.playerData.floors[0].room.patientID;
-        for(int j = 0; j < patientArr1.Length; j++)
+        var receptionPatientIDs = saveLoadData.playerData.floors[0].room.patientID;
+        for(int j = 0; j < receptionPatientIDs.Length; j++)
         {
             Patient patient = patientData.patients[index];
-            if (patientArr1[j] == patient.patientID)
+            if (receptionPatientIDs[j] == patient.patientID)
             {
                 // The fourth child of rooms[0] holds the waiting patients, named by ID. A missing
                 // one throws, and AssignPatient logs it.
-                Transform patientTransform = GetComponent<FloorDataHandler>().rooms[0].transform.GetChild(3).Find(patientArr1[j].ToString());
+                Transform patientTransform = GetComponent<FloorDataHandler>().rooms[0].transform.GetChild(3).Find(receptionPatientIDs[j].ToString());
                 PatientMovementController patientController = patientTransform.GetComponent<PatientMovementController>();
                 patientTransform.name = "TBD";
                 patientController.patientMovingToExit = true;
@@ -203,7 +203,7 @@ public class AssignPatientFloorHandler : MonoBehaviour
                 patientData.patients.RemoveAt(index);
                 GetComponent<FloorDataHandler>().patientSaveLoadData.SavePatientData();
                 // 0 frees the patientID slot. Both patient and player data are saved right away.
-                patientArr1[j] = 0;
+                receptionPatientIDs[j] = 0;
                 saveLoadData.SaveData();
                 break;
             }

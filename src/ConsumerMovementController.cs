@@ -78,7 +78,7 @@ public class ConsumerMovementController : MonoBehaviour
             }
         }
         else if (consumerMovingToExit) { ProcessWalkingToExit(); }
-        else if (!consumerMovingToExit && isExitingFloor) { ConsumerGOTBD(); }
+        else if (!consumerMovingToExit && isExitingFloor) { FadeOutAndDestroyConsumer(); }
         // toBeDestroy is never cleared in this class, so this countdown keeps running after the
         // visitor starts leaving.
         if (toBeDestroy)
@@ -115,7 +115,7 @@ public class ConsumerMovementController : MonoBehaviour
     /// Called every frame while exiting, so new fade coroutines keep starting; the object is
     /// destroyed once its own alpha and every non-TextBox child's alpha are at or below 0.01.
     /// </summary>
-    private void ConsumerGOTBD()
+    private void FadeOutAndDestroyConsumer()
     {
         StartCoroutine(FadeTo(0, 1f));
         if (transform.childCount >= 1 && transform.GetChild(0).name == "VIPTag")
@@ -303,8 +303,8 @@ public class ConsumerMovementController : MonoBehaviour
         if (randomNum < 50)
         {
             moveOrNot = true;
-            int randomPts = Random.Range(0, 100);
-            if (randomPts <= 10)
+            int turnRoll = Random.Range(0, 100);
+            if (turnRoll <= 10)
             {
                 if (transform.localScale.x == 1)
                 {

@@ -74,8 +74,7 @@ public class CurrencyManager : MonoBehaviour
             totalIncomeStaffToAdd += GetStaffMaintainedIncome(floorNumber);
 
             // The booster doubles the money added to the balance as well as the amount returned.
-            int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
-            return totalIncomeEarned;
+            return AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
         }
         else //Execution for 1x Staff
         {
@@ -98,8 +97,7 @@ public class CurrencyManager : MonoBehaviour
                         //Add staff maintained income
                         totalIncomeStaffToAdd += GetStaffMaintainedIncome(floorNumber);
 
-                        int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
-                        return totalIncomeEarned;
+                        return AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
                     }
                 }
             }
@@ -119,9 +117,7 @@ public class CurrencyManager : MonoBehaviour
                         int totalIncomeStaffToAdd = Mathf.RoundToInt(totalIncomeMultiplier);
                         totalIncomeStaffToAdd += GetStaffMaintainedIncome(floorNumber);
 
-                        int totalIncomeEarned = AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
-
-                        return totalIncomeEarned;
+                        return AddMoneyEarnedFromHooman(roomStats.minIncome + totalIncomeStaffToAdd, roomStats.maxIncome + totalIncomeStaffToAdd, MultiplyPatients2XIncome(newRoom.roomType, floorNumber));
                     }
                 }
             }

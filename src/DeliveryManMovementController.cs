@@ -52,9 +52,9 @@ public class DeliveryManMovementController : MonoBehaviour
 
         // Builds and starts the fade-in coroutine; UpdateMovement waits for it to reach 0.95.
         SetFadingValue(1f, 1f);
-        InitializeStaffMovementComponent();
+        InitializeDeliveryManMovementComponent();
     }
-    private void InitializeStaffMovementComponent()
+    private void InitializeDeliveryManMovementComponent()
     {
         anim = GetComponent<Animator>();
         spr = GetComponent<SpriteRenderer>();
@@ -180,9 +180,9 @@ public class DeliveryManMovementController : MonoBehaviour
         deliveryBoxHandler.hospitalType = hospitalType;
         anim.SetBool("WalkBox", false);
     }
-    public void SetHopsitalType(HospitalType newHospitaType)
+    public void SetHopsitalType(HospitalType newHospitalType)
     {
-        hospitalType = newHospitaType;
+        hospitalType = newHospitalType;
     }
     IEnumerator FadeTo(float aValue, float aTime)
     {

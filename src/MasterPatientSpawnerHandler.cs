@@ -112,12 +112,12 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
     /// </summary>
     void GeneratePatient()
     {
-        int[] testPatientIDs = saveLoadData.playerData.floors[0].room.patientID;
+        int[] receptionPatientIDs = saveLoadData.playerData.floors[0].room.patientID;
         bool isOccupied = saveLoadData.playerData.floors[0].room.isOccupied;
 
-        for (int i = 0; i < testPatientIDs.Length; i++)
+        for (int i = 0; i < receptionPatientIDs.Length; i++)
         {
-            if (testPatientIDs[i] == 0 && isOccupied)
+            if (receptionPatientIDs[i] == 0 && isOccupied)
             {
                 GenerateRandomPatientFromCaches(i);
                 patientSaveLoadData.SavePatientData();
@@ -255,21 +255,21 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
 
         // Reads the floors on either side of the target floor, so the target must not be the top
         // floor or floor 0, or the index goes out of range.
-        int a = goingToFloorNumber + 1;
+        int floorAbove = goingToFloorNumber + 1;
 
-        if (floors[a].room.roomName == "Meeting Room")
+        if (floors[floorAbove].room.roomName == "Meeting Room")
         {
-            totalFame += SearchStaffFameOn(a);
+            totalFame += SearchStaffFameOn(floorAbove);
         }
 
-        int b = goingToFloorNumber - 1;
+        int floorBelow = goingToFloorNumber - 1;
 
-        if (floors[b].room.roomName == "Meeting Room")
+        if (floors[floorBelow].room.roomName == "Meeting Room")
         {
-            totalFame += SearchStaffFameOn(b);
+            totalFame += SearchStaffFameOn(floorBelow);
             if (!justSearching)
             {
-                staffDataHandler.ProcessStaffStamina(b);
+                staffDataHandler.ProcessStaffStamina(floorBelow);
             }
         }
 
@@ -295,7 +295,7 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
         return totalFame;
     }
 
-    float SearchStaffFameOn(int goingToFloorNumber)
+    float SearchStaffFameOn(int floorNumber)
     {
         float totalFame = 0;
 
@@ -303,7 +303,7 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
         for (int i = 0; i < staffs.Count; i++)
         {
             // A ward's staff share its floor numbers, so only hospital staff count.
-            if (staffs[i].floorNumber == goingToFloorNumber && staffs[i].hospitalType == HospitalType.MiniHospital)
+            if (staffs[i].floorNumber == floorNumber && staffs[i].hospitalType == HospitalType.MiniHospital)
             {
                 totalFame += staffs[i].staffStats.fame;
             }
@@ -325,18 +325,18 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
 
         if (floorNumber != 0)
         {
-            int a = floorNumber + 1;
+            int floorAbove = floorNumber + 1;
 
-            if (floors[a].room.roomName == "Meeting Room")
+            if (floors[floorAbove].room.roomName == "Meeting Room")
             {
-                totalFame += SearchStaffFameOn(a);
+                totalFame += SearchStaffFameOn(floorAbove);
             }
 
-            int b = floorNumber - 1;
+            int floorBelow = floorNumber - 1;
 
-            if (floors[b].room.roomName == "Meeting Room")
+            if (floors[floorBelow].room.roomName == "Meeting Room")
             {
-                totalFame += SearchStaffFameOn(b);
+                totalFame += SearchStaffFameOn(floorBelow);
             }
         }
 
@@ -369,8 +369,7 @@ public class MasterPatientSpawnerHandler : MonoBehaviour
             float roomFame = SearchRoomFame(floorNumber, true);
             roomFame /= 100;
 
-            float totalVIPSpawnsPercentage = variables.chanceToSpawnVIP + roomFame;
-            return totalVIPSpawnsPercentage;
+            return variables.chanceToSpawnVIP + roomFame;
         }
         return 0;
 
