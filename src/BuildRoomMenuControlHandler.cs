@@ -53,8 +53,8 @@ public class BuildRoomMenuControlHandler : MonoBehaviour
             blueprintSlot.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = roomBlueprint[i].blueprintName;
             blueprintPanelSlots.Add(blueprintSlot);
             // Copies the index so each listener keeps its own blueprint.
-            int tempi = i;
-            blueprintSlot.GetComponent<Button>().onClick.AddListener(() => BlueprintTaskOnClick(tempi));
+            int blueprintIndex = i;
+            blueprintSlot.GetComponent<Button>().onClick.AddListener(() => BlueprintTaskOnClick(blueprintIndex));
         }
     }
 

@@ -610,13 +610,13 @@ public class FloorSelectionMenuHandler : MonoBehaviour
                 // A ward's staff share its floor numbers, so only hospital staff count.
                 if (staffSaveList[i].floorNumber == floorIndex && staffSaveList[i].hospitalType == HospitalType.MiniHospital)
                 {
-                    JobTitle temp = staffSaveList[i].jobTitle;
+                    JobTitle staffJobTitle = staffSaveList[i].jobTitle;
 
-                    if (temp == roomJobTitle[0])
+                    if (staffJobTitle == roomJobTitle[0])
                     {
                         leftStaffIcon.color = new Color(1f, 1f, 1f);
                     }
-                    else if (temp == roomJobTitle[1])
+                    else if (staffJobTitle == roomJobTitle[1])
                     {
                         rightStaffIcon.color = new Color(1f, 1f, 1f);
                     }
@@ -651,19 +651,19 @@ public class FloorSelectionMenuHandler : MonoBehaviour
     /// <summary>
     /// Returns false for a full same-role room, or when a hospital staff member with the selected
     /// person's job title is already on this mixed-role floor. Otherwise the job title must match
-    /// one of the required roles. If the selected ID isn't found, staffRanking stays None.
+    /// one of the required roles. If the selected ID isn't found, staffJobTitle stays None.
     /// </summary>
     private bool IsStaffAssignable(int floorIndex)
     {
         JobTitle[] roomJobTitle = floorDataHandler.rooms[floorIndex].GetComponent<RoomDataHandler>().staffRequired;
-        JobTitle staffRanking = JobTitle.None;
+        JobTitle staffJobTitle = JobTitle.None;
         List<Staff> staffSaveList = staffSaveLoadData.staffData.staff;
 
         for (int i = 0; i < staffSaveList.Count; i++)
         {
             if (staffSaveList[i].staffID == StaffIDSelected)
             {
-                staffRanking = staffSaveList[i].jobTitle;
+                staffJobTitle = staffSaveList[i].jobTitle;
             }
         }
 
@@ -677,7 +677,7 @@ public class FloorSelectionMenuHandler : MonoBehaviour
             {
                 return false;
             }
-            else if (staffRanking == roomJobTitle[0] || staffRanking == roomJobTitle[1])
+            else if (staffJobTitle == roomJobTitle[0] || staffJobTitle == roomJobTitle[1])
             {
                 return true;
             }
@@ -692,14 +692,14 @@ public class FloorSelectionMenuHandler : MonoBehaviour
             {
                 if (staffSaveList[i].floorNumber == floorIndex && staffSaveList[i].hospitalType == HospitalType.MiniHospital)
                 {
-                    if (staffSaveList[i].jobTitle == staffRanking)
+                    if (staffSaveList[i].jobTitle == staffJobTitle)
                     {
                         return false;
                     }
                 }
             }
 
-            if (staffRanking == roomJobTitle[0] || staffRanking == roomJobTitle[1])
+            if (staffJobTitle == roomJobTitle[0] || staffJobTitle == roomJobTitle[1])
             {
                 return true;
             }

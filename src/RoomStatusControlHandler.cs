@@ -179,7 +179,7 @@ public class RoomStatusControlHandler : MonoBehaviour
         }
         Room room = saveLoadData.playerData.floors[FloorDataHandler.currentFloorSelected].room;
 
-        if(room.roomType == RoomType.UtilityRoom || room.roomType == RoomType.UtilityRoom)
+        if(room.roomType == RoomType.UtilityRoom)
         {
             roomMaintenanceCheckbox.SetActive(false);
         }
@@ -388,8 +388,7 @@ public class RoomStatusControlHandler : MonoBehaviour
     {
         soundManager.PlayUpgradeRoomSFX();
 
-        string roomName = string.Empty;
-        roomName = GetSelectedRoomName();
+        string roomName = GetSelectedRoomName();
         if(roomName == "EmptyFloor" || roomName == "Construction")
         {
             //ignore
@@ -423,8 +422,7 @@ public class RoomStatusControlHandler : MonoBehaviour
     /// </summary>
     private void UpgradeRoom(string roomName)
     {
-        int currentRoomRank = 0;
-        currentRoomRank = GetSelectedRoomRank();
+        int currentRoomRank = GetSelectedRoomRank();
         int floorPrice = variables.CheckFloorPrice(FloorDataHandler.currentFloorSelected) * currentRoomRank;
         int blueprintRequired = currentRoomRank;
 

@@ -82,8 +82,8 @@ public class StaffPanelHandler : MonoBehaviour
             staffPanelSlots.Add(staffSlot);
             // Copies the loop index so each listener keeps its own slot index instead of the
             // shared final value of i.
-            int tempi = i;
-            staffPanelSlots[i].GetComponent<Button>().onClick.AddListener(() => TaskOnClick(tempi));
+            int slotIndex = i;
+            staffPanelSlots[i].GetComponent<Button>().onClick.AddListener(() => TaskOnClick(slotIndex));
             // Renames the slot to its index so the hierarchy shows which list position it holds.
             staffPanelSlots[i].name = i.ToString();
         }

@@ -140,17 +140,17 @@ public class StaffSelectionControlHandler : MonoBehaviour
     for (int i = 0; i < childTransform.childCount; ++i)
     {
       Transform grandChildTransform = childTransform.GetChild(i);
-      GameObject gameObject = grandChildTransform.gameObject;
-      staffPanelSlots.Add(gameObject);
+      GameObject slotObject = grandChildTransform.gameObject;
+      staffPanelSlots.Add(slotObject);
 
       // The lambda captures a variable, not a value, so capturing i directly would give every
       // listener the final loop value. The copy fixes each button to its own slot index.
-      int tempi = i; //since i is 5 for all, adding the method again later on scope will always be 5
+      int slotIndex = i;
 
       // The slot index here is the position in staffDataList as currently filtered, not in the
       // saved staff list. Every click handler therefore depends on staffDataList having been
       // rebuilt by the last ConfirmStaffSortButton call.
-      staffPanelSlots[i].GetComponent<Button>().onClick.AddListener(() => TaskOnClick(tempi));
+      staffPanelSlots[i].GetComponent<Button>().onClick.AddListener(() => TaskOnClick(slotIndex));
     }
   }
 
@@ -855,23 +855,23 @@ public class StaffSelectionControlHandler : MonoBehaviour
     // staff list is left untouched.
     while (staffListSort.Count > 0)
     {
-      int temp = 0;
+      int pickIndex = 0;
       // The running maximum starts at 0, so if every remaining entry has knowledge 0 or less,
       // index 0 is taken. Equal values keep their saved order because only a strictly greater
       // value replaces the pick.
-      int value = 0;
+      int pickValue = 0;
 
       for (int i = 0; i < staffListSort.Count; i++)
       {
-        if (staffListSort[i].staffStats.knowledge > value)
+        if (staffListSort[i].staffStats.knowledge > pickValue)
         {
-          value = staffListSort[i].staffStats.knowledge;
-          temp = i;
+          pickValue = staffListSort[i].staffStats.knowledge;
+          pickIndex = i;
         }
       }
 
-      staffDataList.Add(staffListSort[temp]);
-      staffListSort.RemoveAt(temp);
+      staffDataList.Add(staffListSort[pickIndex]);
+      staffListSort.RemoveAt(pickIndex);
     }
   }
 
@@ -921,20 +921,20 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     while (staffListSort.Count > 0)
     {
-      int temp = 0;
-      int value = 0;
+      int pickIndex = 0;
+      int pickValue = 0;
 
       for (int i = 0; i < staffListSort.Count; i++)
       {
-        if (staffListSort[i].staffStats.fame > value)
+        if (staffListSort[i].staffStats.fame > pickValue)
         {
-          value = staffListSort[i].staffStats.fame;
-          temp = i;
+          pickValue = staffListSort[i].staffStats.fame;
+          pickIndex = i;
         }
       }
 
-      staffDataList.Add(staffListSort[temp]);
-      staffListSort.RemoveAt(temp);
+      staffDataList.Add(staffListSort[pickIndex]);
+      staffListSort.RemoveAt(pickIndex);
     }
   }
 
@@ -984,20 +984,20 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     while (staffListSort.Count > 0)
     {
-      int temp = 0;
-      int value = 0;
+      int pickIndex = 0;
+      int pickValue = 0;
 
       for (int i = 0; i < staffListSort.Count; i++)
       {
-        if (staffListSort[i].stamina > value)
+        if (staffListSort[i].stamina > pickValue)
         {
-          value = staffListSort[i].stamina;
-          temp = i;
+          pickValue = staffListSort[i].stamina;
+          pickIndex = i;
         }
       }
 
-      staffDataList.Add(staffListSort[temp]);
-      staffListSort.RemoveAt(temp);
+      staffDataList.Add(staffListSort[pickIndex]);
+      staffListSort.RemoveAt(pickIndex);
     }
   }
 
@@ -1047,23 +1047,23 @@ public class StaffSelectionControlHandler : MonoBehaviour
 
     while (staffListSort.Count > 0)
     {
-      int temp = 0;
+      int pickIndex = 0;
       // The running minimum starts at 1000, so any staff member with stamina of 1000 or more is
       // never picked. The first entry (index 0) is then taken by default each round, which still
       // empties the list but leaves those entries unordered.
-      int value = 1000;
+      int pickValue = 1000;
 
       for (int i = 0; i < staffListSort.Count; i++)
       {
-        if (staffListSort[i].stamina < value)
+        if (staffListSort[i].stamina < pickValue)
         {
-          value = staffListSort[i].stamina;
-          temp = i;
+          pickValue = staffListSort[i].stamina;
+          pickIndex = i;
         }
       }
 
-      staffDataList.Add(staffListSort[temp]);
-      staffListSort.RemoveAt(temp);
+      staffDataList.Add(staffListSort[pickIndex]);
+      staffListSort.RemoveAt(pickIndex);
     }
   }
 

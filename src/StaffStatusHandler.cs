@@ -275,8 +275,6 @@ public class StaffStatusHandler : MonoBehaviour
     {
         UpdatePassiveEquippedTextAndButtonUI(newStaffData);
 
-        UpdatePassiveEquippedTextAndButtonUI(newStaffData);
-
         knowledgeBuffText.text = string.Empty;
         fameBuffText.text = string.Empty;
         maxStaminaBuffText.text = string.Empty;

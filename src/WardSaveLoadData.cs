@@ -52,10 +52,10 @@ public class WardSaveLoadData : MonoBehaviour
 
     public void SaveWardData()
     {
-        WardJsonWrapper newWardData = new WardJsonWrapper();
-        newWardData.wardData = wardData;
+        WardJsonWrapper wardJsonWrapper = new WardJsonWrapper();
+        wardJsonWrapper.wardData = wardData;
 
-        string json = JsonUtility.ToJson(newWardData, true);
+        string json = JsonUtility.ToJson(wardJsonWrapper, true);
 
         File.WriteAllText(path, json);
     }
@@ -78,17 +78,17 @@ public class WardSaveLoadData : MonoBehaviour
         {
             if (File.Exists(path))
             {
-                string wardSettings = File.ReadAllText(path);
+                string json = File.ReadAllText(path);
 
                 //Deserialize Class
-                WardJsonWrapper wardSaveLoadData = JsonUtility.FromJson<WardJsonWrapper>(wardSettings);
+                WardJsonWrapper wardJsonWrapper = JsonUtility.FromJson<WardJsonWrapper>(json);
 
-                wardData = wardSaveLoadData.wardData;
+                wardData = wardJsonWrapper.wardData;
             }
         }
-        catch (Exception message)
+        catch (Exception e)
         {
-            Debug.Log(message.Message);
+            Debug.Log(e.Message);
         }
     }
 }

@@ -172,15 +172,15 @@ public class WardsMenuControlHandler : MonoBehaviour
     // Only return true when security is built, 2 guards assigned and is level 5 
     public bool CheckIfSecurityRoomAndGuardIsPurchasedAndAssigned()
     {
-        List<Floor> tempFloors = saveLoadData.playerData.floors;
+        List<Floor> floors = saveLoadData.playerData.floors;
 
-        for (int i = 0; i < tempFloors.Count; i++)
+        for (int i = 0; i < floors.Count; i++)
         {
-            if (tempFloors[i].room.roomName == "Security Room")
+            if (floors[i].room.roomName == "Security Room")
             {
-                int[] guardUniqueID = tempFloors[i].room.staffID;
+                int[] guardUniqueID = floors[i].room.staffID;
 
-                if (tempFloors[i].room.rank == 5 && guardUniqueID[0] != 0 && guardUniqueID[1] != 0)
+                if (floors[i].room.rank == 5 && guardUniqueID[0] != 0 && guardUniqueID[1] != 0)
                 {
                     if (saveLoadData.playerData.wardsBought)
                     {
